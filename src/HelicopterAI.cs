@@ -409,6 +409,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         if (_brokenSmoke)
         {
             Spawner.Destroy(_brokenSmoke);
+            _brokenSmoke = null;
         }
         targetTranform = null;
         // Data must already be assigned, and so must firepowerSystem (via Init).

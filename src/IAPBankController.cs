@@ -89,7 +89,7 @@ public class IAPBankController : MonoBehaviour
                 GameObject g = (GameObject)Instantiate(_iapCardPrefab);
                 ItemIAPCardController c = g.GetComponent<ItemIAPCardController>();
                 // Set the item information 
-                c.FillData(item, null);
+                c.FillData(item, StoreController.Instance);
                 c.EventBuy = BuyItem;
 
                 _list.AddItem(g);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of aircraft; (int) value indexes StatisticsManager's aircraft counters.
+/// </summary>
+public enum AircraftTypes
+{
+    Helicopter
+}

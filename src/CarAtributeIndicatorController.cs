@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Text;
+
+/// <summary>
+/// Garage panel describing the car in view: its name and the chest-reward buffs it carries.
+/// </summary>
+public class CarAtributeIndicatorController : MonoBehaviour
+{
+    public SpriteText _carName;
+    public SpriteText _attributes;
+
+    private VehicleData _vehicle;
+
+    public VehicleData CurrentVehicle
+    {
+        get { return _vehicle; }
+    }
+
+    public void InitIndicator(VehicleData vehicle)
+    {
+        SetIndicator(vehicle);
+    }
+
+    public void SetIndicator(VehicleData vehicle)
+    {
+        _vehicle = vehicle;
+        if (vehicle == null)
+            return;
+
+        _carName.Text = vehicle.Name;
+
+        StringBuilder text = new StringBuilder();
+        if (vehicle.RewardData != null)
+        {
+            foreach (ChestRewardData reward in vehicle.RewardData)
+            {
+                if (text.Length > 0)
+                    text.Append('\n');
+                text.Append(reward.name).Append(' ').Append(reward.Buffer1);
+            }
+        }
+        _attributes.Text = text.ToString();
+    }
+}

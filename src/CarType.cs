@@ -1,0 +1,22 @@
+/// <summary>
+/// A vehicle id as an analytics parameter.
+/// </summary>
+public class CarType
+{
+    private readonly string _vehicleId;
+
+    public CarType(string vehicleId)
+    {
+        _vehicleId = vehicleId;
+    }
+
+    public string GetKeyString()
+    {
+        return "car";
+    }
+
+    public string GetValueString()
+    {
+        return _vehicleId;
+    }
+}

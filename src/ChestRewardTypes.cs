@@ -1,0 +1,7 @@
+public enum ChestRewardTypes
+{
+    ArmorPlatingBuff,
+    FastMeterFillBuff,
+    SCForKillMutantsBuff,
+    WeaponDamageBuff
+}

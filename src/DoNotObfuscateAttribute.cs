@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Marks a member the obfuscator must keep by name. It has no effect at run time.
+/// </summary>
+[AttributeUsage(AttributeTargets.All)]
+public class DoNotObfuscateAttribute : Attribute
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The legal info was shown for the first time.
+/// </summary>
+public class FlurryEvent1stCopyright : FlurryEvent
+{
+    public FlurryEvent1stCopyright() : base("WH_1st_copyright")
+    {
+    }
+
+    public override bool OnlyOnce => true;
+}

@@ -1,0 +1,7 @@
+public class FlurryEventBuy : FlurryEvent
+{
+    public FlurryEventBuy(string name, ItemType item) : base(name)
+    {
+        AddParameter(item.GetKeyString(), item.GetValueString());
+    }
+}

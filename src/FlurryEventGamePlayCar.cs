@@ -1,0 +1,10 @@
+/// <summary>
+/// A run was started with this car.
+/// </summary>
+public class FlurryEventGamePlayCar : FlurryEvent
+{
+    public FlurryEventGamePlayCar(CarType car) : base("WH_gameplay_car")
+    {
+        AddParameter(car.GetKeyString(), car.GetValueString());
+    }
+}

@@ -1,0 +1,6 @@
+public class FlurryEventTutorial : FlurryEvent
+{
+    public FlurryEventTutorial(string name) : base(name)
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// A friend from the online friends list and their best score.
+/// </summary>
+[Serializable]
+public class FriendData
+{
+    public string _alias;
+
+    public int _score;
+}

@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// A currency pack; the amounts it gives are its store entry's values (StorePriceManager GCValue/GPValue).
+/// </summary>
+[Serializable]
+public class ItemCurrency : ItemData
+{
+    public override ItemTypes GetItemType()
+    {
+        return ItemTypes.Currency;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Upgrade levels of the in-car weapon; each level equips its entry's weapon.
+/// </summary>
+[Serializable]
+public class ItemInCarWeaponUpdate : ItemUpdate
+{
+    public override ItemTypes GetItemType()
+    {
+        return ItemTypes.InCarUpdata;
+    }
+}

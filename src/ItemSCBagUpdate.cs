@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Upgrade levels of the soft currency bag; unlocked by buying its store entry (star requirement).
+/// </summary>
+[Serializable]
+public class ItemSCBagUpdate : ItemUpdate
+{
+    public override ItemTypes GetItemType()
+    {
+        return ItemTypes.SCBagUpdate;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Upgrade levels of the shock.
+/// </summary>
+[Serializable]
+public class ItemShockUpdate : ItemUpdate
+{
+    public override ItemTypes GetItemType()
+    {
+        return ItemTypes.ShockUpdate;
+    }
+}

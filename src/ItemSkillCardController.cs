@@ -1,0 +1,172 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// A row of the power-ups list. A consumable shows how many the player holds and its price; an
+/// upgrade shows its level and the price of the next one ("MAX" at the top). The SC bag and repair
+/// kit upgrades start locked: the unlock button (shown once the star requirement is met) opens the
+/// store's unlock panel, whose OK unlocks them.
+/// </summary>
+public class ItemSkillCardController : MonoBehaviour
+{
+    public SpriteText _itemName;
+    public SpriteText _level;
+    public SpriteText _price;
+    public SpriteText _requirement;
+    public Transform _itemIconAnchor;
+    public UIButton _btnBuy;
+    public UIButton _btnUnlock;
+
+    public Action<StoreData> EventBuy;
+    public Action<StoreData> EventUnlock;
+
+    private StoreData _storeItemData;
+    private PlayerProfile _playerProfile;
+    private GameObject _itemIcon;
+
+    /// <summary>
+    /// The buttons are wired and named after the item here rather than in Awake, because a row
+    /// instantiated from an inactive prefab may not have woken yet.
+    /// </summary>
+    public void FillData(StoreData storeData, PlayerProfile playerProfile)
+    {
+        _storeItemData = storeData;
+        _playerProfile = playerProfile;
+        string id = storeData.Id;
+        _btnBuy.scriptWithMethodToInvoke = this;
+        _btnBuy.methodToInvoke = "OnBuy";
+        _btnBuy.gameObject.name = "BtnBuy_" + id;
+        _btnUnlock.scriptWithMethodToInvoke = this;
+        _btnUnlock.methodToInvoke = "OnUnlock";
+        _btnUnlock.gameObject.name = "BtnUnlock_" + id;
+
+        _itemName.Text = storeData.ItemData.Name;
+        if (storeData.ItemData.ThumbImagePrefab != null)
+        {
+            _itemIcon = Instantiate(storeData.ItemData.ThumbImagePrefab) as GameObject;
+            Utils.SetParent(_itemIcon.transform, _itemIconAnchor);
+            _itemIcon.transform.localPosition = Vector3.zero;
+        }
+        UpdateComponents();
+    }
+
+    public void UpdateComponents()
+    {
+        ItemData item = _storeItemData.ItemData;
+        ItemData.ItemTypes type = ItemData.GetItemType(item);
+        bool canBuy = false;
+        bool canUnlock = false;
+        _requirement.Text = string.Empty;
+
+        if (type == ItemData.ItemTypes.Consumption)
+        {
+            _level.Text = "x " + _playerProfile.PlayerInventory.GetItemAmount(item);
+            _price.Text = StoreController.PriceText(item.Id, _storeItemData._id);
+            canBuy = true;
+        }
+        else if (IsLocked())
+        {
+            bool requirementsMet = StoreController.Instance.BuyHelper.CheckRequirements(_storeItemData.Requirements) == Requirements.CheckResult.Success;
+            _level.Text = "Locked";
+            _price.Text = StoreController.PriceText(item.Id, _storeItemData.Id);
+            if (!requirementsMet)
+            {
+                _requirement.Text = "Requires " + _storeItemData.Requirements.NumberOfStar + " stars";
+            }
+            canUnlock = requirementsMet;
+        }
+        else
+        {
+            int level = GetLevel();
+            int levelCount = GetLevelCount();
+            _level.Text = "Lv " + level + " / " + levelCount;
+            if (level < levelCount)
+            {
+                _price.Text = StoreController.PriceText(item.Id, GetLevelId(level));
+                canBuy = true;
+            }
+            else
+            {
+                _price.Text = "MAX";
+            }
+        }
+        _btnBuy.gameObject.SetActiveRecursively(canBuy);
+        _btnUnlock.gameObject.SetActiveRecursively(canUnlock);
+    }
+
+    private bool IsLocked()
+    {
+        ItemData.ItemTypes type = ItemData.GetItemType(_storeItemData.ItemData);
+        return (type == ItemData.ItemTypes.SCBagUpdate || type == ItemData.ItemTypes.RepairKitUpdate)
+            && _playerProfile.PlayerInventory.GetItemAmount(_storeItemData.ItemData) == 0;
+    }
+
+    // The profile's level of this upgrade, which is also the index of the next level to buy.
+    private int GetLevel()
+    {
+        switch (ItemData.GetItemType(_storeItemData.ItemData))
+        {
+            case ItemData.ItemTypes.NitrogenUpdate: return _playerProfile.NitrogenLevel;
+            case ItemData.ItemTypes.ShockUpdate: return _playerProfile.ShockLevel;
+            case ItemData.ItemTypes.OnCarUpdate: return _playerProfile.OnCarWeaponLevel;
+            case ItemData.ItemTypes.InCarUpdata: return _playerProfile.InCarWeaponLevel;
+            case ItemData.ItemTypes.SCBagUpdate: return _playerProfile.SCBagLevel;
+            default: return _playerProfile.RepairKitLevel;
+        }
+    }
+
+    private int GetLevelCount()
+    {
+        ItemData item = _storeItemData.ItemData;
+        switch (ItemData.GetItemType(item))
+        {
+            case ItemData.ItemTypes.NitrogenUpdate: return ((ItemNitrogenUpdate)item).UpdateData.Length;
+            case ItemData.ItemTypes.ShockUpdate: return ((ItemShockUpdate)item).UpdateData.Length;
+            case ItemData.ItemTypes.OnCarUpdate: return ((ItemOnCarWeaponUpdate)item).UpdateData.Length;
+            case ItemData.ItemTypes.InCarUpdata: return ((ItemInCarWeaponUpdate)item).UpdateData.Length;
+            case ItemData.ItemTypes.SCBagUpdate: return ((ItemSCBagUpdate)item).UpdateData.Length;
+            default: return ((ItemRepairKitUpdate)item).UpdateData.Length;
+        }
+    }
+
+    // The price id of a level, as BuyHelper.BuySkillUpdate reads it.
+    private string GetLevelId(int level)
+    {
+        ItemData item = _storeItemData.ItemData;
+        switch (ItemData.GetItemType(item))
+        {
+            case ItemData.ItemTypes.NitrogenUpdate: return ((ItemNitrogenUpdate)item).UpdateData[level]._id;
+            case ItemData.ItemTypes.ShockUpdate: return ((ItemShockUpdate)item).UpdateData[level]._id;
+            case ItemData.ItemTypes.OnCarUpdate: return ((ItemOnCarWeaponUpdate)item).UpdateData[level]._id;
+            case ItemData.ItemTypes.InCarUpdata: return ((ItemInCarWeaponUpdate)item).UpdateData[level]._id;
+            case ItemData.ItemTypes.SCBagUpdate: return ((ItemSCBagUpdate)item).UpdateData[level]._id;
+            default: return ((ItemRepairKitUpdate)item).UpdateData[level]._id;
+        }
+    }
+
+    // The page refreshes upgrades on its own; a consumable row refreshes itself.
+    private void OnBuy()
+    {
+        StoreController.Instance.BtnTapSfx.Play();
+        if (EventBuy != null)
+        {
+            EventBuy(_storeItemData);
+        }
+        UpdateComponents();
+    }
+
+    private void OnUnlock()
+    {
+        StoreController.Instance.BtnTapSfx.Play();
+        StoreController.Instance._unlockPanelController.Open(_storeItemData, _price.Text, Unlock);
+    }
+
+    private void Unlock(StoreData storeData)
+    {
+        if (EventUnlock != null)
+        {
+            EventUnlock(storeData);
+        }
+        UpdateComponents();
+    }
+}

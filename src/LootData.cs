@@ -1,0 +1,14 @@
+using System;
+
+/// <summary>
+/// One kind of loot: soft currency credited when the car picks it up.
+/// </summary>
+[Serializable]
+public class LootData
+{
+    public string _name;
+
+    public int _softCurrency;
+
+    public int _weight;
+}

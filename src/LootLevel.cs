@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// What killed enemies drop. A kill drops one loot with probability _dropChance, picked by weight.
+/// </summary>
+[Serializable]
+public class LootLevel
+{
+    public float _dropChance;
+
+    public LootData[] Loots;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The dead state under its older name; the same value as Mutant.EState.Die.
+/// </summary>
+public static class MutantState
+{
+    public const Mutant.EState STATE_DEAD = Mutant.EState.Die;
+}

@@ -1,0 +1,6 @@
+public enum MutantTypes
+{
+    None = 0,
+    ThickArmor = 1,
+    Explosion = 2
+}

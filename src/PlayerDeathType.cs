@@ -1,0 +1,11 @@
+/// <summary>
+/// What ended the player's run. Count means the car has not died yet.
+/// </summary>
+public enum PlayerDeathType
+{
+    Mutant = 0,
+    Explosion = 1,
+    Obstacle = 2,
+    Helicopter = 3,
+    Count = 4
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a point of a model (such as a helicopter's damage position) with what is spawned there.
+/// </summary>
+public class SpawnObject : MonoBehaviour
+{
+    public SpawnObjectData Data;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The light beams behind an opened chest. They turn slowly while shown.
+/// </summary>
+public class SpotlightsUI : MonoBehaviour
+{
+    public float _degreesPerSecond = 30f;
+
+    void Update()
+    {
+        transform.localRotation = Quaternion.Euler(0f, 0f, Time.time * _degreesPerSecond);
+    }
+}

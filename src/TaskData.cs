@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A mission: drive Miles in one run. Completing it earns a star.
+/// </summary>
+[Serializable]
+public class TaskData
+{
+    public string Title;
+    public string Description;
+    public GameObject ThumbPrefabOne;
+    public float Miles;
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The input that closes a pausing tutorial hint.
+/// </summary>
+public enum UserOperationType
+{
+    TapScreen,
+    TapButton,
+    SlideLeft,
+    GestureRight,
+    GestureLeftOrRight
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public static class Utils
+{
+    /// <summary>
+    /// A new player car for the vehicle: a copy of the car prefab registered as "Car/&lt;id&gt;"
+    /// (or "Car/default"), with the vehicle recorded on its CarState.
+    /// </summary>
+    public static GameObject GetCarGameObject(VehicleData vehicle)
+    {
+        GameObject prefab = AssetId.Resolve<GameObject>(null, "Car/" + vehicle.Id);
+        if (prefab == null)
+        {
+            prefab = AssetId.Resolve<GameObject>(null, "Car/default");
+        }
+        GameObject car = Object.Instantiate(prefab) as GameObject;
+        car.SetActiveRecursively(true);
+        car.GetComponent<CarState>().InUseVehicleData = vehicle;
+        return car;
+    }
+
+    /// <summary>
+    /// Moves child under parent keeping its local position, rotation and scale values.
+    /// </summary>
+    public static void SetParent(Transform child, Transform parent)
+    {
+        Vector3 localPosition = child.localPosition;
+        Quaternion localRotation = child.localRotation;
+        Vector3 localScale = child.localScale;
+        child.parent = parent;
+        child.localPosition = localPosition;
+        child.localRotation = localRotation;
+        child.localScale = localScale;
+    }
+
+    public static void SetParent(GameObject child, Transform parent)
+    {
+        SetParent(child.transform, parent);
+    }
+
+    /// <summary>
+    /// The scene's voice director (none in scenes without one).
+    /// </summary>
+    public static VoiceDirector Voice
+    {
+        get
+        {
+            return Object.FindObjectOfType(typeof(VoiceDirector)) as VoiceDirector;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for the EZ GUI UI kit's AnimParams (not the real kit).
+using UnityEngine;
+
+/// <summary>
+/// One animation of an EZTransition. Translate and Scale use vec (To: the target; FromTo: the start)
+/// and vec2 (FromTo: the end); FadeSprite uses color and color2 the same way.
+/// </summary>
+[System.Serializable]
+public class AnimParams
+{
+    public EZAnimation.ANIM_TYPE type;
+    public EZAnimation.ANIM_MODE mode;
+    public float delay;
+    public float duration;
+    public Vector3 vec;
+    public Vector3 vec2;
+    public Color color = Color.white;
+    public Color color2 = Color.white;
+
+    internal EZAnimation Start(GameObject subject, EZAnimation.CompletionDelegate done)
+    {
+        bool to = mode == EZAnimation.ANIM_MODE.To;
+        switch (type)
+        {
+            case EZAnimation.ANIM_TYPE.Translate:
+                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, null, done);
+            case EZAnimation.ANIM_TYPE.Scale:
+                return AnimateScale.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, null, done);
+            default:
+                return FadeSprite.Do(subject, mode, color, to ? color : color2, EZAnimation.linear, duration, delay, null, done);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the push-notifications plug-in (not the real plug-in): keeps the badge number.
+using UnityEngine;
+
+public class PushNotifications
+{
+    static PushNotifications _instance;
+
+    /// <summary>The number shown on the app icon.</summary>
+    public int BadgeNumber { get; private set; }
+
+    public static PushNotifications GetInstance()
+    {
+        if (_instance == null)
+        {
+            _instance = new PushNotifications();
+        }
+        return _instance;
+    }
+
+    public void ClearRemoteNotifications()
+    {
+        Debug.Log("[PushNotifications] remote notifications cleared");
+    }
+
+    public void SetBadgeNumber(int number)
+    {
+        BadgeNumber = number;
+    }
+}
