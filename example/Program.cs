@@ -37,9 +37,7 @@ public static class Program
         return 0;
     }
 
-    /// <summary>
-    /// Builds the first scene and runs the first frames.
-    /// </summary>
+    // Builds the first scene and runs the first frames.
     public static void Start()
     {
         Engine.SceneBuilder = SceneBuilder.BuildScene;
@@ -47,9 +45,7 @@ public static class Program
         Engine.RunFrames(FramesPerCommand);
     }
 
-    /// <summary>
-    /// Runs one command and the frames after it; false if it was not understood.
-    /// </summary>
+    // Runs one command and the frames after it; false if it was not understood.
     public static bool Command(string line)
     {
         bool done = Run(line);
@@ -60,9 +56,7 @@ public static class Program
         return done;
     }
 
-    /// <summary>
-    /// Runs one command; false if it was not understood.
-    /// </summary>
+    // Runs one command; false if it was not understood.
     static bool Run(string line)
     {
         string[] parts = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -132,9 +126,7 @@ public static class Program
         return true;
     }
 
-    /// <summary>
-    /// A finger going down at start, moving by move over a few frames, and lifting.
-    /// </summary>
+    // A finger going down at start, moving by move over a few frames, and lifting.
     static void Touch(Vector2 start, Vector2 move)
     {
         Input.SimulateTouch(start, TouchPhase.Began);

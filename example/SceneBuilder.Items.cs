@@ -2,10 +2,8 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-    /// <summary>
-    /// Game's item lists from src/Resources (Items.json, BankItems.json), and one thumbnail prefab per
-    /// item: active children of the inactive, persistent "ItemThumbs" holder, so copies come out active.
-    /// </summary>
+    // Game's item lists from src/Resources (Items.json, BankItems.json), and one thumbnail prefab per
+    // item: active children of the inactive, persistent "ItemThumbs" holder, so copies come out active.
     static partial void SetupItems(Game game)
     {
         game._itemDataList = new ItemDataList[]

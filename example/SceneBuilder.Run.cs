@@ -5,13 +5,12 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-    /// <summary>
-    /// Game's run fields: the areas and levels, revive costs, and the prefabs Game instantiates
-    /// itself (camera, sky). Those prefabs are active children of an inactive holder kept across
-    /// scene loads, so copies come out active while the originals stay asleep.
-    /// </summary>
+    // Game's run fields: the areas and levels, revive costs, and the prefabs Game instantiates
+    // itself (camera, sky). Those prefabs are active children of an inactive holder kept across
+    // scene loads, so copies come out active while the originals stay asleep.
     static partial void SetupRun(Game game)
     {
+        // The game always plays area 1, level 0; area 0 is an empty slot.
         game._areaList = JsonMapper.ToObject<AreaData[]>(((TextAsset)Resources.Load("Areas")).text);
         game._reviveData = Resources.Load("ReviveData") as ReviveData;
         game._gameConfiguration = new GameConfiguration();
@@ -47,15 +46,11 @@ public static partial class SceneBuilder
         game.airflow.AddComponent<ParticleEmitter>();
     }
 
-    /// <summary>
-    /// Layer of the start ground's sky dome, seen only from the main menu.
-    /// </summary>
+    // Layer of the start ground's sky dome, seen only from the main menu.
     const int MainMenuOnlyLayer = 8;
 
-    /// <summary>
-    /// The run managers and the level's prefabs (car, start ground, mutants, loot, pickups,
-    /// obstacles, effects), registered with AssetId under the ids the data uses.
-    /// </summary>
+    // The run managers and the level's prefabs (car, start ground, mutants, loot, pickups,
+    // obstacles, effects), registered with AssetId under the ids the data uses.
     static partial void BuildRunScene(GameObject root)
     {
         GameObject prefabs = NewObject("RunScenePrefabs", root.transform);
@@ -82,6 +77,7 @@ public static partial class SceneBuilder
         LootManager loot = NewObject("LootManager", managers.transform).AddComponent<LootManager>();
         loot._lootPrefab = NewObject("Loot", prefabs.transform);
         loot._pickupSfx = NewSfx("LootSfx", loot.transform, 0.3f, 150);
+        loot._perfectUIPrefab = PerfectUIPrefab;
 
         EffectManager effects = NewObject("EffectManager", managers.transform).AddComponent<EffectManager>();
         GameObject mutantDie = NewObject("MutantDie", prefabs.transform);
@@ -99,10 +95,8 @@ public static partial class SceneBuilder
         NewObject("ComBoManager", managers.transform).AddComponent<ComBoManager>();
     }
 
-    /// <summary>
-    /// The player car: controller and state, the part the camera follows, the nitro flame and
-    /// the crash and nitro sounds.
-    /// </summary>
+    // The player car: controller and state, the part the camera follows, the nitro flame and
+    // the crash and nitro sounds.
     static GameObject BuildCarPrefab(Transform parent)
     {
         GameObject car = NewObject("Car", parent);
@@ -117,11 +111,9 @@ public static partial class SceneBuilder
         return car;
     }
 
-    /// <summary>
-    /// The start ground Game places at z -50: sky dome, the billboard the car bursts through (z
-    /// -20 in the level), its intact face, the explosion emitters and the launch look target
-    /// beside the waiting car (which stands at z -40).
-    /// </summary>
+    // The start ground Game places at z -50: sky dome, the billboard the car bursts through (z
+    // -20 in the level), its intact face, the explosion emitters and the launch look target
+    // beside the waiting car (which stands at z -40).
     static GameObject BuildStartGroundPrefab(Transform parent)
     {
         GameObject ground = NewObject("StartGround", parent);

@@ -2,11 +2,9 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-    /// <summary>
-    /// The managers that keep the player's settings, analytics, missions and test group. Each is
-    /// its own root object kept through the load of "combatScene", since Game and the menus reach
-    /// them there.
-    /// </summary>
+    // The managers that keep the player's settings, analytics, missions and test group. Each is
+    // its own root object kept through the load of "combatScene", since Game and the menus reach
+    // them there.
     static partial void SetupPersistent(GameObject root)
     {
         AddPersistent<SettingsManager>("SettingsManager");
@@ -30,10 +28,8 @@ public static partial class SceneBuilder
         return go.AddComponent<T>();
     }
 
-    /// <summary>
-    /// The task's icon prefab is an inactive child of the task manager, so it lives as long as the
-    /// manager does.
-    /// </summary>
+    // The task's icon prefab is an inactive child of the task manager, so it lives as long as the
+    // manager does.
     private static TaskData NewTask(Transform parent, string title, string description, float miles)
     {
         GameObject icon = new GameObject("TaskIcon");

@@ -2,13 +2,11 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-    /// <summary>
-    /// The store: "Store" (StoreController, always active) holds "StorePanel" (Gesture) with the
-    /// header (close button, currencies, category filter), the four pages and the unlock panel.
-    /// Everything is built active so that every component wakes; StoreController.Init hides the
-    /// panel once the pages are filled. The card prefabs sit under "StorePrefabs", an inactive
-    /// holder, so they never run but their copies do.
-    /// </summary>
+    // The store: "Store" (StoreController, always active) holds "StorePanel" (Gesture) with the
+    // header (close button, currencies, category filter), the four pages and the unlock panel.
+    // Everything is built active so that every component wakes; StoreController.Init hides the
+    // panel once the pages are filled. The card prefabs sit under "StorePrefabs", an inactive
+    // holder, so they never run but their copies do.
     static partial void BuildStoreScene(GameObject root)
     {
         GameObject storeObject = NewObject("Store", root.transform);
@@ -302,11 +300,9 @@ public static partial class SceneBuilder
         return controller;
     }
 
-    /// <summary>
-    /// Transitions of a carousel panel, as the garage and weapon pages read them: slot 0 (bring
-    /// in forward) comes from prev, slot 1 (bring in back) from next, the dismissals go the other
-    /// way; animParams[0] moves, [1] scales (neighbours at 0.7), [2] tints (neighbours dimmed).
-    /// </summary>
+    // Transitions of a carousel panel, as the garage and weapon pages read them: slot 0 (bring
+    // in forward) comes from prev, slot 1 (bring in back) from next, the dismissals go the other
+    // way; animParams[0] moves, [1] scales (neighbours at 0.7), [2] tints (neighbours dimmed).
     static void StoreCarouselTransitions(UIPanel panel, Vector3 prev, Vector3 next)
     {
         const float neighbourScale = 0.7f;

@@ -13,10 +13,7 @@ public static partial class SceneBuilder
 
     static readonly Color PressedColor = new Color(1f, 0.8f, 0.2f, 1f);
 
-    /// <summary>
-    /// The prefab of the perfect-loot popup (PerfectUI, in an inactive holder); the run area's LootManager
-    /// spawns it. Built before BuildRunScene is called.
-    /// </summary>
+    // The perfect-loot popup (PerfectUI), built before BuildRunScene, which hands it to LootManager.
     public static GameObject PerfectUIPrefab { get; private set; }
 
     // Hooks each area implements in its own file example/SceneBuilder.<Area>.cs.
@@ -28,9 +25,7 @@ public static partial class SceneBuilder
     static partial void BuildHeliScene(GameObject root);
     static partial void BuildStoreScene(GameObject root);
 
-    /// <summary>
-    /// The first scene: the "Game" object and the objects that live across scenes.
-    /// </summary>
+    // The first scene: the "Game" object and the objects that live across scenes.
     public static void BuildFirstScene()
     {
         GameObject root = new GameObject("Game");
@@ -51,9 +46,7 @@ public static partial class SceneBuilder
         BuildAudio();
     }
 
-    /// <summary>
-    /// Engine.SceneBuilder target: builds the scene Application.LoadLevel asked for.
-    /// </summary>
+    // Engine.SceneBuilder target: builds the scene Application.LoadLevel asked for.
     public static void BuildScene(string name)
     {
         if (name != "combatScene")
@@ -79,8 +72,6 @@ public static partial class SceneBuilder
         BuildHeliScene(root);
         BuildStoreScene(root);
     }
-
-    // ---------------------------------------------------------------- objects that live across scenes
 
     static void BuildPopup()
     {
@@ -145,8 +136,6 @@ public static partial class SceneBuilder
         }
         return lines;
     }
-
-    // ---------------------------------------------------------------- combatScene: UI
 
     static void BuildUICamera(Transform ui)
     {
@@ -371,8 +360,6 @@ public static partial class SceneBuilder
         return prefab;
     }
 
-    // ---------------------------------------------------------------- building blocks
-
     static GameObject NewObject(string name, Transform parent)
     {
         GameObject go = new GameObject(name);
@@ -381,9 +368,7 @@ public static partial class SceneBuilder
         return go;
     }
 
-    /// <summary>
-    /// A root object that is kept when a scene loads.
-    /// </summary>
+    // A root object that is kept when a scene loads.
     static GameObject NewPersistent(string name)
     {
         GameObject go = new GameObject(name);
@@ -403,9 +388,7 @@ public static partial class SceneBuilder
         return NewObject(name, parent).AddComponent<T>();
     }
 
-    /// <summary>
-    /// A button of kind T; target and method may be left null when the owner binds them itself.
-    /// </summary>
+    // A button of kind T; target and method may be left null when the owner binds them itself.
     static T NewButton<T>(string name, Transform parent, MonoBehaviour target, string method) where T : UIButton
     {
         T button = NewObject(name, parent).AddComponent<T>();
@@ -429,9 +412,7 @@ public static partial class SceneBuilder
         return button;
     }
 
-    /// <summary>
-    /// A text-tinting button with a label child named name + "Label"; the owner binds its method.
-    /// </summary>
+    // A text-tinting button with a label child named name + "Label"; the owner binds its method.
     static UIButton NewLabelButton(string name, Transform parent, string label)
     {
         ChangeTextColorUIButton button = NewButton<ChangeTextColorUIButton>(name, parent, null, null);
@@ -439,9 +420,7 @@ public static partial class SceneBuilder
         return button;
     }
 
-    /// <summary>
-    /// A sound: an SfxPlayer with its AudioSource and a blank placeholder clip.
-    /// </summary>
+    // A sound: an SfxPlayer with its AudioSource and a blank placeholder clip.
     static SfxPlayer NewSfx(string name, Transform parent, float seconds, int priority)
     {
         GameObject go = NewObject(name, parent);

@@ -1,10 +1,8 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Puts this install into test group 0 or 1 once, reports the group to analytics, and keeps it in
-/// its own save file.
-/// </summary>
+// Puts this install into test group 0 or 1 once, reports the group to analytics, and keeps it in
+// its own save file.
 public class ABTestManager : MonoBehaviour
 {
     private const string SAVE_TAG_GROUP = "Group";
@@ -36,9 +34,7 @@ public class ABTestManager : MonoBehaviour
         Load();
     }
 
-    /// <summary>
-    /// Reads the group from the save file; with no file it picks a group and writes one.
-    /// </summary>
+    // Reads the group from the save file; with no file it picks a group and writes one.
     public void Load()
     {
         SaveDocument document = SaveDocument.Load(SaveFilePath);

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Where helicopters come: run distances at which AircraftManager sends one in.
-/// </summary>
+// Where helicopters come: run distances at which AircraftManager sends one in.
 [Serializable]
 public class AircraftLevel
 {

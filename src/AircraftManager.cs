@@ -2,34 +2,21 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// Sends helicopters in. Each frame of play, once the car passes the level's next born point
-/// and no helicopter is active, an idle helicopter (or a new copy of the prefab) gets fresh data
-/// from Resources/HelicopterData.json, is placed near the car and starts to Prepare. Idle
-/// helicopters wait, inactive, under this object.
-/// </summary>
+// Sends helicopters in.
 public class AircraftManager : MonoBehaviour
 {
     private static AircraftManager _instance;
 
-    /// <summary>
-    /// Has HelicopterAI, FirepowerSystem and a collider, with the rotor, tail rotor and damage
-    /// position children named as in the data.
-    /// </summary>
     public GameObject _helicopterPrefab;
 
     public GameObject _brokenSmokePrefab;
 
     public GameObject _explosionPrefab;
 
-    /// <summary>
-    /// Has FragmentDie.
-    /// </summary>
+    // Has FragmentDie.
     public GameObject _wreckPrefab;
 
-    /// <summary>
-    /// Where a helicopter appears, from the car (level space): low and behind it.
-    /// </summary>
+    // Where a helicopter appears, from the car (level space): low and behind it.
     public Vector3 _bornOffset = new Vector3(0f, 2f, -30f);
 
     private float[] _bornPoints = new float[0];
@@ -55,18 +42,14 @@ public class AircraftManager : MonoBehaviour
         _instance = this;
     }
 
-    /// <summary>
-    /// The run distances at which helicopters come, in increasing order.
-    /// </summary>
+    // The run distances at which helicopters come, in increasing order.
     public void Init(float[] bornPoints)
     {
         _bornPoints = bornPoints;
         _nextBornPoint = 0;
     }
 
-    /// <summary>
-    /// Every helicopter back to idle; the born points start over.
-    /// </summary>
+    // Every helicopter back to idle; the born points start over.
     public void Reset()
     {
         _nextBornPoint = 0;

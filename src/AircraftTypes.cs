@@ -1,6 +1,4 @@
-/// <summary>
-/// Kinds of aircraft; (int) value indexes StatisticsManager's aircraft counters.
-/// </summary>
+// Kinds of aircraft; (int) value indexes StatisticsManager's aircraft counters.
 public enum AircraftTypes
 {
     Helicopter

@@ -1,10 +1,8 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Bridge to the device's native side. Here there is no native renderer for friend names, so the
-/// texture path is only worked out and logged.
-/// </summary>
+// Bridge to the device's native side. Here there is no native renderer for friend names, so the
+// texture path is only worked out and logged.
 public static class AppInterface
 {
     public static string GetPlayerNameTextruePath(string alias)

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One area of the world and its levels (Resources/Areas.json).
-/// </summary>
+// One area of the world and its levels (Resources/Areas.json).
 [Serializable]
 public class AreaData
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Late-bound assets: a [Late] field left empty is looked up by its id among the assets the
-/// scene registered.
-/// </summary>
+// Late-bound assets: a [Late] field left empty is looked up by its id among the assets the
+// scene registered.
 public static class AssetId
 {
     private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
@@ -14,9 +12,7 @@ public static class AssetId
         _assets[id] = asset;
     }
 
-    /// <summary>
-    /// The direct reference when set, else the asset registered under id (null when none).
-    /// </summary>
+    // The direct reference when set, else the asset registered under id (null when none).
     public static T Resolve<T>(T direct, string id) where T : Object
     {
         if (direct != null)

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Destroys its GameObject once it has lived lifeTime seconds.
-/// </summary>
+// Destroys its GameObject once it has lived lifeTime seconds.
 public class AutoDestoryObject : MonoBehaviour
 {
     public float lifeTime = 2f;

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The billboard the car bursts through at the launch: raises OnCrash once when the player car
-/// passes it.
-/// </summary>
+// The billboard the car bursts through at the launch: raises OnCrash once when the player car
+// passes it.
 public class BillBoard : MonoBehaviour
 {
     public event Action OnCrash;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A bomb in the level; Game.BlowUpObstacles damages the mutants around its position.
-/// </summary>
+// A bomb in the level; Game.BlowUpObstacles damages the mutants around its position.
 public class BombController : MonoBehaviour
 {
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Version and build number of this build, loaded from Resources/BuildInfo.json.
-/// </summary>
+// Version and build number of this build, loaded from Resources/BuildInfo.json.
 public class BuildInfo : ScriptableObject
 {
     public string AppVersion;

@@ -1,20 +1,11 @@
 using UnityEngine;
 using System.Text;
 
-/// <summary>
-/// Garage panel describing the car in view: its name and the chest-reward buffs it carries.
-/// </summary>
+// Garage panel describing the car in view: its name and the chest-reward buffs it carries.
 public class CarAtributeIndicatorController : MonoBehaviour
 {
     public SpriteText _carName;
     public SpriteText _attributes;
-
-    private VehicleData _vehicle;
-
-    public VehicleData CurrentVehicle
-    {
-        get { return _vehicle; }
-    }
 
     public void InitIndicator(VehicleData vehicle)
     {
@@ -23,7 +14,6 @@ public class CarAtributeIndicatorController : MonoBehaviour
 
     public void SetIndicator(VehicleData vehicle)
     {
-        _vehicle = vehicle;
         if (vehicle == null)
             return;
 

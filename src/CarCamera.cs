@@ -1,15 +1,9 @@
 using UnityEngine;
 
-/// <summary>
-/// The run camera: follows Target from behind and above, looking ahead of it; pulls back and up
-/// while a helicopter is in front; shakes on impacts. In the main menu (where it is disabled)
-/// the menu drives the shake step by step through UpdateShakeMainMenu.
-/// </summary>
+// The run camera: follows Target; pulls back while a helicopter is ahead; shakes on impacts.
 public class CarCamera : MonoBehaviour
 {
-    /// <summary>
-    /// Culling masks for the run and for the main menu.
-    /// </summary>
+    // Culling masks for the run and for the main menu.
     public int _normalLayer = -1;
 
     public int _mainMenuLayer = -1;
@@ -64,9 +58,7 @@ public class CarCamera : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Back to the normal view, shake stopped, placed at once behind the target.
-    /// </summary>
+    // Back to the normal view, shake stopped, placed at once behind the target.
     public void Reset()
     {
         _forHelicopter = false;
@@ -81,10 +73,8 @@ public class CarCamera : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Takes over from where the camera is now (the end of the launch), easing in behind the
-    /// target instead of jumping there.
-    /// </summary>
+    // Takes over from where the camera is now (the end of the launch), easing in behind the
+    // target instead of jumping there.
     public void ContinueMove()
     {
         _catchingUp = true;
@@ -112,9 +102,7 @@ public class CarCamera : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// One shake step around the position the camera had when the shake began.
-    /// </summary>
+    // One shake step around the position the camera had when the shake began.
     public void UpdateShakeMainMenu()
     {
         if (!_shaking)

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The launch camera: from its start spot it looks at Target (the start ground's look target,
-/// then the car once the billboard breaks), easing in behind it.
-/// </summary>
+// The launch camera: from its start spot it looks at Target (the start ground's look target,
+// then the car once the billboard breaks), easing in behind it.
 public class CarCameraEffect : MonoBehaviour
 {
     public Vector3 _offset = new Vector3(3f, 3f, -9f);
@@ -32,9 +30,7 @@ public class CarCameraEffect : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Back to the spot the camera had when the effect first ran.
-    /// </summary>
+    // Back to the spot the camera had when the effect first ran.
     public void ResetPosition()
     {
         if (!_hasStart)
@@ -58,9 +54,7 @@ public class CarCameraEffect : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Restarts the ease-in toward the target.
-    /// </summary>
+    // Restarts the ease-in toward the target.
     public void Reset()
     {
         _blend = 0f;

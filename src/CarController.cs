@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Drives the player car along +z in the level root: the launch through the billboard, then the
-/// run (speed, nitro, steering, corners) stepped by Level.Update while the game is in GS_Play.
-/// </summary>
+// Drives the player car along +z in the level root: the launch through the billboard, then the
+// run (speed, nitro, steering, corners) stepped by Level.Update while the game is in GS_Play.
 public class CarController : MonoBehaviour
 {
     public enum CarCorneringState
@@ -16,29 +14,21 @@ public class CarController : MonoBehaviour
 
     public float _nitrogenSpeed = 50f;
 
-    /// <summary>
-    /// Speed fraction kept inside a corner zone.
-    /// </summary>
+    // Speed fraction kept inside a corner zone.
     public float _cornerSpeedRate = 0.8f;
 
     public float _launchSpeed = 25f;
 
-    /// <summary>
-    /// Where the car waits before the launch (level-root z); the launch ends at z 0.
-    /// </summary>
+    // Where the car waits before the launch (level-root z); the launch ends at z 0.
     public float _launchStartZ = -40f;
 
-    /// <summary>
-    /// A left or right key press or swipe moves the car one lane over; it slides there at
-    /// _steerSpeed. The jolt throws off one mutant holding on to the car.
-    /// </summary>
+    // A left or right key press or swipe moves the car one lane over; it slides there at
+    // _steerSpeed. The jolt throws off one mutant holding on to the car.
     public float _laneWidth = 3f;
 
     public float _steerSpeed = 8f;
 
-    /// <summary>
-    /// Horizontal screen distance a touch must travel to count as a swipe.
-    /// </summary>
+    // Horizontal screen distance a touch must travel to count as a swipe.
     public float _swipeMinDistance = 80f;
 
     public float _roadHalfWidth = 6f;
@@ -95,9 +85,7 @@ public class CarController : MonoBehaviour
         _level = level;
     }
 
-    /// <summary>
-    /// A new run: parked at the launch start, weapon remounted.
-    /// </summary>
+    // A new run: parked at the launch start, weapon remounted.
     public void Reset()
     {
         transform.localPosition = new Vector3(0f, 0f, _launchStartZ);
@@ -105,10 +93,8 @@ public class CarController : MonoBehaviour
         Reset(useSuperFortressWeapon: true);
     }
 
-    /// <summary>
-    /// Clears the driving state. With useSuperFortressWeapon the on-car weapon is mounted back on
-    /// the car (it may have been detached by Game.StartDisposeWeaponAnimation).
-    /// </summary>
+    // Clears the driving state. With useSuperFortressWeapon the on-car weapon is mounted back on
+    // the car (it may have been detached by Game.StartDisposeWeaponAnimation).
     public void Reset(bool useSuperFortressWeapon)
     {
         _launching = false;
@@ -131,9 +117,7 @@ public class CarController : MonoBehaviour
         _targetX = 0f;
     }
 
-    /// <summary>
-    /// Off: the car stays where it is. On: the launch starts.
-    /// </summary>
+    // Off: the car stays where it is. On: the launch starts.
     public void EnablePhysics(bool action)
     {
         _physics = action;
@@ -193,9 +177,7 @@ public class CarController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update in GS_Play).
-    /// </summary>
+    // One frame of the run (called by Level.Update in GS_Play).
     public void UpdateRun()
     {
         if (SelfCarState.State == CarState.EState.Death)
@@ -239,9 +221,7 @@ public class CarController : MonoBehaviour
         transform.localPosition = p;
     }
 
-    /// <summary>
-    /// -1 or 1 for a lane change asked this frame (arrow or A/D key, or a sideways swipe), else 0.
-    /// </summary>
+    // -1 or 1 for a lane change asked this frame (arrow or A/D key, or a sideways swipe), else 0.
     private int ReadLaneChange()
     {
         if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.A))

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The player car's run state: HP, god mode, nitro and how far it has come.
-/// </summary>
+// The player car's run state: HP, god mode, nitro and how far it has come.
 public class CarState : MonoBehaviour
 {
     public enum EState
@@ -14,18 +12,14 @@ public class CarState : MonoBehaviour
 
     public float _maxHP = 100f;
 
-    /// <summary>
-    /// The part the camera follows once the billboard is broken.
-    /// </summary>
+    // The part the camera follows once the billboard is broken.
     public Transform _brokenTR;
 
     public float _godModeTime = 3f;
 
     public float _nitrogenTime = 4f;
 
-    /// <summary>
-    /// HP fraction under which the driver calls the car critical.
-    /// </summary>
+    // HP fraction under which the driver calls the car critical.
     public float _criticalRate = 0.25f;
 
     private float _hp;
@@ -62,16 +56,12 @@ public class CarState : MonoBehaviour
 
     public float MaxHP => _maxHP;
 
-    /// <summary>
-    /// Run distance at the level root's origin; the car's distance adds its local z.
-    /// </summary>
+    // Run distance at the level root's origin; the car's distance adds its local z.
     public float BaseDistance => _baseDistance;
 
     public float Distance => _baseDistance + transform.localPosition.z;
 
-    /// <summary>
-    /// Distance in miles (units are metres).
-    /// </summary>
+    // Distance in miles (units are metres).
     public float GetMiles => Distance / 1609.344f;
 
     public Transform BrokenTR => _brokenTR != null ? _brokenTR : transform;
@@ -86,9 +76,7 @@ public class CarState : MonoBehaviour
         _state = EState.Idle;
     }
 
-    /// <summary>
-    /// Back to the start of a run: full HP, no power-ups, distance 0.
-    /// </summary>
+    // Back to the start of a run: full HP, no power-ups, distance 0.
     public void Reset()
     {
         _hp = _maxHP;
@@ -115,9 +103,7 @@ public class CarState : MonoBehaviour
         _criticalCalled = false;
     }
 
-    /// <summary>
-    /// The car starts driving (end of the launch).
-    /// </summary>
+    // The car starts driving (end of the launch).
     public void BeginRun()
     {
         _state = EState.Normal;
@@ -148,9 +134,7 @@ public class CarState : MonoBehaviour
         PlayerHPBarManager.Instance.SetHP(_hp);
     }
 
-    /// <summary>
-    /// Takes damage unless dead or in god mode. At 0 HP the car dies and the game offers a revive.
-    /// </summary>
+    // Takes damage unless dead or in god mode. At 0 HP the car dies and the game offers a revive.
     public void OnDamage(float damage, PlayerDeathType source)
     {
         if (_state == EState.Death || IsGodMode || damage <= 0f)

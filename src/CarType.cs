@@ -1,6 +1,4 @@
-/// <summary>
-/// A vehicle id as an analytics parameter.
-/// </summary>
+// A vehicle id as an analytics parameter.
 public class CarType
 {
     private readonly string _vehicleId;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// One reward of a chest or buff item: its kind and strength. The display name is the object's name.
-/// </summary>
+// One reward of a chest or buff item: its kind and strength. The display name is the object's name.
 public class ChestRewardData : ScriptableObject
 {
     public ChestRewardTypes Type;

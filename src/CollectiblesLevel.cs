@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Pickups on the road; they repeat every _loopLength units.
-/// </summary>
+// Pickups on the road; they repeat every _loopLength units.
 [Serializable]
 public class CollectiblesLevel
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Pickups on the road (nitro boxes, repair boxes): placed ahead of the car from the level's
-/// pattern and used when the car drives over them.
-/// </summary>
+// Pickups on the road (nitro boxes, repair boxes): placed ahead of the car from the level's
+// pattern and used when the car drives over them.
 public class CollectiblesManager : MonoBehaviour
 {
     public enum CollectiblesType
@@ -81,9 +79,7 @@ public class CollectiblesManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         CarController car = Game.Instance.Player;

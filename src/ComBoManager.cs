@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Kill combos: kills less than _comboTime apart chain; every _cheerEvery kills in a chain the
-/// driver cheers.
-/// </summary>
+// Kill combos: kills less than _comboTime apart chain; every _cheerEvery kills in a chain the
+// driver cheers.
 public class ComBoManager : MonoBehaviour
 {
     private static ComBoManager _instance;
@@ -57,9 +55,7 @@ public class ComBoManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         if (_timeLeft > 0f)

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// An amount in soft currency (Currency) and hard currency (HardCurrency).
-/// </summary>
+// An amount in soft currency (Currency) and hard currency (HardCurrency).
 [Serializable]
 public class Cost
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// One weapon slot of the equip panel: its change button, name and icon. The weapon page fills it.
-/// </summary>
+// One weapon slot of the equip panel: its change button, name and icon. The weapon page fills it.
 public class CurrentEquippedItemHandle : MonoBehaviour
 {
     public UIButton BtnChange;

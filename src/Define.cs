@@ -1,6 +1,4 @@
-/// <summary>
-/// Symbols put in front of prices.
-/// </summary>
+// Symbols put in front of prices.
 public static class Define
 {
     public const string SoftCurrencyChar = "$";

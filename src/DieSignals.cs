@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// What a dying helicopter sets off. The first signal (shot down) blows up at the receiver, the
-/// child named _receiverName; the second (hit the ground) leaves a wreck whose fragments scatter.
-/// </summary>
+// What a dying helicopter sets off.
 [Serializable]
 public class DieSignals
 {
@@ -14,9 +11,7 @@ public class DieSignals
 
     private int _sentCount;
 
-    /// <summary>
-    /// Finds the receiver under the helicopter; a new life starts counting signals again.
-    /// </summary>
+    // Finds the receiver under the helicopter; a new life starts counting signals again.
     public void CheckReceiver(Transform helicopter)
     {
         _receiver = helicopter.FindChild(_receiverName);

@@ -1,6 +1,4 @@
-/// <summary>
-/// Data of a drag attack, held by AttackInfo (HelicopterAI.cs). Nothing reads it yet.
-/// </summary>
+// Data of a drag attack, held by AttackInfo (HelicopterAI.cs).
 public class DragAttackInfoData
 {
 }

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// One-shot effects by name (explosions, blood): spawned from the pool and returned after their
-/// lifetime.
-/// </summary>
+// One-shot effects by name (explosions, blood): spawned from the pool and returned after their
+// lifetime.
 public class EffectManager : MonoBehaviour
 {
     private static EffectManager _instance;

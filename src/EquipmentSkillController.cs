@@ -91,6 +91,7 @@ public class EquipmentSkillController : MonoBehaviour
             _buyHelper = new BuyHelper(_playerProfile);
             _buyHelper.EventOnBuySuccess += OnBuySuccess;
            	_buyHelper.EventOnBuyUpdateItemSuccess += OnBuyUpdateItemSuccess;
+            _buyHelper.EventOnBuyStoreDataSuccess += d => OnBuySuccess();
         }
         
         if(storeDatabase != null)

@@ -552,8 +552,8 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     }
 
     /// <summary>
-    /// Index is a list position, not a panel index. Position 0 takes the first branch even when it
-    /// is also the last card.
+    /// Index is a list position, not a panel index. The last card takes the first branch even when
+    /// it is also position 0.
     /// </summary>
     private void UpdateSwitchIndicatorInternal(int Index)
     {
@@ -561,14 +561,14 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
         int indexBack = Index - 1;
 
 
-        if (indexBack < 0)
+        if (indexForward > _weaponPanelList.Count() - 1)
         {
             _switchIndicatorUpActive.SetActiveRecursively(true);
             _switchIndicatorUpDisable.SetActiveRecursively(false);
             _switchIndicatorDownActive.SetActiveRecursively(false);
             _switchIndicatorDownDisable.SetActiveRecursively(false);
         }
-        else if (indexForward > _weaponPanelList.Count() - 1)
+        else if (indexBack < 0)
         {
             _switchIndicatorUpActive.SetActiveRecursively(false);
             _switchIndicatorUpDisable.SetActiveRecursively(false);
@@ -758,6 +758,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     public void OnBuyBulletSuccess()
     {
         _refillAllPrice.Text = "0";
+        UpdateWeaponInfoState();
     }
 
     /// <summary>

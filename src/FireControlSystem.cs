@@ -1,10 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The car's guns. Each frame of the run they fire at the nearest target in range: a mutant on
-/// the car first, then mutants and helicopters ahead. A clip of _clipSize shots is followed by a
-/// reload. The equipped weapons' bought bullets are spent first and hit twice as hard.
-/// </summary>
+// The car's guns: fire at the nearest target in range, _clipSize shots per clip, then reload.
 public class FireControlSystem : MonoBehaviour
 {
     public float _range = 60f;
@@ -17,9 +13,7 @@ public class FireControlSystem : MonoBehaviour
 
     public float _reloadTime = 1.5f;
 
-    /// <summary>
-    /// Half width of the straight-ahead line of fire when the smart gun is off.
-    /// </summary>
+    // Half width of the straight-ahead line of fire when the smart gun is off.
     public float _aimWidth = 2.5f;
 
     private WeaponData[] _weapons = new WeaponData[0];
@@ -61,17 +55,13 @@ public class FireControlSystem : MonoBehaviour
         _fireCooldown = 0f;
     }
 
-    /// <summary>
-    /// Empties the clip, so the guns reload before they first fire.
-    /// </summary>
+    // Empties the clip, so the guns reload before they first fire.
     public void EmptyAmmo()
     {
         _clip = 0;
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         if (_reloadLeft > 0f)
@@ -117,9 +107,7 @@ public class FireControlSystem : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Spends one bought bullet if any is left; saying so when the last one goes.
-    /// </summary>
+    // Spends one bought bullet if any is left; saying so when the last one goes.
     private bool SpendBullet()
     {
         for (int i = 0; i < _bullets.Length && i < _weapons.Length; i++)

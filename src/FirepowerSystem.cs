@@ -1,11 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The helicopter's gun. LockingTarget picks the player's car; Attack fires a burst at the
-/// helicopter's aim point, and each shot hurts the car if it is within _hitHalfWidth of the aim
-/// point sideways (so the driver can steer out of it). After the last shot the helicopter gets
-/// "AttackFinished".
-/// </summary>
+// The helicopter's gun.
 public class FirepowerSystem : MonoBehaviour
 {
     public float _lockingTime = 1.5f;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// An analytics event: a name and key/value parameters, sent by FlurryManager.AddEvent through the
-/// AFlurry plug-in.
-/// </summary>
+// An analytics event: a name and key/value parameters, sent by FlurryManager.AddEvent through the
+// AFlurry plug-in.
 public abstract class FlurryEvent
 {
     private readonly string _name;
@@ -16,9 +14,7 @@ public abstract class FlurryEvent
 
     public string Name => _name;
 
-    /// <summary>
-    /// True for events logged only the first time they happen on this install.
-    /// </summary>
+    // True for events logged only the first time they happen on this install.
     public virtual bool OnlyOnce => false;
 
     public void AddParameter(string key, string value)
@@ -32,9 +28,7 @@ public abstract class FlurryEvent
         AFlurry.LogEvent(_name, _parameters.ToArray());
     }
 
-    /// <summary>
-    /// The range of width step that holds the value, e.g. GetSection(2500, 1000) is "2000-2999".
-    /// </summary>
+    // The range of width step that holds the value, e.g. GetSection(2500, 1000) is "2000-2999".
     public static string GetSection(float value, int step)
     {
         int low = (int)(value / step) * step;

@@ -1,6 +1,4 @@
-/// <summary>
-/// The first run was played.
-/// </summary>
+// The first run was played.
 public class FlurryEvent1stLevel : FlurryEvent
 {
     public FlurryEvent1stLevel() : base("WH_1st_level")

@@ -1,6 +1,4 @@
-/// <summary>
-/// A run was started with this car.
-/// </summary>
+// A run was started with this car.
 public class FlurryEventGamePlayCar : FlurryEvent
 {
     public FlurryEventGamePlayCar(CarType car) : base("WH_gameplay_car")

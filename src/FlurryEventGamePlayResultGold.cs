@@ -1,6 +1,4 @@
-/// <summary>
-/// The gold gained in total and the gold held, sent when a save of an older version is loaded.
-/// </summary>
+// The gold gained in total and the gold held, sent when a save of an older version is loaded.
 public class FlurryEventGamePlayResultGold : FlurryEvent
 {
     public FlurryEventGamePlayResultGold(TotalGoldType resultGold, TotalGoldType currency) : base("WH_gameplay_result_gold")

@@ -1,6 +1,4 @@
-/// <summary>
-/// The car launched into a run. FlurryManager counts these as the session's retries.
-/// </summary>
+// The car launched into a run. FlurryManager counts these as the session's retries.
 public class FlurryEventGamePlayStart : FlurryEvent
 {
     public FlurryEventGamePlayStart(CarType car) : base("WH_gameplay_start")

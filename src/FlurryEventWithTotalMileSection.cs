@@ -1,6 +1,4 @@
-/// <summary>
-/// An event that carries the range of the player's total mileage.
-/// </summary>
+// An event that carries the range of the player's total mileage.
 public class FlurryEventWithTotalMileSection : FlurryEvent
 {
     private const int MILE_SECTION_STEP = 10;

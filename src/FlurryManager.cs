@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Sends the game's analytics events through AFlurry. Remembers in its own save file which
-/// once-only events were already sent and how many in-app purchases were started.
-/// </summary>
+// Sends the game's analytics events through AFlurry. Remembers in its own save file which
+// once-only events were already sent and how many in-app purchases were started.
 public class FlurryManager : MonoBehaviour
 {
     private const string SAVE_TAG_SENT_ONCE = "SentOnce";
@@ -32,10 +30,8 @@ public class FlurryManager : MonoBehaviour
 
     private static string SaveFilePath => Path.Combine(Application.persistentDataPath, SaveFileName);
 
-    /// <summary>
-    /// Runs started since the player last left for the menu or the store (Game.SendFlurryForRetry
-    /// reports and clears it). Not saved.
-    /// </summary>
+    // Runs started since the player last left for the menu or the store (Game.SendFlurryForRetry
+    // reports and clears it). Not saved.
     public int RetryTimeInASession { get; set; }
 
     private void Awake()
@@ -69,9 +65,7 @@ public class FlurryManager : MonoBehaviour
         Save();
     }
 
-    /// <summary>
-    /// Reads the save file; with no file it starts empty and writes one.
-    /// </summary>
+    // Reads the save file; with no file it starts empty and writes one.
     public void Load()
     {
         _sentOnce.Clear();

@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// Says whether this build is older than the oldest build still allowed to play. The minimum
-/// build number comes from the setting GAME_MIN_BUILD_NUMBER (none set: every build is allowed).
-/// </summary>
+// Says whether this build is older than the oldest build still allowed to play. The minimum
+// build number comes from the setting GAME_MIN_BUILD_NUMBER (none set: every build is allowed).
 public class ForceUpdateManager
 {
     private static ForceUpdateManager _instance;

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// A friend from the online friends list and their best score.
-/// </summary>
+// A friend from the online friends list and their best score.
 [Serializable]
 public class FriendData
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Loads the player's online friends. No friends service is reachable on this machine, so the
-/// list loads empty and Game is told it is loaded.
-/// </summary>
+// Loads the player's online friends. No friends service is reachable on this machine, so the
+// list loads empty and Game is told it is loaded.
 public class FriendManager
 {
     private static FriendManager _instance;

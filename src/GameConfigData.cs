@@ -1,14 +1,10 @@
 using System;
 
-/// <summary>
-/// Switches that change how the run plays.
-/// </summary>
+// Switches that change how the run plays.
 [Serializable]
 public class GameConfigData
 {
-    /// <summary>
-    /// When on, the car's guns aim at the nearest target on either side; when off they only hit
-    /// what is straight ahead (see FireControlSystem).
-    /// </summary>
+    // When on, the car's guns aim at the nearest target on either side; when off they only hit
+    // what is straight ahead (see FireControlSystem).
     public bool _smartMachineGun;
 }

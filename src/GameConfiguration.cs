@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Inspector slot on Game for project-wide configuration; the game reads nothing from it.
-/// </summary>
+// Inspector slot on Game for project-wide configuration; the game reads nothing from it.
 [Serializable]
 public class GameConfiguration
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Turns the first touch into a swipe or a tap when it ends and hands it to every active
-/// IInputInterface page under this object.
-/// </summary>
+// Turns the first touch into a swipe or a tap when it ends and hands it to every active
+// IInputInterface page under this object.
 public class Gesture : MonoBehaviour
 {
     public enum Direction
@@ -19,9 +17,7 @@ public class Gesture : MonoBehaviour
         DownRight,
     }
 
-    /// <summary>
-    /// direction is None for a tap. distance is in pixels, speed in pixels per second.
-    /// </summary>
+    // direction is None for a tap. distance is in pixels, speed in pixels per second.
     public struct GestureData
     {
         public Direction direction;

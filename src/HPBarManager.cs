@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// HP bars of enemies. Each bar is a copy of the prefab for its HPBarType, kept at the target's
-/// bar position; its "Fill" child is scaled in x to the target's HP fraction.
-/// </summary>
+// HP bars of enemies.
 public class HPBarManager : MonoBehaviour
 {
     private static HPBarManager _instance;
 
-    /// <summary>
-    /// Indexed by (int)HPBarType; each has a child named "Fill".
-    /// </summary>
+    // Indexed by (int)HPBarType; each has a child named "Fill".
     public GameObject[] _barPrefabs;
 
     private readonly Dictionary<IHPBar, Transform> _bars = new Dictionary<IHPBar, Transform>();
@@ -33,9 +28,7 @@ public class HPBarManager : MonoBehaviour
         _instance = this;
     }
 
-    /// <summary>
-    /// Shows a bar for the target; a target that has one keeps it.
-    /// </summary>
+    // Shows a bar for the target; a target that has one keeps it.
     public void Add(IHPBar target, HPBarType type)
     {
         if (_bars.ContainsKey(target))

@@ -1,6 +1,4 @@
-/// <summary>
-/// Look of an enemy HP bar; (int) value indexes HPBarManager._barPrefabs.
-/// </summary>
+// Look of an enemy HP bar; (int) value indexes HPBarManager._barPrefabs.
 public enum HPBarType
 {
     Normal,

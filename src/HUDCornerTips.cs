@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A short tip in the HUD corner that disappears after _showTime seconds.
-/// </summary>
+// A short tip in the HUD corner that disappears after _showTime seconds.
 public class HUDCornerTips : MonoBehaviour
 {
     private static HUDCornerTips _instance;

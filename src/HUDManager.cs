@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The in-run HUD: distance, pause button, power-up timer, super nitro and super shock controls,
-/// the on-screen steering and the record panel. Hidden on the menus, shown when a run starts.
-/// </summary>
+// The in-run HUD: distance, pause button, power-up timer, super nitro and super shock controls,
+// the on-screen steering and the record panel. Hidden on the menus, shown when a run starts.
 public class HUDManager : MonoBehaviour
 {
     private static HUDManager _instance;
@@ -21,9 +19,7 @@ public class HUDManager : MonoBehaviour
     public SfxPlayer _cheerSfx;
     public float _recordPanelShowTime = 3f;
 
-    /// <summary>
-    /// Set by the game about 1.5 s into a run; the pause button does nothing before that.
-    /// </summary>
+    // Set by the game about 1.5 s into a run; the pause button does nothing before that.
     [HideInInspector]
     public bool startPausing;
 
@@ -79,9 +75,7 @@ public class HUDManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Clears the run's numbers before a run.
-    /// </summary>
+    // Clears the run's numbers before a run.
     public void Init()
     {
         _shownDistance = 0;
@@ -159,9 +153,7 @@ public class HUDManager : MonoBehaviour
         InGameMenuController.Instance.OpenPauseMenu();
     }
 
-    /// <summary>
-    /// Shows the miles driven so far for a few seconds at the start of a run.
-    /// </summary>
+    // Shows the miles driven so far for a few seconds at the start of a run.
     public void ShowYourRecordPanel()
     {
         _yourRecordPanel.gameObject.SetActiveRecursively(true);
@@ -174,9 +166,7 @@ public class HUDManager : MonoBehaviour
         _yourRecordPanel.gameObject.SetActiveRecursively(false);
     }
 
-    /// <summary>
-    /// Shows the super nitro count when the player owns nitro charges.
-    /// </summary>
+    // Shows the super nitro count when the player owns nitro charges.
     public void CheckAndShowSuperNitrogenUI()
     {
         int amount = OwnedAmount("Nitro");
@@ -187,9 +177,7 @@ public class HUDManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Shows the power-up icon; it darkens from the bottom as the power-up's time runs out.
-    /// </summary>
+    // Shows the power-up icon; it darkens from the bottom as the power-up's time runs out.
     public void ShowPowerupIcon(CollectiblesManager.CollectiblesType type)
     {
         _powerupTimeLeft = _powerupDuration;

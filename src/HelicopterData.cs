@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// A helicopter's tuning (Resources/HelicopterData.json). Distances are metres, speeds metres
-/// per second, angles degrees, times seconds.
-/// </summary>
+// A helicopter's tuning (Resources/HelicopterData.json).
 [Serializable]
 public class HelicopterData
 {
@@ -14,27 +11,21 @@ public class HelicopterData
 
     public float _hoverHeight;
 
-    /// <summary>
-    /// How far ahead of the car the helicopter holds.
-    /// </summary>
+    // How far ahead of the car the helicopter holds.
     public float _keepDistanceFromTarget;
 
     public float _acceleration;
 
     public float _maxSpeed;
 
-    /// <summary>
-    /// Distance travelled after which the helicopter leaves.
-    /// </summary>
+    // Distance travelled after which the helicopter leaves.
     public float _patrolRange;
 
     public float _stayTime;
 
     public float _considerationTime;
 
-    /// <summary>
-    /// HP fraction under which the helicopter smokes.
-    /// </summary>
+    // HP fraction under which the helicopter smokes.
     public float _brokenEffectRate;
 
     public float _bodyVertialAngleMax;

@@ -1,6 +1,4 @@
-/// <summary>
-/// A product as the platform store reports it: id and local price.
-/// </summary>
+// A product as the platform store reports it: id and local price.
 public class IAPInfo
 {
     public string _iapId;

@@ -1,17 +1,11 @@
 using UnityEngine;
 
-/// <summary>
-/// Something HPBarManager draws an HP bar for.
-/// </summary>
+// Something HPBarManager draws an HP bar for.
 public interface IHPBar
 {
-    /// <summary>
-    /// HP as a fraction of the maximum, 0..1.
-    /// </summary>
+    // HP as a fraction of the maximum, 0..1.
     float GetHP01();
 
-    /// <summary>
-    /// World position of the bar.
-    /// </summary>
+    // World position of the bar.
     Vector3 GetHPBarPosition();
 }

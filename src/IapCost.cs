@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
 
-/// <summary>
-/// The real-money price of a store entry. An entry with an IAP id is bought through in-app purchase.
-/// </summary>
+// The real-money price of a store entry. An entry with an IAP id is bought through in-app purchase.
 [Serializable]
 public class IapCost
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The pause menu, the result menu and the options menu (opened from the main menu or from the
-/// pause menu).
-/// </summary>
+// The pause menu, the result menu and the options menu (opened from the main menu or from the
+// pause menu).
 public class InGameMenuController : MonoBehaviour
 {
     private static InGameMenuController _instance;
@@ -26,9 +24,7 @@ public class InGameMenuController : MonoBehaviour
     public SpriteText _txtSound;
     public UIButton _btnOptionBack;
 
-    /// <summary>
-    /// True while the options menu is open over the main menu.
-    /// </summary>
+    // True while the options menu is open over the main menu.
     public bool _bIsMainMenu;
 
     public static InGameMenuController Instance
@@ -109,10 +105,8 @@ public class InGameMenuController : MonoBehaviour
         ShowOptionMenu();
     }
 
-    /// <summary>
-    /// Back to where the options were opened from: the main menu (its buttons work again) or the
-    /// pause menu.
-    /// </summary>
+    // Back to where the options were opened from: the main menu (its buttons work again) or the
+    // pause menu.
     public void CloseOptionMenu()
     {
         _optionMenu.SetActiveRecursively(false);
@@ -150,12 +144,11 @@ public class InGameMenuController : MonoBehaviour
         _txtSound.Text = LocaleManager.Instance.GetString(SettingsManager.Instance.SoundEnabled ? "STR_SOUND_ON" : "STR_SOUND_OFF");
     }
 
-    /// <summary>
-    /// Shows the run's distance and the player's money, and offers the reward chests.
-    /// </summary>
+    // Shows the run's distance and the player's money, and offers the reward chests.
     public void OpenResultMenu()
     {
         _resultMenu.SetActiveRecursively(true);
+        BGMusic.Instance.PlayOnResultMenu();
         _txtResultDistance.Text = LocaleManager.Instance.GetString("STR_DISTANCE") + " " + Mathf.FloorToInt(Game.Instance.Player.SelfCarState.Distance) + " m";
         _txtResultMoney.Text = LocaleManager.Instance.GetString("STR_MONEY") + " " + Define.SoftCurrencyChar + Game.Instance.PlayerProfile.CurrentCurrency;
         TaskChestManager.Instance.ShowChests();

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The missions panel (the featured mission: the task the player is on) and the mission tip shown
-/// when a run starts.
-/// </summary>
+// The missions panel (the featured mission: the task the player is on) and the mission tip shown
+// when a run starts.
 public class InGameTaskUIController : MonoBehaviour
 {
     private static InGameTaskUIController _instance;
@@ -54,9 +52,7 @@ public class InGameTaskUIController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Closes the panel and lets the main menu take presses again.
-    /// </summary>
+    // Closes the panel and lets the main menu take presses again.
     public void CloseAllTaskPanel()
     {
         _showing = false;

@@ -1,10 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Keeps an object moving on after its own drive stops: the speed along the given direction dies
-/// away at SlowDownRate per second and, with UseGravity, it falls. On reaching the ground (y 0)
-/// it stops and sends "OnGround".
-/// </summary>
+// Keeps an object moving after its drive stops; sends "OnGround" on reaching y 0.
 public class InertiaMove : MonoBehaviour
 {
     private const float GRAVITY = 9.8f;

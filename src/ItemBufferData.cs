@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// A consumable that gives a chest reward buff for one run (used up when the run starts).
-/// </summary>
+// A consumable that gives a chest reward buff for one run (used up when the run starts).
 [Serializable]
 public class ItemBufferData : ItemData
 {

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// A currency pack; the amounts it gives are its store entry's values (StorePriceManager GCValue/GPValue).
-/// </summary>
+// A currency pack; the amounts it gives are its store entry's values (StorePriceManager GCValue/GPValue).
 [Serializable]
 public class ItemCurrency : ItemData
 {

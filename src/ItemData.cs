@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Root of the item hierarchy. Items are data read from src/Resources (see ItemDataList); each item
-/// carries the store entries that sell it.
-/// </summary>
+// Root of the item hierarchy. Items are data read from src/Resources (see ItemDataList); each item
+// carries the store entries that sell it.
 [Serializable]
 public class ItemData
 {
@@ -73,10 +71,8 @@ public class ItemData
         return null;
     }
 
-    /// <summary>
-    /// Called by ItemDatabase once every item is known: ties the store entries to this item and
-    /// resolves the ids this item refers to.
-    /// </summary>
+    // Called by ItemDatabase once every item is known: ties the store entries to this item and
+    // resolves the ids this item refers to.
     public virtual void Link(ItemDatabase database)
     {
         foreach (StoreData storeData in _storeData)

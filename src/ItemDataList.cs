@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// One item data file (src/Resources/*.json), one array per item class.
-/// </summary>
+// One item data file (src/Resources/*.json), one array per item class.
 public class ItemDataList : ScriptableObject
 {
     public ItemData[] _items = new ItemData[0];

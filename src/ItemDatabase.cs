@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Every item by id, and the store database made of the items' store entries.
-/// </summary>
+// Every item by id, and the store database made of the items' store entries.
 public class ItemDatabase
 {
     private Dictionary<string, ItemData> _items = new Dictionary<string, ItemData>();
@@ -27,9 +25,7 @@ public class ItemDatabase
         StorePriceManager.Instance.Load(_items.Values);
     }
 
-    /// <summary>
-    /// The item with this id, or null.
-    /// </summary>
+    // The item with this id, or null.
     public ItemData this[string id]
     {
         get

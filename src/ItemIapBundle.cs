@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// An in-app purchase that gives three store entries of other items.
-/// </summary>
+// An in-app purchase that gives three store entries of other items.
 [Serializable]
 public class ItemIapBundle : ItemData
 {

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the in-car weapon; each level equips its entry's weapon.
-/// </summary>
+// Upgrade levels of the in-car weapon; each level equips its entry's weapon.
 [Serializable]
 public class ItemInCarWeaponUpdate : ItemUpdate
 {

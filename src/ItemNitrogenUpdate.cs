@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the nitro.
-/// </summary>
+// Upgrade levels of the nitro.
 [Serializable]
 public class ItemNitrogenUpdate : ItemUpdate
 {

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the on-car weapon; each level equips its entry's weapon.
-/// </summary>
+// Upgrade levels of the on-car weapon; each level equips its entry's weapon.
 [Serializable]
 public class ItemOnCarWeaponUpdate : ItemUpdate
 {

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the repair kit; unlocked by buying its store entry (star requirement).
-/// </summary>
+// Upgrade levels of the repair kit; unlocked by buying its store entry (star requirement).
 [Serializable]
 public class ItemRepairKitUpdate : ItemUpdate
 {

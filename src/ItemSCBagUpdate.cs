@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the soft currency bag; unlocked by buying its store entry (star requirement).
-/// </summary>
+// Upgrade levels of the soft currency bag; unlocked by buying its store entry (star requirement).
 [Serializable]
 public class ItemSCBagUpdate : ItemUpdate
 {

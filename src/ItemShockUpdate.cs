@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Upgrade levels of the shock.
-/// </summary>
+// Upgrade levels of the shock.
 [Serializable]
 public class ItemShockUpdate : ItemUpdate
 {

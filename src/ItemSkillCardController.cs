@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
 
-/// <summary>
-/// A row of the power-ups list. A consumable shows how many the player holds and its price; an
-/// upgrade shows its level and the price of the next one ("MAX" at the top). The SC bag and repair
-/// kit upgrades start locked: the unlock button (shown once the star requirement is met) opens the
-/// store's unlock panel, whose OK unlocks them.
-/// </summary>
+// A row of the power-ups list: a consumable's count and price, or an upgrade's level and next price.
 public class ItemSkillCardController : MonoBehaviour
 {
     public SpriteText _itemName;
@@ -24,10 +19,7 @@ public class ItemSkillCardController : MonoBehaviour
     private PlayerProfile _playerProfile;
     private GameObject _itemIcon;
 
-    /// <summary>
-    /// The buttons are wired and named after the item here rather than in Awake, because a row
-    /// instantiated from an inactive prefab may not have woken yet.
-    /// </summary>
+    // Wired here, not in Awake: a copy of an inactive prefab may not have woken yet.
     public void FillData(StoreData storeData, PlayerProfile playerProfile)
     {
         _storeItemData = storeData;
@@ -144,7 +136,7 @@ public class ItemSkillCardController : MonoBehaviour
         }
     }
 
-    // The page refreshes upgrades on its own; a consumable row refreshes itself.
+    // The page refreshes the rows when a purchase succeeds.
     private void OnBuy()
     {
         StoreController.Instance.BtnTapSfx.Play();
@@ -152,21 +144,11 @@ public class ItemSkillCardController : MonoBehaviour
         {
             EventBuy(_storeItemData);
         }
-        UpdateComponents();
     }
 
     private void OnUnlock()
     {
         StoreController.Instance.BtnTapSfx.Play();
-        StoreController.Instance._unlockPanelController.Open(_storeItemData, _price.Text, Unlock);
-    }
-
-    private void Unlock(StoreData storeData)
-    {
-        if (EventUnlock != null)
-        {
-            EventUnlock(storeData);
-        }
-        UpdateComponents();
+        StoreController.Instance._unlockPanelController.Open(_storeItemData, _price.Text, EventUnlock);
     }
 }

@@ -1,6 +1,4 @@
-/// <summary>
-/// An item id as an analytics parameter.
-/// </summary>
+// An item id as an analytics parameter.
 public class ItemType
 {
     private readonly string _id;

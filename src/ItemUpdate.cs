@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Base of the upgrade items: UpdateData[level] is the step from level to level + 1.
-/// </summary>
+// Base of the upgrade items: UpdateData[level] is the step from level to level + 1.
 [Serializable]
 public abstract class ItemUpdate : ItemData
 {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 
-/// <summary>
-/// A weapon card of the weapons deck: name, icon, price while not owned, state, and the buy,
-/// equip and detail buttons. The weapon info panel sits under it.
-/// </summary>
+// A weapon card of the weapons deck: name, icon, price while not owned, state, and the buy,
+// equip and detail buttons. The weapon info panel sits under it.
 public class ItemWeaponCardController : MonoBehaviour
 {
     public SpriteText _itemName;
@@ -28,10 +26,7 @@ public class ItemWeaponCardController : MonoBehaviour
         get { return _storeItemData; }
     }
 
-    /// <summary>
-    /// The buttons are wired and named after the weapon here, not in Awake, because a card
-    /// instantiated from an inactive prefab may not have woken yet.
-    /// </summary>
+    // Wired here, not in Awake: a copy of an inactive prefab may not have woken yet.
     public void FillData(StoreData storeData, PlayerProfile playerProfile)
     {
         _storeItemData = storeData;

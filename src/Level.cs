@@ -1,20 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A running level. Update, called by Game every frame of GS_Play, moves the car and steps the
-/// level's managers; obstacles from the level data are placed as the car comes near.
-/// </summary>
+// A running level. Update, called by Game every frame of GS_Play, moves the car and steps the
+// level's managers; obstacles from the level data are placed as the car comes near.
 public class Level
 {
-    /// <summary>
-    /// How far ahead of the car things are placed.
-    /// </summary>
+    // How far ahead of the car things are placed.
     public const float SPAWN_AHEAD = 120f;
 
-    /// <summary>
-    /// How far behind the car things are cleared away.
-    /// </summary>
+    // How far behind the car things are cleared away.
     public const float CLEAR_BEHIND = 20f;
 
     private readonly LevelData _data;
@@ -67,9 +61,7 @@ public class Level
         Game.Instance.Fcs.UpdateRun();
     }
 
-    /// <summary>
-    /// The corner whose live zone contains distance, or null.
-    /// </summary>
+    // The corner whose live zone contains distance, or null.
     public LevelData.CornerData GetCorner(float distance)
     {
         if (_data.Corners == null || _data.Corners.Length == 0)

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Everything a level places along the road. Distances are in units along +z from the run start.
-/// </summary>
+// Everything a level places along the road. Distances are in units along +z from the run start.
 [Serializable]
 public class LevelData
 {
@@ -12,9 +10,7 @@ public class LevelData
     {
         public float Distance;
 
-        /// <summary>
-        /// Length of the live corner zone, starting at Distance.
-        /// </summary>
+        // Length of the live corner zone, starting at Distance.
         public float Length;
 
         public TurnTypes Type;
@@ -30,9 +26,7 @@ public class LevelData
         public int Mass;
     }
 
-    /// <summary>
-    /// Corners and obstacles repeat every _loopLength units (0: they do not repeat).
-    /// </summary>
+    // Corners and obstacles repeat every _loopLength units (0: they do not repeat).
     public float _loopLength;
 
     public CornerData[] Corners;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// Looks up display strings by key in Resources/Locale.json. A text that is not a key comes back
-/// unchanged, so callers may pass either a key or a ready string.
-/// </summary>
+// Looks up display strings by key in Resources/Locale.json. A text that is not a key comes back
+// unchanged, so callers may pass either a key or a ready string.
 public class LocaleManager : MonoBehaviour
 {
     private static LocaleManager _instance;

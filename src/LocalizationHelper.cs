@@ -1,10 +1,8 @@
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// Per-build ids handed to the ad, offer and notification plug-ins, read from
-/// Resources/SdkIds.json (placeholders, no real keys).
-/// </summary>
+// Per-build ids handed to the ad, offer and notification plug-ins, read from
+// Resources/SdkIds.json (placeholders, no real keys).
 public static class LocalizationHelper
 {
     private static JsonData _ids;

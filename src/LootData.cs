@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One kind of loot: soft currency credited when the car picks it up.
-/// </summary>
+// One kind of loot: soft currency credited when the car picks it up.
 [Serializable]
 public class LootData
 {

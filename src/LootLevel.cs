@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// What killed enemies drop. A kill drops one loot with probability _dropChance, picked by weight.
-/// </summary>
+// What killed enemies drop. A kill drops one loot with probability _dropChance, picked by weight.
 [Serializable]
 public class LootLevel
 {

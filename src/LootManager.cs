@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Loot dropped by kills: placed on the road, picked up when the car drives over it (soft
-/// currency to the profile), cleared once left behind.
-/// </summary>
+// Loot dropped by kills: placed on the road, picked up when the car drives over it (soft
+// currency to the profile), cleared once left behind.
 public class LootManager : MonoBehaviour
 {
     private class Drop
@@ -22,12 +20,15 @@ public class LootManager : MonoBehaviour
 
     public float _pickupReachZ = 2f;
 
-    /// <summary>
-    /// The driver cheers after this many pickups in a row.
-    /// </summary>
+    // The driver cheers after this many pickups in a row.
     public int _collectMoreCount = 5;
 
     public SfxPlayer _pickupSfx;
+
+    // A loot worth at least this is perfect: the PerfectUI popup shows it, then creates it.
+    public int _perfectSoftCurrency = 20;
+
+    public GameObject _perfectUIPrefab;
 
     private LootLevel _level;
 
@@ -67,21 +68,25 @@ public class LootManager : MonoBehaviour
         _collected = 0;
     }
 
-    /// <summary>
-    /// Something died at position (run distance given): maybe drop loot there.
-    /// </summary>
+    // Something died at position (run distance given): maybe drop loot there.
     public void OnDeathMessage(Vector3 position, float distance)
     {
         if (_level == null || _level.Loots == null || _level.Loots.Length == 0 || Random.value >= _level._dropChance)
         {
             return;
         }
-        CreateOneLootUI(position, PickLoot());
+        LootData loot = PickLoot();
+        if (_perfectUIPrefab != null && loot._softCurrency >= _perfectSoftCurrency)
+        {
+            PerfectUI perfect = (Instantiate(_perfectUIPrefab) as GameObject).GetComponent<PerfectUI>();
+            perfect.Loot = loot;
+            perfect.BornPos = position;
+            return;
+        }
+        CreateOneLootUI(position, loot);
     }
 
-    /// <summary>
-    /// Places one loot on the road under worldPos.
-    /// </summary>
+    // Places one loot on the road under worldPos.
     public void CreateOneLootUI(Vector3 worldPos, LootData loot)
     {
         GameObject go = Spawner.Spawn(_lootPrefab, new Vector3(worldPos.x, 0.5f, worldPos.z), Quaternion.identity);
@@ -98,9 +103,7 @@ public class LootManager : MonoBehaviour
         _drops.Add(drop);
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         Vector3 car = Game.Instance.Player.transform.position;

@@ -378,7 +378,7 @@ public class MainMenuManager : MonoBehaviour {
 				AAds.Custom.Hide ("prestitial-benefits");
 				AAds.Custom.Hide ("prestitial-bg");
 				
-				SendMessage("onGWalletDisplayDismissed", true);
+				Game.Instance.SendMessage("onGWalletDisplayDismissed", true);
 				
 				if (Game.CAN_SHOW_GGN == true)
 				{

@@ -1,10 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A mutant on the road. It runs at the car; when the car reaches it, it jumps on and holds an
-/// anchor (hurting the car every second) or, with no free anchor or as an exploder, it hits the
-/// car and dies. The car's guns kill it.
-/// </summary>
+// A mutant on the road: runs at the car, then holds an anchor on it or hits it and dies.
 public class Mutant : MonoBehaviour
 {
     public enum EState
@@ -15,9 +11,7 @@ public class Mutant : MonoBehaviour
         Die = 3
     }
 
-    /// <summary>
-    /// Reach (x and z) at which the car meets the mutant.
-    /// </summary>
+    // Reach (x and z) at which the car meets the mutant.
     public float _reachX = 2.5f;
 
     public float _reachZ = 1.5f;
@@ -38,9 +32,7 @@ public class Mutant : MonoBehaviour
 
     public bool IsMountOnCar => _state == EState.Mount;
 
-    /// <summary>
-    /// The car anchor it holds (1 and up while mounted, 0 otherwise).
-    /// </summary>
+    // The car anchor it holds (1 and up while mounted, 0 otherwise).
     public float AnchorPos => _anchorPos;
 
     public float Distance
@@ -109,9 +101,7 @@ public class Mutant : MonoBehaviour
         MutantManager.Instance.OnMutantKilled(this);
     }
 
-    /// <summary>
-    /// One frame of the run, stepped by MutantManager.
-    /// </summary>
+    // One frame of the run, stepped by MutantManager.
     public void UpdateRun(CarController car)
     {
         if (_state == EState.Run)

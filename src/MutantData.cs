@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One kind of mutant.
-/// </summary>
+// One kind of mutant.
 [Serializable]
 public class MutantData
 {
@@ -12,18 +10,12 @@ public class MutantData
 
     public float _hp;
 
-    /// <summary>
-    /// Speed toward the car along -z while running.
-    /// </summary>
+    // Speed toward the car along -z while running.
     public float _speed;
 
-    /// <summary>
-    /// Damage per second to the car while mounted on it.
-    /// </summary>
+    // Damage per second to the car while mounted on it.
     public float _damagePerSecond;
 
-    /// <summary>
-    /// Damage to the car when it hits the car without mounting (no free slot, or an explosion).
-    /// </summary>
+    // Damage to the car when it hits the car without mounting (no free slot, or an explosion).
     public float _hitDamage;
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A live mutant in the level: its GameObject and its Mutant component.
-/// </summary>
+// A live mutant in the level: its GameObject and its Mutant component.
 public class MutantInfo
 {
     public GameObject MutantGO;

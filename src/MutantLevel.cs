@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// The mutant kinds of a level and where they stand. Spawns repeat every _loopLength units.
-/// </summary>
+// The mutant kinds of a level and where they stand. Spawns repeat every _loopLength units.
 [Serializable]
 public class MutantLevel
 {
@@ -22,9 +20,7 @@ public class MutantLevel
 
     public float _loopLength;
 
-    /// <summary>
-    /// Kind of the mutants standing in front of the billboard when the car launches.
-    /// </summary>
+    // Kind of the mutants standing in front of the billboard when the car launches.
     public string _trailerMutant;
 
     public int _trailerCount;

@@ -1,19 +1,15 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Places the level's mutants ahead of the car, steps them each frame of the run, hands out the
-/// anchors on the car they mount, and clears them away behind the car.
-/// </summary>
+// Places the level's mutants ahead of the car, steps them each frame of the run, hands out the
+// anchors on the car they mount, and clears them away behind the car.
 public class MutantManager : MonoBehaviour
 {
     private static MutantManager _instance;
 
     public GameObject _mutantPrefab;
 
-    /// <summary>
-    /// Anchors on the car a mutant can hold.
-    /// </summary>
+    // Anchors on the car a mutant can hold.
     public int _slotCount = 3;
 
     public SfxPlayer _dieSfx;
@@ -89,9 +85,7 @@ public class MutantManager : MonoBehaviour
         InitSlot();
     }
 
-    /// <summary>
-    /// The mutants standing beyond the billboard when the car launches.
-    /// </summary>
+    // The mutants standing beyond the billboard when the car launches.
     public void GenerateTrailerMutants()
     {
         MutantData data = FindType(_level._trailerMutant);
@@ -105,9 +99,7 @@ public class MutantManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         // No player (it is being replaced): nothing to run at.
@@ -145,9 +137,7 @@ public class MutantManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// A free anchor (1 and up), taken; 0 when all are held.
-    /// </summary>
+    // A free anchor (1 and up), taken; 0 when all are held.
     public float TakeSlot()
     {
         for (int i = 0; i < _slots.Length; i++)
@@ -170,17 +160,13 @@ public class MutantManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Where an anchor sits on the car: spread across the roof.
-    /// </summary>
+    // Where an anchor sits on the car: spread across the roof.
     public Vector3 SlotPosition(float anchor)
     {
         return new Vector3(-1f + (anchor - 1f), 1.2f, -0.5f);
     }
 
-    /// <summary>
-    /// Throws the mutant holding the first anchor off the car (it dies on the road).
-    /// </summary>
+    // Throws the mutant holding the first anchor off the car (it dies on the road).
     public void ShakeOff()
     {
         Mutant thrown = null;

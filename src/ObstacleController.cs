@@ -1,18 +1,14 @@
 using UnityEngine;
 
-/// <summary>
-/// Something on the road the car can crash into (a wreck, a barrier). The car takes damage in
-/// proportion to Mass, once, when it runs into it during play.
-/// </summary>
+// Something on the road the car can crash into (a wreck, a barrier). The car takes damage in
+// proportion to Mass, once, when it runs into it during play.
 public class ObstacleController : MonoBehaviour
 {
     public static Transform PlayerTrans;
 
     public int Mass = 10;
 
-    /// <summary>
-    /// Car damage per unit of mass.
-    /// </summary>
+    // Car damage per unit of mass.
     public float _damagePerMass = 2f;
 
     public Vector3 _halfSize = new Vector3(2.5f, 3f, 2f);

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The weapon mounted on the car's roof (the first equipped weapon): its model object, which can
-/// be detached from the car and thrown away, and mounted back.
-/// </summary>
+// The weapon mounted on the car's roof (the first equipped weapon): its model object, which can
+// be detached from the car and thrown away, and mounted back.
 public class OnCarWeapon
 {
     private readonly Transform _mount;
@@ -25,9 +23,7 @@ public class OnCarWeapon
         _gameObject.name = weapon != null ? "OnCarWeapon_" + weapon.Id : "OnCarWeapon";
     }
 
-    /// <summary>
-    /// Leaves the weapon where it is in the level while the car drives on.
-    /// </summary>
+    // Leaves the weapon where it is in the level while the car drives on.
     public void DetachBase()
     {
         Vector3 position = _gameObject.transform.position;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Walks a level pattern (entries sorted by distance) that repeats every loopLength units, handing
-/// out the entries that come within reach ahead of the player.
-/// </summary>
+// Walks a level pattern (entries sorted by distance) that repeats every loopLength units, handing
+// out the entries that come within reach ahead of the player.
 public class PatternLoopManager
 {
     public static Transform PlayerTrans;
@@ -28,9 +26,7 @@ public class PatternLoopManager
         _loop = 0;
     }
 
-    /// <summary>
-    /// The next entry whose (looped) distance is below limit: its index and distance.
-    /// </summary>
+    // The next entry whose (looped) distance is below limit: its index and distance.
     public bool Next(float limit, out int index, out float distance)
     {
         index = -1;

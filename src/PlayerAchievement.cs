@@ -1,6 +1,4 @@
-/// <summary>
-/// The player's running totals.
-/// </summary>
+// The player's running totals.
 public class PlayerAchievement
 {
     private const string SAVE_TAG_RESULT_GOLD = "ResultGold";
@@ -8,21 +6,13 @@ public class PlayerAchievement
     private const string SAVE_TAG_LAST_CHANGE_STAR = "LastChangeStar";
     private const string SAVE_TAG_IS_INIT_LAST_CHANGE = "IsInitLastChange";
 
-    /// <summary>
-    /// The star count noted when the main menu first came up (Game.OnEnterState).
-    /// </summary>
+    // The star count noted when the main menu first came up (Game.OnEnterState).
     public int _lastChangeStar;
 
     public bool _isInitLastChange;
 
-    /// <summary>
-    /// Soft currency gained in total.
-    /// </summary>
     public int ResultGold { get; set; }
 
-    /// <summary>
-    /// Distance driven over all runs.
-    /// </summary>
     public float TotalMileage { get; set; }
 
     public void Reset()

@@ -1,6 +1,4 @@
-/// <summary>
-/// What ended the player's run. Count means the car has not died yet.
-/// </summary>
+// What ended the player's run. Count means the car has not died yet.
 public enum PlayerDeathType
 {
     Mutant = 0,

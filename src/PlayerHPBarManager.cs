@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The player's HP bar: the fill sprite is truncated to the HP fraction and the text shows
-/// "HP current/max". The car reports its HP through SetHP.
-/// </summary>
+// The player's HP bar: the fill sprite is truncated to the HP fraction and the text shows
+// "HP current/max". The car reports its HP through SetHP.
 public class PlayerHPBarManager : MonoBehaviour
 {
     private static PlayerHPBarManager _instance;
@@ -38,9 +36,7 @@ public class PlayerHPBarManager : MonoBehaviour
         Reset();
     }
 
-    /// <summary>
-    /// Back to full HP.
-    /// </summary>
+    // Back to full HP.
     public void Reset()
     {
         SetHP(_maxHP);

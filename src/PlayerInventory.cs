@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// How many of each item the player owns, by item id. An item added with a count of 0 is listed
-/// but counts as not owned.
-/// </summary>
+// How many of each item the player owns, by item id. An item added with a count of 0 is listed
+// but counts as not owned.
 public class PlayerInventory
 {
     private readonly Dictionary<string, int> _items = new Dictionary<string, int>();
@@ -23,9 +21,7 @@ public class PlayerInventory
         _items[item.Id] = GetItemAmount(item) + amount;
     }
 
-    /// <summary>
-    /// Takes one away; nothing happens when none is owned.
-    /// </summary>
+    // Takes one away; nothing happens when none is owned.
     public void RemoveItem(ItemData item)
     {
         int amount = GetItemAmount(item);

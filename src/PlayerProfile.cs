@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The player's progress: currencies, stars, upgrade levels, owned items, what is equipped, bullets
-/// per weapon and chest buffs. Items are kept by id and looked up in Game.Instance.ItemDatabase.
-/// Weapons sit in two slots: [0] the on-car weapon, [1] the in-car weapon.
-/// </summary>
+// The player's progress. Weapon slots: [0] the on-car weapon, [1] the in-car weapon.
 public class PlayerProfile
 {
     private const string SAVE_TAG_CURRENCY = "Currency";
@@ -66,9 +62,7 @@ public class PlayerProfile
 
     public PlayerAchievement PlayerAchievement => _playerAchievement;
 
-    /// <summary>
-    /// Buffs won from chests, waiting for the next run (Game.UpdateChestRewardBuffer moves them in).
-    /// </summary>
+    // Buffs won from chests, waiting for the next run (Game.UpdateChestRewardBuffer moves them in).
     public Dictionary<ChestRewardTypes, SFValueType> ChestRewardBuffs => _chestRewardBuffs;
 
     public void SetCurrency(int currency)
@@ -107,18 +101,13 @@ public class PlayerProfile
         return GetItem(_vehicleId) as VehicleData;
     }
 
-    /// <summary>
-    /// Puts the weapon in the slot of its kind (in-car or on-car).
-    /// </summary>
+    // Puts the weapon in the slot of its kind (in-car or on-car).
     public void EquipItemWeapon(ItemData item)
     {
         WeaponData weapon = (WeaponData)item;
         _weaponIds[weapon.IsInCarWeapon ? SLOT_IN_CAR : SLOT_ON_CAR] = weapon.Id;
     }
 
-    /// <summary>
-    /// Sets both slots; a null leaves that slot as it is.
-    /// </summary>
     public void EquipItemWeapon(ItemData onCarSlot, ItemData inCarSlot)
     {
         if (onCarSlot != null)
@@ -131,9 +120,6 @@ public class PlayerProfile
         }
     }
 
-    /// <summary>
-    /// Always two entries; null for an empty slot.
-    /// </summary>
     public WeaponData[] GetEpuippedWeapon()
     {
         return new WeaponData[]
@@ -172,9 +158,6 @@ public class PlayerProfile
         return GetBullet(weapon.Id);
     }
 
-    /// <summary>
-    /// One count per weapon; 0 for a null entry.
-    /// </summary>
     public int[] GetWeaponsBullet(WeaponData[] weapons)
     {
         int[] bullets = new int[weapons.Length];
@@ -236,9 +219,7 @@ public class PlayerProfile
         saveObject[SAVE_TAG_CHEST_REWARD_BUFFS] = buffs;
     }
 
-    /// <summary>
-    /// Replaces everything with the saved state; parts missing from the save load as empty or 0.
-    /// </summary>
+    // Replaces everything with the saved state; parts missing from the save load as empty or 0.
     public void Load(SaveObject saveObject, SaveDocument document)
     {
         if (saveObject == null)

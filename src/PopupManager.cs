@@ -1,10 +1,7 @@
-using System.Reflection;
 using UnityEngine;
 
-/// <summary>
-/// Shows one modal popup: a title, a text and up to three buttons. A button closes the popup and
-/// then calls its callback, by name, on its target. Texts may be locale keys or ready strings.
-/// </summary>
+// Shows one modal popup: a title, a text and up to three buttons. A button closes the popup and
+// then calls its callback, by name, on its target. Texts may be locale keys or ready strings.
 public class PopupManager : MonoBehaviour
 {
     public enum PopupType
@@ -57,25 +54,19 @@ public class PopupManager : MonoBehaviour
         Show(title, text, new string[] { buttonLabel }, new string[] { callback }, new MonoBehaviour[] { target });
     }
 
-    /// <summary>
-    /// Two buttons, each with its own callback; a button without a callback only closes the popup.
-    /// </summary>
+    // Two buttons, each with its own callback; a button without a callback only closes the popup.
     public void ShowTwoButtonPopup(string title, string text, PopupType type, string label1, string callback1, MonoBehaviour target1, string label2, string callback2 = null, MonoBehaviour target2 = null)
     {
         Show(title, text, new string[] { label1, label2 }, new string[] { callback1, callback2 }, new MonoBehaviour[] { target1, target2 });
     }
 
-    /// <summary>
-    /// A cancel button that only closes, and an OK button that calls the callback.
-    /// </summary>
+    // A cancel button that only closes, and an OK button that calls the callback.
     public void ShowTwoButtonPopup(string title, string text, PopupType type, string cancelLabel, string okLabel, string callback, MonoBehaviour target)
     {
         Show(title, text, new string[] { cancelLabel, okLabel }, new string[] { null, callback }, new MonoBehaviour[] { null, target });
     }
 
-    /// <summary>
-    /// Two buttons with callbacks and a third one that only closes the popup.
-    /// </summary>
+    // Two buttons with callbacks and a third one that only closes the popup.
     public void ShowThreeButtonPopup(string title, string text, PopupType type, string label1, string callback1, MonoBehaviour target1, string label2, string callback2, MonoBehaviour target2)
     {
         Show(title, text, new string[] { label1, label2, "STR_CANCEL" }, new string[] { callback1, callback2, null }, new MonoBehaviour[] { target1, target2, null });
@@ -149,23 +140,6 @@ public class PopupManager : MonoBehaviour
         {
             return;
         }
-        for (System.Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            MethodInfo method = type.GetMethod(callback, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-            if (method != null)
-            {
-                try
-                {
-                    method.Invoke(target, null);
-                }
-                catch (TargetInvocationException e)
-                {
-                    // Report the callback's own exception, not the reflection wrapper.
-                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
-                return;
-            }
-        }
-        Debug.LogWarning("PopupManager: no method " + callback + " on " + target.GetType().Name);
+        target.Invoke(callback, 0f);
     }
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The Resources path of the prefab this object was made from, so SaveUtils can instantiate it
-/// again on load.
-/// </summary>
+// The Resources path of the prefab this object was made from, so SaveUtils can instantiate it
+// again on load.
 public class PrefabName : MonoBehaviour
 {
     public string Name;

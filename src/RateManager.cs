@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Counts the game's launches for the rate-this-game prompt; the count is saved inside Game's save
-/// file.
-/// </summary>
+// Counts the game's launches for the rate-this-game prompt; the count is saved inside Game's save
+// file.
 public class RateManager : MonoBehaviour
 {
     private const string SAVE_TAG_LAUNCH_COUNT = "LaunchCount";

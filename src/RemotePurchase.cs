@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// In-app purchase facade over the billing plug-in. ValidIAPIDs would hold the platform store's
-/// product prices; the billing stand-in reports none, so the cards keep the store data's prices.
-/// </summary>
+// In-app purchase facade over the billing plug-in. ValidIAPIDs would hold the platform store's
+// product prices; the billing stand-in reports none, so the cards keep the store data's prices.
 public class RemotePurchase
 {
     private static RemotePurchase _instance;
@@ -22,9 +20,7 @@ public class RemotePurchase
         return AInAppPurchase.BillingSupported;
     }
 
-    /// <summary>
-    /// Forgets the product prices known so far; the billing plug-in has no product query, so none come back.
-    /// </summary>
+    // Forgets the product prices known so far; the billing plug-in has no product query, so none come back.
     public void CheckProductsInIAP()
     {
         _validIAPIDs.Clear();
@@ -35,10 +31,8 @@ public class RemotePurchase
         CheckProductsInIAP();
     }
 
-    /// <summary>
-    /// Asks the billing plug-in for the product; its answer arrives at Game.onPurchaseStateChange /
-    /// onRequestPurchaseResponse.
-    /// </summary>
+    // Asks the billing plug-in for the product; its answer arrives at Game.onPurchaseStateChange /
+    // onRequestPurchaseResponse.
     public void BuyProduct(string iapId)
     {
         AInAppPurchase.RequestPurchase(iapId.ToLower(), string.Empty);

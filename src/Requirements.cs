@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// What the player needs before buying: a minimum number of stars.
-/// </summary>
+// What the player needs before buying: a minimum number of stars.
 [Serializable]
 public class Requirements
 {

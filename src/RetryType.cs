@@ -1,6 +1,4 @@
-/// <summary>
-/// A retry count as an analytics parameter; 10 and more are one group.
-/// </summary>
+// A retry count as an analytics parameter; 10 and more are one group.
 public class RetryType
 {
     private const int MAX_RETRY = 10;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Hard-currency cost of each successive revive (Resources/ReviveData.json); the last entry repeats.
-/// </summary>
+// Hard-currency cost of each successive revive (Resources/ReviveData.json); the last entry repeats.
 public class ReviveData : ScriptableObject
 {
     public int[] _costList;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Offered when the car is wrecked: revive for the current revive price (hard currency; it rises
-/// with each revive up to the last price in ReviveData), or give up and see the results.
-/// </summary>
+// Offered when the car is wrecked: revive for the current revive price (hard currency; it rises
+// with each revive up to the last price in ReviveData), or give up and see the results.
 public class ReviveMenuController : MonoBehaviour
 {
     private static ReviveMenuController _instance;

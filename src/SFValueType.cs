@@ -1,6 +1,4 @@
-/// <summary>
-/// A named float value: a chest reward buff in use (its reward name and strength).
-/// </summary>
+// A named float value: a chest reward buff in use (its reward name and strength).
 public class SFValueType
 {
     private readonly string _name;

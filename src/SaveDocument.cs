@@ -5,10 +5,8 @@ using System.Text;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// A save file: a tree of SaveValues under Root, stored as JSON text. The version is kept inside
-/// the root (key VERSION_KEY), so a root packed into another document keeps its version.
-/// </summary>
+// A save file: a tree of SaveValues under Root, stored as JSON text. The version is kept inside
+// the root (key VERSION_KEY), so a root packed into another document keeps its version.
 public class SaveDocument
 {
     private const string VERSION_KEY = "__version";
@@ -26,9 +24,7 @@ public class SaveDocument
 
     public SaveObject Root => _root;
 
-    /// <summary>
-    /// 0 when the document never had a version set.
-    /// </summary>
+    // 0 when the document never had a version set.
     public int Version
     {
         get
@@ -46,10 +42,8 @@ public class SaveDocument
         return File.Exists(path);
     }
 
-    /// <summary>
-    /// Writes a temporary file next to the target, then moves it over the target, so a failed
-    /// write leaves the old file whole. Returns false when the file cannot be written.
-    /// </summary>
+    // Writes a temporary file next to the target, then moves it over the target, so a failed
+    // write leaves the old file whole. Returns false when the file cannot be written.
     public bool Save(string path)
     {
         string tempPath = path + ".tmp";
@@ -68,9 +62,7 @@ public class SaveDocument
         }
     }
 
-    /// <summary>
-    /// Null when the file is missing or cannot be read as a save document.
-    /// </summary>
+    // Null when the file is missing or cannot be read as a save document.
     public static SaveDocument Load(string path)
     {
         if (!File.Exists(path))
@@ -95,9 +87,7 @@ public class SaveDocument
         return Encoding.UTF8.GetBytes(writer.ToString());
     }
 
-    /// <summary>
-    /// Null when the bytes are not a JSON object.
-    /// </summary>
+    // Null when the bytes are not a JSON object.
     public static SaveDocument FromRawBytes(byte[] bytes)
     {
         try
@@ -158,9 +148,7 @@ public class SaveDocument
         }
     }
 
-    /// <summary>
-    /// Reads the value whose first token the reader is on. JSON true/false load as 1/0.
-    /// </summary>
+    // Reads the value whose first token the reader is on. JSON true/false load as 1/0.
     private static SaveValue ReadValue(JsonReader reader)
     {
         switch (reader.Token)

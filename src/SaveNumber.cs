@@ -1,7 +1,5 @@
-/// <summary>
-/// A number. Whole numbers are kept as long so that large values such as DateTime ticks round
-/// trip exactly; the rest are kept as double.
-/// </summary>
+// A number. Whole numbers are kept as long so that large values such as DateTime ticks round
+// trip exactly; the rest are kept as double.
 public class SaveNumber : SaveValue
 {
     private readonly long _long;

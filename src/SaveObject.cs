@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 
-/// <summary>
-/// Named values in the order they were first set. Reading a missing key gives null.
-/// </summary>
+// Named values in the order they were first set. Reading a missing key gives null.
 public class SaveObject : SaveValue, IEnumerable<KeyValuePair<string, SaveValue>>
 {
     private readonly OrderedDictionary<string, SaveValue> _values = new OrderedDictionary<string, SaveValue>();

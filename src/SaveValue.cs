@@ -1,8 +1,4 @@
-/// <summary>
-/// A node of a save document tree: SaveObject, SaveArray, SaveString or SaveNumber. Numbers and
-/// strings convert to and from plain values; reading a missing (null) or mismatched node as a number
-/// gives 0, as a string gives null.
-/// </summary>
+// A save document node; a missing or mismatched node reads as 0 (number) or null (string).
 public abstract class SaveValue
 {
     public static implicit operator SaveValue(int value)
@@ -10,17 +6,7 @@ public abstract class SaveValue
         return new SaveNumber(value);
     }
 
-    public static implicit operator SaveValue(long value)
-    {
-        return new SaveNumber(value);
-    }
-
     public static implicit operator SaveValue(float value)
-    {
-        return new SaveNumber(value);
-    }
-
-    public static implicit operator SaveValue(double value)
     {
         return new SaveNumber(value);
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Loads scenes by name and shows a loading indication while a load is pending.
-/// </summary>
+// Loads scenes by name and shows a loading indication while a load is pending.
 public class SceneManager : MonoBehaviour
 {
     public enum LoadingIndication
@@ -17,9 +15,7 @@ public class SceneManager : MonoBehaviour
 
     private static SceneManager _instance;
 
-    /// <summary>
-    /// Shown from a QUICK_LOAD request until HideAll.
-    /// </summary>
+    // Shown from a QUICK_LOAD request until HideAll.
     public GameObject _quickLoadIndicator;
 
     private string _loadingSceneName;
@@ -42,9 +38,7 @@ public class SceneManager : MonoBehaviour
         _quickLoadIndicator.SetActiveRecursively(false);
     }
 
-    /// <summary>
-    /// UNLOAD_CURRENT replaces the current scene: everything not kept across loads is destroyed.
-    /// </summary>
+    // UNLOAD_CURRENT replaces the current scene: everything not kept across loads is destroyed.
     public void GotoScene(LoadingIndication indication, LoadingMode mode, string sceneName)
     {
         if (indication == LoadingIndication.QUICK_LOAD)
@@ -55,18 +49,14 @@ public class SceneManager : MonoBehaviour
         Application.LoadLevel(sceneName);
     }
 
-    /// <summary>
-    /// True while a requested scene has not been loaded yet.
-    /// </summary>
+    // True while a requested scene has not been loaded yet.
     public bool IsLoadingScene()
     {
         return _loadingSceneName != null && Application.loadedLevelName != _loadingSceneName;
     }
 
-    /// <summary>
-    /// True while a load is still pending (the game skips its update then). Once the requested
-    /// scene is in, the request is cleared and this answers false.
-    /// </summary>
+    // True while a load is still pending (the game skips its update then). Once the requested
+    // scene is in, the request is cleared and this answers false.
     public bool CheckSceneLoaded()
     {
         if (_loadingSceneName != null && Application.loadedLevelName == _loadingSceneName)

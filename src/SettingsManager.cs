@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The player's options, saved inside Game's save file.
-/// </summary>
+// The player's options, saved inside Game's save file.
 public class SettingsManager : MonoBehaviour
 {
     private const string SAVE_TAG_SOUND_ENABLED = "SoundEnabled";
@@ -38,9 +36,7 @@ public class SettingsManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Steering by tilting the device instead of the on-screen controls.
-    /// </summary>
+    // Steering by tilting the device instead of the on-screen controls.
     public bool UseAccControl
     {
         get

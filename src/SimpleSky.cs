@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The run's sky: stays centred on the camera along the road; hidden in the main menu where the
-/// start ground has its own sky dome.
-/// </summary>
+// The run's sky: stays centred on the camera along the road; hidden in the main menu where the
+// start ground has its own sky dome.
 public class SimpleSky : MonoBehaviour
 {
     private static SimpleSky _instance;

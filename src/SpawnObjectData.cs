@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// What a SpawnObject point spawns; the game reads nothing from it yet.
-/// </summary>
+// What a SpawnObject point spawns; the game reads nothing from it yet.
 [Serializable]
 public class SpawnObjectData
 {

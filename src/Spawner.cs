@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Object pool. Spawn reuses an idle copy of the prefab (or makes one); Destroy parks a spawned
-/// object inactive under Game's spawn pool root, and destroys anything the pool did not make.
-/// </summary>
+// Object pool. Spawn reuses an idle copy of the prefab (or makes one); Destroy parks a spawned
+// object inactive under Game's spawn pool root, and destroys anything the pool did not make.
 public static class Spawner
 {
     private static readonly Dictionary<GameObject, Stack<GameObject>> _idle = new Dictionary<GameObject, Stack<GameObject>>();

@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// Bonus stretches of road: loot picked up inside one is worth _coinMultiplier times as much.
-/// </summary>
+// Bonus stretches of road: loot picked up inside one is worth _coinMultiplier times as much.
 [Serializable]
 public class SpecialLevel
 {

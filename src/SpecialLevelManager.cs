@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Tracks the level's bonus stretches: while the car is inside one, loot is worth more.
-/// </summary>
+// Tracks the level's bonus stretches: while the car is inside one, loot is worth more.
 public class SpecialLevelManager : MonoBehaviour
 {
     private static SpecialLevelManager _instance;
@@ -23,9 +21,7 @@ public class SpecialLevelManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Multiplier for loot picked up now.
-    /// </summary>
+    // Multiplier for loot picked up now.
     public int CoinMultiplier => _inBonusZone && _level._coinMultiplier > 1 ? _level._coinMultiplier : 1;
 
     void Awake()
@@ -43,9 +39,7 @@ public class SpecialLevelManager : MonoBehaviour
         _inBonusZone = false;
     }
 
-    /// <summary>
-    /// One frame of the run (called by Level.Update).
-    /// </summary>
+    // One frame of the run (called by Level.Update).
     public void UpdateRun()
     {
         _inBonusZone = false;

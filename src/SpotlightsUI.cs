@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The light beams behind an opened chest. They turn slowly while shown.
-/// </summary>
+// The light beams behind an opened chest. They turn slowly while shown.
 public class SpotlightsUI : MonoBehaviour
 {
     public float _degreesPerSecond = 30f;

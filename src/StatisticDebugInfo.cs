@@ -1,22 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Debug log of run summaries: the current session's list and the list of every run.
-/// </summary>
+// Debug log of the run summaries since the last return to the main menu.
 public class StatisticDebugInfo : MonoBehaviour
 {
     public enum ListTypes
     {
-        Current = 0,
-        Total = 1
+        Current = 0
     }
 
     private static StatisticDebugInfo _instance;
 
     private readonly List<string> _current = new List<string>();
-
-    private readonly List<string> _total = new List<string>();
 
     public static StatisticDebugInfo Instance
     {
@@ -35,20 +30,14 @@ public class StatisticDebugInfo : MonoBehaviour
         _instance = this;
     }
 
-    private List<string> GetList(ListTypes type)
-    {
-        return type == ListTypes.Current ? _current : _total;
-    }
-
     public void Add(string line)
     {
         _current.Add(line);
-        _total.Add(line);
         Debug.Log("Run: " + line);
     }
 
     public void Reset(ListTypes type)
     {
-        GetList(type).Clear();
+        _current.Clear();
     }
 }

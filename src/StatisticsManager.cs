@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Counters of the current run: helicopters born and killed by type, mutant kills, coins, best
-/// combo, and how the car died.
-/// </summary>
+// Counters of the current run: helicopters born and killed by type, mutant kills, coins, best
+// combo, and how the car died.
 public class StatisticsManager : MonoBehaviour
 {
     private static StatisticsManager _instance;
@@ -33,9 +31,7 @@ public class StatisticsManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Indexed by (int)AircraftTypes.
-    /// </summary>
+    // Indexed by (int)AircraftTypes.
     public int[] AircraftBornCounters => _aircraftBornCounters;
 
     public int[] AircraftDeathCounters => _aircraftDeathCounters;
@@ -67,9 +63,7 @@ public class StatisticsManager : MonoBehaviour
         _deathType = PlayerDeathType.Count;
     }
 
-    /// <summary>
-    /// The car died: record how, and log the run so far.
-    /// </summary>
+    // The car died: record how, and log the run so far.
     public void OnPlayerDeath(PlayerDeathType type, float distance)
     {
         _deathType = type;

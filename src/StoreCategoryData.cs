@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// A store category of the filter drop-down (src/Resources/StoreCategories.json).
-/// </summary>
+// A store category of the filter drop-down (src/Resources/StoreCategories.json).
 [Serializable]
 public class StoreCategoryData
 {

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Linq;
 
-/// <summary>
-/// The store: a panel with a header (close button, currencies, category filter) over four pages,
-/// the garage, the weapons, the power-ups and the bank, of which one shows at a time. Init builds
-/// the pages from the store database. The bank's BuyHelper is the store's helper for in-app
-/// purchases and car purchases; its success events refresh every page.
-/// </summary>
+// The store: a header over four pages (garage, weapons, power-ups, bank), one shown at a time.
 public class StoreController : MonoBehaviour
 {
     // Category ids of the store data that select the pages.
@@ -60,17 +55,13 @@ public class StoreController : MonoBehaviour
         get { return _iapBankController.BuyHelper; }
     }
 
-    /// <summary>
-    /// The bank's list, repositioned by the currency cards when their bonus banner changes.
-    /// </summary>
+    // The bank's list, repositioned by the currency cards when their bonus banner changes.
     public UIScrollList _list
     {
         get { return _iapBankController.ScrollList; }
     }
 
-    /// <summary>
-    /// Open on any page but the bank.
-    /// </summary>
+    // Open on any page but the bank.
     public bool Showing
     {
         get { return _isOpen && _currentPage != _iapBankController.gameObject; }
@@ -99,10 +90,8 @@ public class StoreController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Builds every page while the panel is still active (so the pages have woken), then hides it.
-    /// The bank goes first: the other pages' cards use its BuyHelper.
-    /// </summary>
+    // Builds every page while the panel is still active (so the pages have woken), then hides it.
+    // The bank goes first: the other pages' cards use its BuyHelper.
     public void Init(PlayerProfile playerProfile, StoreDatabase storeDatabase)
     {
         _playerProfile = playerProfile;
@@ -213,17 +202,13 @@ public class StoreController : MonoBehaviour
         SetFilterName(CategoryBank);
     }
 
-    /// <summary>
-    /// OK of the not-enough-currency popup on the main menu: the bank.
-    /// </summary>
+    // OK of the not-enough-currency popup on the main menu: the bank.
     public void EventStorePopUp()
     {
         GoToIAPStore();
     }
 
-    /// <summary>
-    /// OK of the not-enough-currency popup during a run: leave the run for the store's bank.
-    /// </summary>
+    // OK of the not-enough-currency popup during a run: leave the run for the store's bank.
     public void EventStorePopupInRecommend()
     {
         Game.Instance.GoToStore();
@@ -262,10 +247,8 @@ public class StoreController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Opens the panel if needed and swaps the page. A page's children are activated before the
-    /// page itself, so the page's OnEnable, which hides the parts it does not want, comes last.
-    /// </summary>
+    // Opens the panel if needed and swaps the page. A page's children are activated before the
+    // page itself, so the page's OnEnable, which hides the parts it does not want, comes last.
     private void ShowPage(GameObject page)
     {
         if (!_isOpen)
@@ -306,10 +289,8 @@ public class StoreController : MonoBehaviour
         root.active = true;
     }
 
-    /// <summary>
-    /// True when buying more of this item would be pointless: a car, weapon or upgrade already
-    /// owned. Consumables and currency have no maximum.
-    /// </summary>
+    // True when buying more of this item would be pointless: a car, weapon or upgrade already
+    // owned. Consumables and currency have no maximum.
     public bool CheckItemMax(StoreData storeData)
     {
         ItemData.ItemTypes type = ItemData.GetItemType(storeData.ItemData);
@@ -318,9 +299,7 @@ public class StoreController : MonoBehaviour
         return _playerProfile.PlayerInventory.GetItemAmount(storeData.ItemData) > 0;
     }
 
-    /// <summary>
-    /// An in-app purchase may start only when none is waiting for the billing answer.
-    /// </summary>
+    // An in-app purchase may start only when none is waiting for the billing answer.
     public bool CheckIapState()
     {
         return BuyHelper != null && BuyHelper.StoreData == null;
@@ -374,18 +353,14 @@ public class StoreController : MonoBehaviour
         _iapBankController.ResetAllIapCard();
     }
 
-    /// <summary>
-    /// Subscription offers changed: the subscription (VIP) cards live in the bank.
-    /// </summary>
+    // Subscription offers changed: the subscription (VIP) cards live in the bank.
     public void UpdateVIPItemState()
     {
         UpdateAllIapItemState();
     }
 
-    /// <summary>
-    /// Price of one step of an item as shown on the cards: hard currency if the price has any,
-    /// else soft currency.
-    /// </summary>
+    // Price of one step of an item as shown on the cards: hard currency if the price has any,
+    // else soft currency.
     public static string PriceText(string itemId, string priceId)
     {
         int sc = StorePriceManager.GetFinalDataById(itemId, priceId, (int)StorePriceManager.PriceIndexMapping.GCPrice);

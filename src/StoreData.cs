@@ -1,8 +1,6 @@
 using System;
 
-/// <summary>
-/// One store entry: how an item is sold (price, amount, requirements, position on the store).
-/// </summary>
+// One store entry: how an item is sold (price, amount, requirements, position on the store).
 [Serializable]
 public class StoreData
 {

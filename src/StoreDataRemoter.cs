@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// One row of the price table: the values of a store entry (or upgrade level) by
-/// StorePriceManager.PriceIndexMapping, and an optional discount with its own values.
-/// </summary>
+// One row of the price table: the values of a store entry (or upgrade level) by
+// StorePriceManager.PriceIndexMapping, and an optional discount with its own values.
 [Serializable]
 public class StoreDataRemoter
 {

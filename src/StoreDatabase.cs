@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// Every store entry of every item, and the store categories.
-/// </summary>
+// Every store entry of every item, and the store categories.
 public class StoreDatabase : IEnumerable<StoreData>
 {
     private List<StoreData> _storeDatas;
@@ -18,9 +16,7 @@ public class StoreDatabase : IEnumerable<StoreData>
         _categories = JsonMapper.ToObject<StoreCategoryData[]>(categories.text);
     }
 
-    /// <summary>
-    /// The filter's categories; the last one is the one shown first.
-    /// </summary>
+    // The filter's categories; the last one is the one shown first.
     public StoreCategoryData[] Categories
     {
         get { return _categories; }

@@ -4,11 +4,7 @@ using System.Globalization;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// The price table, one row per (item id, store entry or upgrade level id). Rows come from the store
-/// data; the rows of src/Resources/StorePrices.json (standing in for remote prices) then add
-/// discounts and extra rows such as the store's on-sale flag.
-/// </summary>
+// The price table: rows from the store data, then discounts and extra rows from StorePrices.json.
 public class StorePriceManager
 {
     public enum PriceIndexMapping
@@ -31,10 +27,8 @@ public class StorePriceManager
 
     public static StorePriceManager Instance => _instance ?? (_instance = new StorePriceManager());
 
-    /// <summary>
-    /// Rebuilds the table from the items' store entries and upgrade levels, then applies StorePrices.json.
-    /// A file row without _data keeps the values of the row it amends.
-    /// </summary>
+    // Rebuilds the table from the items' store entries and upgrade levels, then applies StorePrices.json.
+    // A file row without _data keeps the values of the row it amends.
     public void Load(IEnumerable<ItemData> items)
     {
         _rows.Clear();
@@ -80,9 +74,7 @@ public class StorePriceManager
         return itemId + "/" + storeId;
     }
 
-    /// <summary>
-    /// The row of a store entry, or null.
-    /// </summary>
+    // The row of a store entry, or null.
     public StoreDataRemoter GetDataById(string itemId, string storeId)
     {
         StoreDataRemoter row;
@@ -90,10 +82,8 @@ public class StorePriceManager
         return row;
     }
 
-    /// <summary>
-    /// The value at index (a PriceIndexMapping slot), the discount value while a discount is on;
-    /// 0 for a missing row.
-    /// </summary>
+    // The value at index (a PriceIndexMapping slot), the discount value while a discount is on;
+    // 0 for a missing row.
     public static int GetFinalDataById(StoreDataRemoter sdr, int index)
     {
         if (sdr == null)
@@ -118,9 +108,7 @@ public class StorePriceManager
         return now >= StringToDateTime(sdr._discountStartTime) && now < StringToDateTime(sdr._discountEndTime);
     }
 
-    /// <summary>
-    /// Parses a local time written "yyyy-MM-dd HH:mm:ss".
-    /// </summary>
+    // Parses a local time written "yyyy-MM-dd HH:mm:ss".
     public static DateTime StringToDateTime(string time)
     {
         return DateTime.ParseExact(time, DateFormat, CultureInfo.InvariantCulture);

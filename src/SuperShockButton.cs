@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The HUD's super shock button, shown during a run while the player owns shock charges.
-/// </summary>
+// The HUD's super shock button, shown during a run while the player owns shock charges.
 public class SuperShockButton : MonoBehaviour
 {
     public UIButton _button;
@@ -12,9 +10,7 @@ public class SuperShockButton : MonoBehaviour
         _button.Hide(false);
     }
 
-    /// <summary>
-    /// The button has no hide tween in this build, so it always disappears at once.
-    /// </summary>
+    // The button has no hide tween in this build, so it always disappears at once.
     public void Hide(bool noTween)
     {
         _button.Hide(true);

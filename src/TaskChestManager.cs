@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The reward chests offered on the result screen, one per slot. The first chest opened claims
-/// SelectIndex; the others stay shut until Clear.
-/// </summary>
+// The reward chests offered on the result screen, one per slot. The first chest opened claims
+// SelectIndex; the others stay shut until Clear.
 public class TaskChestManager : MonoBehaviour
 {
     private static TaskChestManager _instance;
@@ -15,9 +13,7 @@ public class TaskChestManager : MonoBehaviour
     public Vector3 _dismissTo = new Vector3(0f, -600f, 0f);
     public SfxPlayer _openChest;
 
-    /// <summary>
-    /// Index of the opened chest, -1 while none is open.
-    /// </summary>
+    // Index of the opened chest, -1 while none is open.
     [HideInInspector]
     public int SelectIndex = -1;
 
@@ -40,9 +36,7 @@ public class TaskChestManager : MonoBehaviour
         _instance = this;
     }
 
-    /// <summary>
-    /// Brings a fresh chest into every slot. Chest i's button carries i and is named "ChestBtn" + i.
-    /// </summary>
+    // Brings a fresh chest into every slot. Chest i's button carries i and is named "ChestBtn" + i.
     public void ShowChests()
     {
         Clear();
@@ -61,9 +55,7 @@ public class TaskChestManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Sends the chests away (they return to the pool when their move ends) and forgets the pick.
-    /// </summary>
+    // Sends the chests away (they return to the pool when their move ends) and forgets the pick.
     public void Clear()
     {
         foreach (ChestUI chest in _chests)

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// A mission: drive Miles in one run. Completing it earns a star.
-/// </summary>
+// A mission: drive Miles in one run. Completing it earns a star.
 [Serializable]
 public class TaskData
 {

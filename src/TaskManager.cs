@@ -1,12 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// The missions, played in the order of _tasks. While a run is in combat the current task is
-/// checked against the car's miles; a task finished in a run is completed when the run ends
-/// (ChangeCompleteTask): a star is given and the next task follows on the main menu. The index
-/// of the current task is kept in this manager's own save file.
-/// </summary>
+// The missions, in the order of _tasks; a task finished in a run is completed when the run ends.
 public class TaskManager : MonoBehaviour
 {
     private const string SAVE_TAG_CURRENT_TASK = "CurrentTask";
@@ -36,22 +31,12 @@ public class TaskManager : MonoBehaviour
 
     private static string SaveFilePath => Path.Combine(Application.persistentDataPath, SaveFileName);
 
-    /// <summary>
-    /// Set when the car is in combat (run start, revive); the current task is checked only then.
-    /// </summary>
+    // Set when the car is in combat (run start, revive); the current task is checked only then.
     public bool BeginCheckInCombat { get; set; }
 
-    /// <summary>
-    /// The task shown to the player; null once every task is done. It moves on to the next task in
-    /// InitTaskData, so the result menu still shows the task just completed.
-    /// </summary>
+    // The task shown to the player; null once every task is done. It moves on to the next task in
+    // InitTaskData, so the result menu still shows the task just completed.
     public TaskData CurrentTask => _currentTask;
-
-    /// <summary>
-    /// True from the completion of a task at the end of a run until ResetNeedShowChange, for the
-    /// result menu to show the change.
-    /// </summary>
-    public bool NeedShowChange => _needShowChange;
 
     private void Awake()
     {
@@ -82,9 +67,7 @@ public class TaskManager : MonoBehaviour
         _currentTask = _tasks != null && _currentTaskIndex < _tasks.Length ? _tasks[_currentTaskIndex] : null;
     }
 
-    /// <summary>
-    /// At the end of a run: a task finished in it is completed, earns a star and is replaced.
-    /// </summary>
+    // At the end of a run: a task finished in it is completed, earns a star and is replaced.
     public void ChangeCompleteTask()
     {
         BeginCheckInCombat = false;
@@ -96,6 +79,11 @@ public class TaskManager : MonoBehaviour
         _currentTaskIndex++;
         _needShowChange = true;
         Game.Instance.PlayerProfile.CurrentStar++;
+        VoiceDirector voice = Utils.Voice;
+        if (voice != null)
+        {
+            voice.PlayWhenGetAStar();
+        }
         Game.Instance.Save();
         Save();
     }
@@ -105,18 +93,14 @@ public class TaskManager : MonoBehaviour
         _needShowChange = false;
     }
 
-    /// <summary>
-    /// A task finished in a run that did not reach its end (the player quit to the menu) is dropped.
-    /// </summary>
+    // A task finished in a run that did not reach its end (the player quit to the menu) is dropped.
     public void SetCurrentTaskUnFinish()
     {
         _currentTaskFinished = false;
         BeginCheckInCombat = false;
     }
 
-    /// <summary>
-    /// Reads the save file; with no file it starts at the first task and writes one.
-    /// </summary>
+    // Reads the save file; with no file it starts at the first task and writes one.
     public void Load()
     {
         SaveDocument document = SaveDocument.Load(SaveFilePath);

@@ -1,6 +1,4 @@
-/// <summary>
-/// An amount of gold as an analytics parameter, given as its range of 1000.
-/// </summary>
+// An amount of gold as an analytics parameter, given as its range of 1000.
 public class TotalGoldType
 {
     private const int GOLD_SECTION_STEP = 1000;

@@ -1,7 +1,4 @@
-/// <summary>
-/// Kind of corner. A plain left turn has no kind of its own: it is None, and the tutorial counts
-/// it as the left corner. The numbers are the ones the level data uses.
-/// </summary>
+// Kind of corner; a plain left turn is None. Values match the level data.
 public enum TurnTypes
 {
     None = 0,

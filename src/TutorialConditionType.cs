@@ -1,6 +1,4 @@
-/// <summary>
-/// What a tutorial entry waits for.
-/// </summary>
+// What a tutorial entry waits for.
 public enum TutorialConditionType
 {
     ReachDistance,

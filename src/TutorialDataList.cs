@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The tutorial entries, in the order they are checked.
-/// </summary>
+// The tutorial entries, in the order they are checked.
 [Serializable]
 public class TutorialDataList
 {

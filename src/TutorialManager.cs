@@ -2,16 +2,10 @@ using System;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// The rookie tutorial and the garage tips. During the tutorial run the check state watches the
-/// entries of Resources/TutorialData.json and the trigger state shows a hint; the player's taps
-/// and slides on the screen are turned into the input events the hints wait for.
-/// </summary>
+// The rookie tutorial and the garage tips.
 public class TutorialManager : MonoBehaviour
 {
-    /// <summary>
-    /// Base of the tutorial states; the manager runs exactly one of them each frame.
-    /// </summary>
+    // Base of the tutorial states; the manager runs exactly one of them each frame.
     public class TutorialState
     {
         internal TutorialManager _owner;
@@ -31,20 +25,12 @@ public class TutorialManager : MonoBehaviour
 
     private static TutorialManager _instance;
 
-    /// <summary>
-    /// Inactive hint: a SpriteText for the text and a UIButton for TapButton entries.
-    /// </summary>
+    // Inactive hint: a SpriteText for the text and a UIButton for TapButton entries.
     public GameObject _tutorialUIPrefab;
 
-    /// <summary>
-    /// Seconds a hint that does not pause the game stays on screen.
-    /// </summary>
+    // Seconds a hint that does not pause the game stays on screen.
     public float _hintShowTime = 3f;
 
-    /// <summary>
-    /// Horizontal travel in pixels that makes a touch a slide; a touch that moves less than
-    /// _tapMaxMove is a tap.
-    /// </summary>
     public float _slideMinMove = 60f;
 
     public float _tapMaxMove = 20f;
@@ -93,9 +79,7 @@ public class TutorialManager : MonoBehaviour
 
     public bool FinishedSlideTip { get; set; }
 
-    /// <summary>
-    /// Set while the car is in a corner zone that has been counted.
-    /// </summary>
+    // Set while the car is in a corner zone that has been counted.
     public bool IsInCorner { get; set; }
 
     public int MeetMutantJumperEventCount { get; set; }
@@ -135,9 +119,7 @@ public class TutorialManager : MonoBehaviour
         return state;
     }
 
-    /// <summary>
-    /// Starts the tutorial run: fresh entries, then checking.
-    /// </summary>
+    // Starts the tutorial run: fresh entries, then checking.
     public void Init()
     {
         TextAsset asset = Resources.Load("TutorialData") as TextAsset;
@@ -146,10 +128,7 @@ public class TutorialManager : MonoBehaviour
         SetTutorialState(StateCheck);
     }
 
-    /// <summary>
-    /// Leaves the current state and enters the given one. A state may switch again from inside
-    /// its OnEnterState, so nothing runs after the new state's OnEnterState.
-    /// </summary>
+    // Enters the given state (its OnEnterState may switch again; nothing runs after it).
     public void SetTutorialState(TutorialState state)
     {
         if (_curState == state)
@@ -178,10 +157,7 @@ public class TutorialManager : MonoBehaviour
         _curState.Update();
     }
 
-    /// <summary>
-    /// A touch that ends after moving mostly sideways by _slideMinMove is a slide; one that ends
-    /// near where it began is a tap.
-    /// </summary>
+    // A touch ending after a mostly sideways move of _slideMinMove is a slide; near its start, a tap.
     private void ReadTouch()
     {
         if (Input.touchCount == 0)
@@ -215,9 +191,7 @@ public class TutorialManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The hint's button (methodToInvoke).
-    /// </summary>
+    // The hint's button (methodToInvoke).
     void OnTutorialButton()
     {
         Raise(EventOnButtonPress);
@@ -233,10 +207,7 @@ public class TutorialManager : MonoBehaviour
         Game.Instance.Resume();
     }
 
-    /// <summary>
-    /// Shows the entry's hint in place of any other. The button shows only for TapButton entries;
-    /// a hint that does not pause goes away by itself after _hintShowTime.
-    /// </summary>
+    // Shows the entry's hint in place of any other.
     public void CreateTutorialUI(TutorialData data)
     {
         DestroyUIDirectly();
@@ -251,9 +222,7 @@ public class TutorialManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Removes the hint at the end of the frame.
-    /// </summary>
+    // Removes the hint at the end of the frame.
     public void DestroyUI()
     {
         CancelInvoke("DestroyUI");
@@ -264,9 +233,7 @@ public class TutorialManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Removes the hint at once.
-    /// </summary>
+    // Removes the hint at once.
     public void DestroyUIDirectly()
     {
         CancelInvoke("DestroyUI");
@@ -293,9 +260,7 @@ public class TutorialManager : MonoBehaviour
         saveObject["MeetCornerTShapeEventCount"] = MeetCornerTShapeEventCount;
     }
 
-    /// <summary>
-    /// Missing values (an older save, or none) read as 0 / false.
-    /// </summary>
+    // Missing values (an older save, or none) read as 0 / false.
     public void Load(SaveObject saveObject, SaveDocument document)
     {
         if (saveObject == null)

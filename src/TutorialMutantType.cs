@@ -1,6 +1,4 @@
-/// <summary>
-/// The kinds of mutant the tutorial tells apart.
-/// </summary>
+// The kinds of mutant the tutorial tells apart.
 public enum TutorialMutantType
 {
     Jumper,

@@ -92,6 +92,7 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                     FlurryEventTutorial flurryEvent = new FlurryEventTutorial("WH_tutorial_meter");
                                     FlurryManager.Instance.AddEvent(flurryEvent);
                                 }
+                                return;
                             }
                         }
                         break;

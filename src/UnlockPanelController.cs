@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 
-/// <summary>
-/// Confirmation panel for unlocking a locked power-up: shows the item and its price, and on OK
-/// hands the store data to the callback given by the card.
-/// </summary>
+// Confirmation panel for unlocking a locked power-up: shows the item and its price, and on OK
+// hands the store data to the callback given by the card.
 public class UnlockPanelController : MonoBehaviour
 {
     public SpriteText _itemName;

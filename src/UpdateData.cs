@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// One upgrade level of an ItemUpdate: its id (the price row id) and cost, and for weapon
-/// upgrades the weapon it equips.
-/// </summary>
+// One upgrade level of an ItemUpdate: its id (the price row id) and cost, and for weapon
+// upgrades the weapon it equips.
 [Serializable]
 public class UpdateData
 {

@@ -1,6 +1,4 @@
-/// <summary>
-/// The input that closes a pausing tutorial hint.
-/// </summary>
+// The input that closes a pausing tutorial hint.
 public enum UserOperationType
 {
     TapScreen,

@@ -2,10 +2,8 @@ using UnityEngine;
 
 public static class Utils
 {
-    /// <summary>
-    /// A new player car for the vehicle: a copy of the car prefab registered as "Car/&lt;id&gt;"
-    /// (or "Car/default"), with the vehicle recorded on its CarState.
-    /// </summary>
+    // A new player car for the vehicle: a copy of the car prefab registered as "Car/&lt;id&gt;"
+    // (or "Car/default"), with the vehicle recorded on its CarState.
     public static GameObject GetCarGameObject(VehicleData vehicle)
     {
         GameObject prefab = AssetId.Resolve<GameObject>(null, "Car/" + vehicle.Id);
@@ -19,9 +17,7 @@ public static class Utils
         return car;
     }
 
-    /// <summary>
-    /// Moves child under parent keeping its local position, rotation and scale values.
-    /// </summary>
+    // Moves child under parent keeping its local position, rotation and scale values.
     public static void SetParent(Transform child, Transform parent)
     {
         Vector3 localPosition = child.localPosition;
@@ -38,9 +34,7 @@ public static class Utils
         SetParent(child.transform, parent);
     }
 
-    /// <summary>
-    /// The scene's voice director (none in scenes without one).
-    /// </summary>
+    // The scene's voice director (none in scenes without one).
     public static VoiceDirector Voice
     {
         get

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Panel on a garage car card: price and buy button while the car is not owned (the button only
-/// when the star requirement is met), else whether it is the equipped car.
-/// </summary>
+// Panel on a garage car card: price and buy button while the car is not owned (the button only
+// when the star requirement is met), else whether it is the equipped car.
 public class VehicleItemInfoController : MonoBehaviour
 {
     public SpriteText _price;
@@ -14,10 +12,7 @@ public class VehicleItemInfoController : MonoBehaviour
     private PlayerProfile _playerProfile;
     private StoreData _storeData;
 
-    /// <summary>
-    /// The buy button is wired and named after the car here rather than in Awake, because a panel
-    /// instantiated from an inactive prefab may not have woken yet.
-    /// </summary>
+    // Wired here, not in Awake: a copy of an inactive prefab may not have woken yet.
     public void InitVehicleInfoPanel(PlayerProfile playerProfile, StoreData storeData)
     {
         _playerProfile = playerProfile;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Detail panel of a weapon opened from its card: name, magazine, bullets held and refill price.
-/// </summary>
+// Detail panel of a weapon opened from its card: name, magazine, bullets held and refill price.
 public class WeaponDetailController : MonoBehaviour
 {
     public SpriteText _weaponName;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Ammunition panel under a weapon card: bullets held out of a full magazine and the price of
-/// refilling it; only the magazine size while the weapon is not owned.
-/// </summary>
+// Ammunition panel under a weapon card: bullets held out of a full magazine and the price of
+// refilling it; only the magazine size while the weapon is not owned.
 public class WeaponItemInfoController : MonoBehaviour
 {
     public SpriteText _ammo;

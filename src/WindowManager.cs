@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Keeps track of the modal windows (popups) on screen, each under an id (the popup's title).
-/// </summary>
+// Keeps track of the modal windows (popups) on screen, each under an id (the popup's title).
 public class WindowManager : MonoBehaviour
 {
     private static WindowManager _instance;

@@ -1,10 +1,7 @@
 // Stand-in for the EZ GUI UI kit's AnimParams (not the real kit).
 using UnityEngine;
 
-/// <summary>
-/// One animation of an EZTransition. Translate and Scale use vec (To: the target; FromTo: the start)
-/// and vec2 (FromTo: the end); FadeSprite uses color and color2 the same way.
-/// </summary>
+// One animation of an EZTransition: vec/color is the target (To) or the start (FromTo, vec2/color2 the end).
 [System.Serializable]
 public class AnimParams
 {
@@ -14,8 +11,8 @@ public class AnimParams
     public float duration;
     public Vector3 vec;
     public Vector3 vec2;
-    public Color color = Color.white;
-    public Color color2 = Color.white;
+    public Color color;
+    public Color color2;
 
     internal EZAnimation Start(GameObject subject, EZAnimation.CompletionDelegate done)
     {
@@ -23,11 +20,11 @@ public class AnimParams
         switch (type)
         {
             case EZAnimation.ANIM_TYPE.Translate:
-                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, null, done);
+                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, done);
             case EZAnimation.ANIM_TYPE.Scale:
-                return AnimateScale.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, null, done);
+                return AnimateScale.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, done);
             default:
-                return FadeSprite.Do(subject, mode, color, to ? color : color2, EZAnimation.linear, duration, delay, null, done);
+                return FadeSprite.Do(subject, mode, color, to ? color : color2, EZAnimation.linear, duration, delay, done);
         }
     }
 }

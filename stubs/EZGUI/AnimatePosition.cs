@@ -1,25 +1,22 @@
 // Stand-in for the EZ GUI UI kit's AnimatePosition (not the real kit).
 using UnityEngine;
 
-/// <summary>Moves a subject's local position.</summary>
 public class AnimatePosition : EZAnimation
 {
     Vector3 _start;
     Vector3 _end;
 
-    /// <summary>Moves sub from where it is when the delay ends to dest (mode To).</summary>
     public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate del)
     {
-        return Do(sub, mode, dest, dest, interp, dur, delay, startDel, del);
+        return Do(sub, mode, dest, dest, interp, dur, delay, del);
     }
 
-    /// <summary>FromTo: from begin to dest. To: from the current position to dest.</summary>
-    internal static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 begin, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate del)
+    internal static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 begin, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate del)
     {
         AnimatePosition anim = new AnimatePosition();
         anim._start = begin;
         anim._end = dest;
-        anim.Run(sub, mode, interp, dur, delay, startDel, del);
+        anim.Run(sub, mode, interp, dur, delay, del);
         return anim;
     }
 

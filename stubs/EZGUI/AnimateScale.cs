@@ -1,19 +1,17 @@
 // Stand-in for the EZ GUI UI kit's AnimateScale (not the real kit).
 using UnityEngine;
 
-/// <summary>Scales a subject (local scale).</summary>
 public class AnimateScale : EZAnimation
 {
     Vector3 _start;
     Vector3 _end;
 
-    /// <summary>FromTo: from begin to dest. To: from the current scale to dest.</summary>
-    internal static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 begin, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate del)
+    internal static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 begin, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate del)
     {
         AnimateScale anim = new AnimateScale();
         anim._start = begin;
         anim._end = dest;
-        anim.Run(sub, mode, interp, dur, delay, startDel, del);
+        anim.Run(sub, mode, interp, dur, delay, del);
         return anim;
     }
 

@@ -1,20 +1,15 @@
 // Stand-in for the EZ GUI UI kit's EZAnimation (not the real kit).
 using UnityEngine;
 
-/// <summary>
-/// An animation of one subject over time, run by EZAnimator: after `delay` seconds it goes from a
-/// start value to an end value in `duration` seconds, then calls its completion delegate.
-/// </summary>
+// Run by EZAnimator: after the delay, goes from start to end value in duration, then calls its delegate.
 public abstract class EZAnimation
 {
-    /// <summary>To: from the current value to the given one. FromTo: between two given values.</summary>
     public enum ANIM_MODE
     {
         To,
         FromTo
     }
 
-    /// <summary>What an EZTransition's AnimParams animates.</summary>
     public enum ANIM_TYPE
     {
         Translate,
@@ -26,7 +21,6 @@ public abstract class EZAnimation
 
     public delegate void CompletionDelegate(EZAnimation anim);
 
-    /// <summary>Any data the caller attaches.</summary>
     public object Data;
 
     protected GameObject subject;
@@ -38,13 +32,7 @@ public abstract class EZAnimation
     float _elapsed;
     bool _started;
     bool _done;
-    CompletionDelegate _startDelegate;
     CompletionDelegate _completedDelegate;
-
-    public bool Running
-    {
-        get { return !_done; }
-    }
 
     public static float linear(float time, float start, float delta, float duration)
     {
@@ -55,19 +43,18 @@ public abstract class EZAnimation
         return start + delta * (time / duration);
     }
 
-    protected void Run(GameObject sub, ANIM_MODE animMode, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate del)
+    protected void Run(GameObject sub, ANIM_MODE animMode, Interpolator interp, float dur, float delay, CompletionDelegate del)
     {
         subject = sub;
         mode = animMode;
         _interpolator = interp ?? linear;
         _duration = dur;
         _delay = delay;
-        _startDelegate = startDel;
         _completedDelegate = del;
         EZAnimator.Add(this);
     }
 
-    /// <summary>Advances by dt seconds. Returns false once finished or once the subject is gone.</summary>
+    // False once finished or once the subject is gone.
     internal bool Step(float dt)
     {
         if (_done)
@@ -98,7 +85,6 @@ public abstract class EZAnimation
         return true;
     }
 
-    /// <summary>Jumps to the end value now and completes.</summary>
     public void End()
     {
         if (_done)
@@ -121,10 +107,6 @@ public abstract class EZAnimation
     {
         _started = true;
         CaptureStart();
-        if (_startDelegate != null)
-        {
-            _startDelegate(this);
-        }
     }
 
     void Finish()
@@ -137,10 +119,8 @@ public abstract class EZAnimation
         }
     }
 
-    /// <summary>Called when the delay is over: To-mode animations read the current value here.</summary>
     protected abstract void CaptureStart();
 
-    /// <summary>Sets the subject to its value at this time (time >= duration gives the end value).</summary>
     protected abstract void Apply(float time, float duration);
 
     protected float Interpolate(float time, float start, float end, float duration)

@@ -2,10 +2,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Runs every EZAnimation once a frame. Lives on its own GameObject ("EZAnimator"), created on first
-/// use and kept across scene loads.
-/// </summary>
 public class EZAnimator : MonoBehaviour
 {
     static EZAnimator _instance;

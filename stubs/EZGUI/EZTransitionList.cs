@@ -1,5 +1,4 @@
 // Stand-in for the EZ GUI UI kit's EZTransitionList (not the real kit).
-/// <summary>A control's transitions, indexed by mode (for panels: UIPanelManager.SHOW_MODE).</summary>
 [System.Serializable]
 public class EZTransitionList
 {

@@ -1,10 +1,7 @@
 // Stand-in for the EZ GUI UI kit's FadeSprite (not the real kit).
 using UnityEngine;
 
-/// <summary>
-/// Tints every sprite and text under a subject (a panel's transition fades all its parts), each from
-/// its own colour in mode To.
-/// </summary>
+// Tints every sprite and text under the subject.
 public class FadeSprite : EZAnimation
 {
     Color _begin;
@@ -14,13 +11,12 @@ public class FadeSprite : EZAnimation
     Color[] _spriteStart;
     Color[] _textStart;
 
-    /// <summary>FromTo: from begin to dest. To: from each part's current colour to dest.</summary>
-    internal static FadeSprite Do(GameObject sub, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate del)
+    internal static FadeSprite Do(GameObject sub, ANIM_MODE mode, Color begin, Color dest, Interpolator interp, float dur, float delay, CompletionDelegate del)
     {
         FadeSprite anim = new FadeSprite();
         anim._begin = begin;
         anim._end = dest;
-        anim.Run(sub, mode, interp, dur, delay, startDel, del);
+        anim.Run(sub, mode, interp, dur, delay, del);
         return anim;
     }
 

@@ -1,22 +1,11 @@
 // Stand-in for the EZ GUI UI kit's Rect3D (not the real kit).
 using UnityEngine;
 
-/// <summary>A rectangle in 3D given by three corners (top-left, top-right, bottom-left).</summary>
 public struct Rect3D
 {
     Vector3 _topLeft;
     Vector3 _topRight;
     Vector3 _bottomLeft;
-
-    public float width
-    {
-        get { return Vector3.Distance(_topLeft, _topRight); }
-    }
-
-    public float height
-    {
-        get { return Vector3.Distance(_topLeft, _bottomLeft); }
-    }
 
     public void FromPoints(Vector3 tl, Vector3 tr, Vector3 bl)
     {
@@ -25,7 +14,6 @@ public struct Rect3D
         _bottomLeft = bl;
     }
 
-    /// <summary>Transforms the corners by the matrix (position, rotation, scale; no projection).</summary>
     public void MultFast(Matrix4x4 matrix)
     {
         _topLeft = matrix.MultiplyPoint3x4(_topLeft);

@@ -1,10 +1,7 @@
 // Stand-in for the EZ GUI UI kit's SpriteRoot (not the real kit).
 using UnityEngine;
 
-/// <summary>
-/// Base of the kit's sprites and controls: size, tint, hidden state and edge truncation. The stand-in
-/// draws nothing; it keeps the state a renderer would use.
-/// </summary>
+// Draws nothing; keeps the state a renderer would use.
 public abstract class SpriteRoot : MonoBehaviour
 {
     public float width;
@@ -38,7 +35,6 @@ public abstract class SpriteRoot : MonoBehaviour
         get { return _bottomClipPct; }
     }
 
-    // The kit builds the sprite's mesh here; the stand-in has none. Buttons override it.
     public virtual void Start()
     {
     }
@@ -58,19 +54,16 @@ public abstract class SpriteRoot : MonoBehaviour
         return _hidden;
     }
 
-    /// <summary>Keeps pct (0..1) of the sprite, cutting from the left edge.</summary>
     public void TruncateLeft(float pct)
     {
         _leftClipPct = Mathf.Clamp01(pct);
     }
 
-    /// <summary>Keeps pct (0..1) of the sprite, cutting from the top edge.</summary>
     public void TruncateTop(float pct)
     {
         _topClipPct = Mathf.Clamp01(pct);
     }
 
-    /// <summary>Keeps pct (0..1) of the sprite, cutting from the bottom edge.</summary>
     public void TruncateBottom(float pct)
     {
         _bottomClipPct = Mathf.Clamp01(pct);

@@ -1,7 +1,6 @@
 // Stand-in for the EZ GUI UI kit's SpriteText (not the real kit).
 using UnityEngine;
 
-/// <summary>A text label: its text, tint, hidden state and clipping rectangle.</summary>
 public class SpriteText : MonoBehaviour
 {
     public string text = "";
@@ -16,7 +15,6 @@ public class SpriteText : MonoBehaviour
         set { text = value ?? ""; }
     }
 
-    /// <summary>Only the part of the text inside this rectangle (world space) is drawn.</summary>
     public Rect3D ClippingRect
     {
         get { return _clippingRect; }

@@ -3,25 +3,16 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>
-/// A push button. OnInput passes each pointer event to the input delegates and, on TAP, calls
-/// methodToInvoke on scriptWithMethodToInvoke by name. A disabled or hidden button ignores input.
-/// </summary>
 public class UIButton : SpriteRoot, IEZDragDrop
 {
     public MonoBehaviour scriptWithMethodToInvoke;
     public string methodToInvoke = "";
     public SpriteText spriteText;
     public bool controlIsEnabled = true;
-    public object data;
 
     EZInputDelegate _inputDelegate;
 
-    public object Data
-    {
-        get { return data; }
-        set { data = value; }
-    }
+    public object Data { get; set; }
 
     public string Text
     {
@@ -35,19 +26,9 @@ public class UIButton : SpriteRoot, IEZDragDrop
         }
     }
 
-    public void SetInputDelegate(EZInputDelegate del)
-    {
-        _inputDelegate = del;
-    }
-
     public void AddInputDelegate(EZInputDelegate del)
     {
         _inputDelegate += del;
-    }
-
-    public void RemoveInputDelegate(EZInputDelegate del)
-    {
-        _inputDelegate -= del;
     }
 
     public override void Hide(bool tf)
@@ -77,17 +58,14 @@ public class UIButton : SpriteRoot, IEZDragDrop
         }
     }
 
-    /// <summary>Host-facing: a finger pressing and lifting on this button (PRESS then TAP).</summary>
+    // Host-facing: PRESS then TAP.
     public void SimulateTap()
     {
         SimulateInput(POINTER_INFO.INPUT_EVENT.PRESS);
         SimulateInput(POINTER_INFO.INPUT_EVENT.TAP);
     }
 
-    /// <summary>
-    /// Host-facing: sends one pointer event to OnInput, e.g. PRESS then MOVE_OFF for a finger that
-    /// slides off. An exception is logged like one in an engine message.
-    /// </summary>
+    // Host-facing: one pointer event; an exception is logged like one in an engine message.
     public void SimulateInput(POINTER_INFO.INPUT_EVENT evt)
     {
         POINTER_INFO ptr = new POINTER_INFO();
@@ -103,7 +81,6 @@ public class UIButton : SpriteRoot, IEZDragDrop
         }
     }
 
-    // Finds a parameterless method of that name at any access level, walking up the base classes.
     static void InvokeByName(MonoBehaviour target, string methodName)
     {
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

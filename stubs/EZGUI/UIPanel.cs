@@ -1,13 +1,13 @@
 // Stand-in for the EZ GUI UI kit's UIPanel (not the real kit).
-/// <summary>A panel whose four transitions are set on the component (by the scene builder).</summary>
 public class UIPanel : UIPanelBase
 {
+    // Bring in forward, bring in back, dismiss forward, dismiss back.
     public EZTransitionList transitions = new EZTransitionList(new EZTransition[]
     {
-        new EZTransition("Bring In Forward"),
-        new EZTransition("Bring In Back"),
-        new EZTransition("Dismiss Forward"),
-        new EZTransition("Dismiss Back")
+        new EZTransition(),
+        new EZTransition(),
+        new EZTransition(),
+        new EZTransition()
     });
 
     public override EZTransitionList Transitions

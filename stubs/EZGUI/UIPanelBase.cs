@@ -2,17 +2,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A panel that comes and goes through its transitions (Transitions.list indexed by SHOW_MODE:
-/// 0 bring in forward, 1 bring in back, 2 dismiss forward, 3 dismiss back). Temporary transition
-/// delegates run once, when the next transition ends.
-/// </summary>
+// Transitions.list is indexed by SHOW_MODE; temporary delegates run once, when the next transition ends.
 public abstract class UIPanelBase : MonoBehaviour
 {
     public delegate void TransitionCompleteDelegate(UIPanelBase panel, EZTransition transition);
 
     public int index;
-    /// <summary>Deactivate the panel's objects when a dismiss ends (and activate them on bring-in).</summary>
     public bool deactivateAllOnDismiss;
 
     TransitionCompleteDelegate _tempTransitionDelegate;
@@ -42,7 +37,6 @@ public abstract class UIPanelBase : MonoBehaviour
         StartTransition(UIPanelManager.SHOW_MODE.DismissForward);
     }
 
-    /// <summary>Starts the transition of that mode; a running one first jumps to its end.</summary>
     public void StartTransition(UIPanelManager.SHOW_MODE mode)
     {
         if (_transition != null)
@@ -75,7 +69,6 @@ public abstract class UIPanelBase : MonoBehaviour
         }
     }
 
-    /// <summary>Makes the running transition end now (used for the immediate moves).</summary>
     internal void EndTransition()
     {
         if (_transition == null)

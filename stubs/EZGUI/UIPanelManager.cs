@@ -2,11 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Shows one of its panels at a time, in the order of their index: moving forward dismisses the
-/// current panel (DismissForward) and brings in the next (BringInForward); moving back uses the
-/// Back transitions.
-/// </summary>
+// Shows one of its panels (sorted by index) at a time.
 public class UIPanelManager : MonoBehaviour
 {
     public enum MENU_DIRECTION
@@ -31,7 +27,6 @@ public class UIPanelManager : MonoBehaviour
         get { return _currentPanel; }
     }
 
-    /// <summary>Adds the panel on go, kept sorted by index.</summary>
     public void AddChild(GameObject go)
     {
         UIPanelBase panel = go.GetComponent<UIPanelBase>();
@@ -62,7 +57,6 @@ public class UIPanelManager : MonoBehaviour
         panel.StartTransition(forward ? SHOW_MODE.BringInForward : SHOW_MODE.BringInBack);
     }
 
-    /// <summary>Like BringIn, with both transitions ended at once.</summary>
     public void BringInImmediate(UIPanelBase panel, MENU_DIRECTION dir)
     {
         UIPanelBase previous = _currentPanel;
@@ -74,7 +68,6 @@ public class UIPanelManager : MonoBehaviour
         panel.EndTransition();
     }
 
-    /// <summary>Brings in the panel after the current one; false when there is none.</summary>
     public bool MoveForward()
     {
         int at = CurrentPosition();
@@ -86,7 +79,6 @@ public class UIPanelManager : MonoBehaviour
         return true;
     }
 
-    /// <summary>Brings in the panel before the current one; false when there is none.</summary>
     public bool MoveBack()
     {
         int at = CurrentPosition();

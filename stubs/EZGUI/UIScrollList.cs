@@ -2,11 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A vertical list of items under this object. RepositionItems stacks them top-down (each item as
-/// tall as its tallest sprite, plus itemSpacing); ScrollPosition (0 top .. 1 bottom) moves them so
-/// that the part of the list seen in viewableArea changes.
-/// </summary>
+// Stacks its items top-down, each as tall as its tallest sprite, plus itemSpacing. Nothing scrolls.
 public class UIScrollList : MonoBehaviour
 {
     public float itemSpacing;
@@ -23,14 +19,8 @@ public class UIScrollList : MonoBehaviour
     public float ScrollPosition
     {
         get { return _scrollPosition; }
-        set
-        {
-            _scrollPosition = Mathf.Clamp01(value);
-            RepositionItems();
-        }
     }
 
-    /// <summary>Adds the item at the end, under this list. An object without a list item component gets a UIListItemContainer.</summary>
     public void AddItem(GameObject itemGO)
     {
         UIListItemContainer item = itemGO.GetComponent<UIListItemContainer>();
@@ -49,36 +39,14 @@ public class UIScrollList : MonoBehaviour
 
     public void RepositionItems()
     {
-        float contentLength = 0f;
-        float[] lengths = new float[_items.Count];
-        for (int i = 0; i < _items.Count; i++)
-        {
-            lengths[i] = ItemLength(_items[i]);
-            contentLength += lengths[i] + (i > 0 ? itemSpacing : 0f);
-        }
-
-        float offset = _scrollPosition * Mathf.Max(0f, contentLength - viewableArea.y);
         float top = 0f;
         for (int i = 0; i < _items.Count; i++)
         {
+            float length = ItemLength(_items[i]);
             Transform t = _items[i].gameObject.transform;
-            t.localPosition = new Vector3(t.localPosition.x, offset - top - lengths[i] * 0.5f, t.localPosition.z);
-            top += lengths[i] + itemSpacing;
+            t.localPosition = new Vector3(t.localPosition.x, -top - length * 0.5f, t.localPosition.z);
+            top += length + itemSpacing;
         }
-    }
-
-    /// <summary>Removes every item; destroy also destroys their objects.</summary>
-    public void ClearList(bool destroy)
-    {
-        foreach (IUIListObject item in _items)
-        {
-            if (destroy && item.gameObject != null)
-            {
-                Object.Destroy(item.gameObject);
-            }
-        }
-        _items.Clear();
-        _scrollPosition = 0f;
     }
 
     static float ItemLength(IUIListObject item)

@@ -1,5 +1,4 @@
-// Stand-in for the Android ads/offers plug-in (Tapjoy offer wall, PlayHaven placements, custom
-// banners); not the real plug-in. Nothing is shown; calls are logged.
+// Stand-in for the Android ads/offers plug-in (not the real plug-in). Nothing is shown; calls are logged.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,30 +11,18 @@ public static class AAds
 
     public static class Tapjoy
     {
-        static string _receiver;
-
-        /// <summary>Host-facing: offer-wall points earned and not yet credited (0 by default).</summary>
-        public static int Points;
-
-        /// <summary>receiver: name of the GameObject that gets onTapjoyPointsReceived.</summary>
         public static void Init(string receiver, string appId, string secretKey, string bannerSize)
         {
-            _receiver = receiver;
             Debug.Log("[AAds.Tapjoy] Init for " + receiver);
         }
 
-        /// <summary>Reports the earned points with onTapjoyPointsReceived on the next frame, when there are any.</summary>
+        // No points are ever earned here.
         public static void GetPoints()
         {
-            if (Points > 0)
-            {
-                NativeMessages.Send(_receiver, "onTapjoyPointsReceived", Points.ToString());
-            }
         }
 
         public static void ClearPoints()
         {
-            Points = 0;
         }
 
         public static void ActionComplete(string actionId)
@@ -71,7 +58,7 @@ public static class AAds
     {
         static readonly HashSet<string> _shown = new HashSet<string>();
 
-        /// <summary>Host-facing: puts the custom banner with this id on screen.</summary>
+        // Host-facing: puts the custom banner with this id on screen.
         public static void Show(string id)
         {
             _shown.Add(id);

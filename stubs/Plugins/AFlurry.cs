@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class AFlurry
 {
-    /// <summary>Host-facing: every event logged, name and parameters, oldest first.</summary>
+    // Host-facing: every event logged, oldest first.
     public static readonly List<KeyValuePair<string, string[]>> LoggedEvents = new List<KeyValuePair<string, string[]>>();
 
     public static void LogEvent(string eventId, string parameter)
@@ -12,7 +12,6 @@ public static class AFlurry
         LogEvent(eventId, new string[] { parameter });
     }
 
-    /// <summary>parameters: key, value, key, value...</summary>
     public static void LogEvent(string eventId, string[] parameters)
     {
         LoggedEvents.Add(new KeyValuePair<string, string[]>(eventId, parameters));

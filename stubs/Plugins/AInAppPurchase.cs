@@ -1,6 +1,4 @@
-// Stand-in for the Android in-app billing plug-in (not the real plug-in). Nothing is ever paid:
-// a purchase request is answered "cancelled by the user"; only a test's SimulatePurchase reports a
-// purchase. Answers reach the game by SendMessage to the GameObject named in Init.
+// Stand-in for the Android in-app billing plug-in (not the real plug-in): requests are answered "cancelled".
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,11 +12,7 @@ public static class AInAppPurchase
     public static bool SubscriptionSupported;
     public static string UserID;
 
-    /// <summary>True once the game has asked for a purchase.</summary>
     public static bool RequestedIAP { get; private set; }
-
-    /// <summary>Host-facing: the purchase ids the game has confirmed, oldest first.</summary>
-    public static readonly List<string> ConfirmedPurchases = new List<string>();
 
     public static void Init(string receiver, string store, bool debug)
     {
@@ -26,7 +20,6 @@ public static class AInAppPurchase
         Debug.Log("[AInAppPurchase] Init " + store + " for " + receiver);
     }
 
-    /// <summary>Answers on the next frame with onRequestPurchaseResponse("RESULT_USER_CANCELED").</summary>
     public static void RequestPurchase(string productId, string itemType)
     {
         RequestedIAP = true;
@@ -34,7 +27,6 @@ public static class AInAppPurchase
         NativeMessages.Send(_receiver, "onRequestPurchaseResponse", "RESULT_USER_CANCELED");
     }
 
-    /// <summary>Reports again, on the next frame, every purchase the game has not confirmed.</summary>
     public static void RequestPendingPurchases()
     {
         foreach (string purchaseId in new List<string>(_unconfirmed.Keys))
@@ -53,7 +45,6 @@ public static class AInAppPurchase
     public static void ConfirmPurchase(string purchaseId)
     {
         _unconfirmed.Remove(purchaseId);
-        ConfirmedPurchases.Add(purchaseId);
     }
 
     public static void Destroy()
@@ -62,12 +53,7 @@ public static class AInAppPurchase
         _receiver = null;
     }
 
-    /// <summary>
-    /// Host-facing: the store reports a purchase now with onPurchaseStateChange. payload is
-    /// "purchaseId|state|productId|itemType|productIdentifier", state e.g. PURCHASED, CANCELED,
-    /// REFUNDED; itemType "subscription" or anything else. Until the game confirms it, it is
-    /// reported again by RequestPendingPurchases.
-    /// </summary>
+    // Host-facing: payload "purchaseId|state|productId|itemType|productIdentifier"; reported again until confirmed.
     public static void SimulatePurchase(string payload)
     {
         _unconfirmed[payload.Split('|')[0]] = payload;

@@ -1,5 +1,4 @@
-// Stand-in for the Android device-tools plug-in (not the real plug-in): build settings, device
-// facts and native alert dialogs.
+// Stand-in for the Android device-tools plug-in (not the real plug-in).
 using System;
 using UnityEngine;
 
@@ -9,21 +8,14 @@ public static class AJavaTools
 
     static string _alertReceiver;
 
-    /// <summary>Host-facing: true while a native alert waits for an answer.</summary>
-    public static bool AlertShowing { get; private set; }
+    static bool _alertShowing;
 
-    /// <summary>Host-facing: title and message of the last alert shown.</summary>
-    public static string AlertTitle { get; private set; }
-    public static string AlertMessage { get; private set; }
-
-    /// <summary>From env GAME_BUILD_TYPE, "google" by default (also "amazon").</summary>
     public static string GetBuildType()
     {
         string buildType = Environment.GetEnvironmentVariable("GAME_BUILD_TYPE");
         return string.IsNullOrEmpty(buildType) ? "google" : buildType;
     }
 
-    /// <summary>A build property; BUILD_TYPE is the build type, others are not set (null).</summary>
     public static string GetProperty(string name)
     {
         return name == "BUILD_TYPE" ? GetBuildType() : null;
@@ -34,7 +26,6 @@ public static class AJavaTools
         return "com.example.wasteland";
     }
 
-    /// <summary>True on the first call ever on this device (remembered in PlayerPrefs).</summary>
     public static bool IsFirstLaunch()
     {
         if (PlayerPrefs.HasKey(FirstLaunchKey))
@@ -81,35 +72,21 @@ public static class AJavaTools
         Debug.Log("[AJavaTools] VerifySignature");
     }
 
-    /// <summary>Shows a two-button alert; the answer goes to receiver (see AnswerAlert/CancelAlert).</summary>
     public static void ShowAlert(string receiver, string title, string message, string ok, string cancel)
     {
         _alertReceiver = receiver;
-        AlertTitle = title;
-        AlertMessage = message;
-        AlertShowing = true;
+        _alertShowing = true;
         Debug.Log("[AJavaTools] Alert: " + title + " / " + message + " [" + ok + "] [" + cancel + "]");
     }
 
-    /// <summary>Host-facing: a button of the alert is pressed; sends onAlertClick("OK" or "CANCEL") now.</summary>
+    // Host-facing: presses a button of the alert; sends onAlertClick now.
     public static void AnswerAlert(bool ok)
     {
-        CloseAlert("onAlertClick", ok ? "OK" : "CANCEL");
-    }
-
-    /// <summary>Host-facing: the alert is dismissed with the back key; sends onAlertCancel now.</summary>
-    public static void CancelAlert()
-    {
-        CloseAlert("onAlertCancel", "");
-    }
-
-    static void CloseAlert(string method, string arg)
-    {
-        if (!AlertShowing)
+        if (!_alertShowing)
         {
             return;
         }
-        AlertShowing = false;
-        NativeMessages.SendNow(_alertReceiver, method, arg);
+        _alertShowing = false;
+        NativeMessages.SendNow(_alertReceiver, "onAlertClick", ok ? "OK" : "CANCEL");
     }
 }

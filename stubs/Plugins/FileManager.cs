@@ -1,5 +1,4 @@
-// Stand-in for the cloud-storage plug-in (not the real plug-in): the "cloud" is a folder on this
-// machine, env GAME_CLOUD_PATH, by default <persistentDataPath>/../cloud.
+// Stand-in for the cloud-storage plug-in (not the real plug-in): a folder, env GAME_CLOUD_PATH or <persistentDataPath>/../cloud.
 using System;
 using System.IO;
 using UnityEngine;
@@ -21,7 +20,6 @@ public static class FileManager
         }
     }
 
-    /// <summary>Cloud storage is available when the cloud folder exists or can be created.</summary>
     public static void CheckCloudStorageAvailability()
     {
         try
@@ -36,13 +34,11 @@ public static class FileManager
         }
     }
 
-    /// <summary>The cloud path for a local file: the same file name in the cloud folder.</summary>
     public static string ConvertLocalPathToCloudPath(string localPath)
     {
         return System.IO.Path.Combine(CloudFolder, System.IO.Path.GetFileName(localPath));
     }
 
-    /// <summary>Looks the file name up in the cloud folder; the callback gets its path and whether it exists.</summary>
     public static void FindFilePathInCloud(string fileName, Action<FileData> callback)
     {
         string path = System.IO.Path.Combine(CloudFolder, fileName);
@@ -50,7 +46,6 @@ public static class FileManager
         callback(new FileData(exists ? path : null, exists, null));
     }
 
-    /// <summary>Reads the cloud file; the callback gets its bytes (null when it cannot be read).</summary>
     public static void LoadFile(string cloudPath, Action<FileData> callback)
     {
         byte[] data = null;

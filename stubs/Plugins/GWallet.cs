@@ -1,5 +1,4 @@
-// Stand-in for the wallet/subscription plug-in (not the real plug-in): unavailable, nobody is a
-// subscriber.
+// Stand-in for the wallet/subscription plug-in (not the real plug-in): nobody is a subscriber.
 using UnityEngine;
 
 public static class GWallet

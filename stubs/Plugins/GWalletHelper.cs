@@ -1,17 +1,9 @@
-// Stand-in for the wallet plug-in's helper component (not the real plug-in). The wallet is not
-// available: currency calls return false so the game's own profile keeps the currency, and no
-// wallet screen (prestitial, network button, ads) ever shows. Game adds it by name.
+// Stand-in for the wallet plug-in's helper component (not the real plug-in): unavailable, nothing shows.
 using UnityEngine;
 
 public class GWalletHelper : MonoBehaviour
 {
     static string _lastLog;
-
-    /// <summary>Host-facing: the ad placement the game asked to show (null after HideAd).</summary>
-    public static string AdPlacement { get; private set; }
-
-    /// <summary>Host-facing: whether the game asked to show the network button.</summary>
-    public static bool GGNRequested { get; private set; }
 
     public static bool AddCurrency(int amount, string type, string description)
     {
@@ -63,32 +55,27 @@ public class GWalletHelper : MonoBehaviour
     {
     }
 
+    // The menu calls ShowPrestitial and ShowGGN every frame of its intro: nothing shows, nothing is logged.
     public static void ShowPrestitial()
     {
-        Log("ShowPrestitial: unavailable");
     }
 
     public static void ShowGGN()
     {
-        GGNRequested = true;
-        Log("ShowGGN");
     }
 
     public static void HideGGN()
     {
-        GGNRequested = false;
         Log("HideGGN");
     }
 
     public static void ShowAd(string placement, int x, int y, int gravity)
     {
-        AdPlacement = placement;
         Log("ShowAd " + placement);
     }
 
     public static void HideAd()
     {
-        AdPlacement = null;
         Log("HideAd");
     }
 

@@ -1,5 +1,4 @@
-// Stand-in for the game-center plug-in (not the real plug-in). No player ever signs in here, so
-// playerAuthenticated is never raised.
+// Stand-in for the game-center plug-in (not the real plug-in): no player ever signs in.
 using System;
 
 public static class GameCenterManager

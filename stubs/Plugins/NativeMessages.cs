@@ -3,24 +3,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Delivers plug-in answers the way native code does: on a later frame, by SendMessage to the
-/// GameObject whose name the game gave the plug-in. Lives on its own GameObject ("NativeMessages"),
-/// kept across scene loads; Engine.Reset drops pending answers with it.
-/// </summary>
 public class NativeMessages : MonoBehaviour
 {
     static NativeMessages _instance;
 
     readonly List<KeyValuePair<int, Action>> _pending = new List<KeyValuePair<int, Action>>();
 
-    /// <summary>Sends method(arg) to the receiver on the next frame.</summary>
     public static void Send(string receiver, string method, string arg)
     {
         Post(delegate { SendNow(receiver, method, arg); });
     }
 
-    /// <summary>Runs the action on the next frame.</summary>
     public static void Post(Action action)
     {
         if (_instance == null)
@@ -32,7 +25,6 @@ public class NativeMessages : MonoBehaviour
         _instance._pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
     }
 
-    /// <summary>Sends method(arg) to the receiver now.</summary>
     public static void SendNow(string receiver, string method, string arg)
     {
         GameObject go = string.IsNullOrEmpty(receiver) ? null : GameObject.Find(receiver);

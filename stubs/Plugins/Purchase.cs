@@ -1,7 +1,6 @@
-// Stand-in for the PlayHaven SDK's Purchase (not the real SDK).
+// Stand-in for the ads SDK's Purchase (not the real SDK).
 namespace PlayHaven
 {
-    /// <summary>A purchase offered by a content placement.</summary>
     public class Purchase
     {
         public string productIdentifier;

@@ -1,12 +1,9 @@
-// Stand-in for the push-notifications plug-in (not the real plug-in): keeps the badge number.
+// Stand-in for the push-notifications plug-in (not the real plug-in).
 using UnityEngine;
 
 public class PushNotifications
 {
     static PushNotifications _instance;
-
-    /// <summary>The number shown on the app icon.</summary>
-    public int BadgeNumber { get; private set; }
 
     public static PushNotifications GetInstance()
     {
@@ -24,6 +21,5 @@ public class PushNotifications
 
     public void SetBadgeNumber(int number)
     {
-        BadgeNumber = number;
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's AndroidJavaObject and AndroidJavaClass (not the real engine): answers only
-// UnityPlayer.currentActivity.getFilesDir().getPath() (= the persistent data path); any other call throws.
+// Stand-in for the Unity engine's AndroidJavaObject/AndroidJavaClass (not the real engine): only getFilesDir().getPath().
 using System;
 
 namespace UnityEngine
@@ -8,11 +7,6 @@ namespace UnityEngine
     {
         internal readonly string _javaType;
         internal readonly object _value;
-
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            _javaType = className;
-        }
 
         internal AndroidJavaObject(string javaType, object value, bool internalCtor)
         {
@@ -33,24 +27,9 @@ namespace UnityEngine
             throw new AndroidJavaException("java.lang.NoSuchMethodError: " + _javaType + "." + methodName);
         }
 
-        public void Call(string methodName, params object[] args)
-        {
-            throw new AndroidJavaException("java.lang.NoSuchMethodError: " + _javaType + "." + methodName);
-        }
-
         public virtual FieldType GetStatic<FieldType>(string fieldName)
         {
             throw new AndroidJavaException("java.lang.NoSuchFieldError: " + _javaType + "." + fieldName);
-        }
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            throw new AndroidJavaException("java.lang.NoSuchMethodError: " + _javaType + "." + methodName);
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            throw new AndroidJavaException("java.lang.NoSuchMethodError: " + _javaType + "." + methodName);
         }
 
         public void Dispose()

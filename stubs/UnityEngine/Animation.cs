@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's legacy Animation component (not the real engine): clips are names and lengths registered by the host;
-// nothing moves, but playing state follows scaled time.
+// Stand-in for the Unity engine's legacy Animation (not the real engine): nothing moves; playing follows scaled time.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -8,7 +7,6 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
         Clamp = 1,
         Loop = 2,
         PingPong = 4,
@@ -19,7 +17,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
-        public float frameRate = 30f;
         public WrapMode wrapMode = WrapMode.Default;
     }
 
@@ -33,7 +30,6 @@ namespace UnityEngine
         internal bool _playing;
 
         public WrapMode wrapMode = WrapMode.Default;
-        public float weight = 1f;
 
         internal AnimationState(string name, AnimationClip clip)
         {
@@ -44,7 +40,6 @@ namespace UnityEngine
         public string name { get { return _name; } }
         public AnimationClip clip { get { return _clip; } }
         public float length { get { return _clip.length; } }
-        public bool enabled { get { return _playing; } set { if (value) Play(); else _playing = false; } }
 
         // Brings _time up to now at the current speed.
         void Advance()
@@ -66,12 +61,6 @@ namespace UnityEngine
         {
             get { Advance(); return _time; }
             set { Advance(); _time = value; }
-        }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
         }
 
         internal void Play()
@@ -106,7 +95,6 @@ namespace UnityEngine
         readonly List<AnimationState> _states = new List<AnimationState>();
         public AnimationClip clip;
         public WrapMode wrapMode = WrapMode.Default;
-        public bool playAutomatically = true;
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -119,24 +107,6 @@ namespace UnityEngine
             if (this.clip == null)
             {
                 this.clip = clip;
-            }
-        }
-
-        // Host helper: registers a placeholder clip of that length.
-        public AnimationState AddClip(string name, float length)
-        {
-            AnimationClip c = new AnimationClip();
-            c.length = length;
-            AddClip(c, name);
-            return this[name];
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = this[clipName];
-            if (s != null)
-            {
-                _states.Remove(s);
             }
         }
 
@@ -153,11 +123,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        public int GetClipCount()
-        {
-            return _states.Count;
         }
 
         public bool Play()
@@ -192,48 +157,12 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Play(string animation, PlayMode mode)
-        {
-            return Play(animation);
-        }
-
-        public void CrossFade(string animation)
-        {
-            Play(animation);
-        }
-
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
         public void Stop()
         {
             foreach (AnimationState s in _states)
             {
                 s._playing = false;
             }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
-            {
-                s._playing = false;
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in _states)
-            {
-                s.time = 0f;
-            }
-        }
-
-        public void Sample()
-        {
         }
 
         public bool isPlaying
@@ -251,21 +180,9 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = this[name];
-            return s != null && s.IsPlaying(wrapMode);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return _states.ToArray().GetEnumerator();
         }
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
     }
 }

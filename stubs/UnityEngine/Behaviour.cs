@@ -22,10 +22,5 @@ namespace UnityEngine
                 Engine.SyncEnabled(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's coroutine types (not the real engine): Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation.
+// Stand-in for the Unity engine's coroutine types (not the real engine): Coroutine, WaitForSeconds, AsyncOperation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,8 +11,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour _owner;
-        internal IEnumerator _root;
-        internal string _methodName;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal bool _done;
         internal int _resumeFrame;
@@ -35,22 +33,10 @@ namespace UnityEngine
         }
     }
 
-    // Both resume on the next frame here.
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool _isDone;
 
         public bool isDone { get { return _isDone; } }
-        public float progress { get { return _isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

@@ -79,23 +79,18 @@ namespace UnityEngine
         static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, int> _levelIndex = new Dictionary<string, int>();
         static int _deferDepth;
-        static int _componentOrder;
         static bool _needsCompact;
         static bool _quitHandled;
         internal static string _pendingLoad;
         internal static AsyncOperation _pendingLoadOp;
-        internal static bool _loading;
 
         sealed class InvokeEntry
         {
             public MonoBehaviour Target;
             public string Method;
             public double Due;
-            public float Rate;
             public bool Cancelled;
         }
-
-        // ================= host API =================
 
         // Destroys every object (no messages), clears scheduled work, resets time, input and statics; reloads PlayerPrefs.
         public static void Reset()
@@ -127,7 +122,6 @@ namespace UnityEngine
             _quitHandled = false;
             _pendingLoad = null;
             _pendingLoadOp = null;
-            _loading = false;
             QuitRequested = false;
             ErrorCount = 0;
             Errors.Clear();
@@ -146,8 +140,6 @@ namespace UnityEngine
         public static void BuildScene(Action build, string sceneName = "startScene")
         {
             Application._loadedLevelName = sceneName;
-            Application._loadedLevel = LevelIndex(sceneName);
-            Time._levelLoadTime = Time._time;
             BeginDefer();
             try
             {
@@ -175,23 +167,6 @@ namespace UnityEngine
         public static void RunSeconds(float s)
         {
             RunFrames((int)Math.Round(s / FrameDelta));
-        }
-
-        public static IEnumerable<GameObject> AllObjects()
-        {
-            return LiveGameObjects();
-        }
-
-        // Sends OnApplicationPause(paused) to every active behaviour, as the device does when the app goes to background.
-        public static void SendApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour b in _behaviours.ToArray())
-            {
-                if (!b._destroyed && b._awoken && b._gameObject.activeInHierarchy)
-                {
-                    CallMessage(b, "OnApplicationPause", new object[] { paused });
-                }
-            }
         }
 
         public static void Frame()
@@ -229,16 +204,12 @@ namespace UnityEngine
             Compact();
         }
 
-        // ================= logging =================
-
         internal static void RecordError(string message)
         {
             ErrorCount++;
             Errors.Add(message);
             LogWriter.WriteLine(message);
         }
-
-        // ================= registry =================
 
         internal static void Register(GameObject go)
         {
@@ -247,21 +218,7 @@ namespace UnityEngine
 
         internal static void RegisterComponent(Component c)
         {
-            c._order = ++_componentOrder;
             _components.Add(c);
-        }
-
-        internal static IEnumerable<GameObject> LiveGameObjects()
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in _gameObjects)
-            {
-                if (!go._destroyed)
-                {
-                    list.Add(go);
-                }
-            }
-            return list;
         }
 
         internal static IEnumerable<Object> FindObjects(Type type)
@@ -384,14 +341,7 @@ namespace UnityEngine
             return found;
         }
 
-        // ================= components & activation =================
-
         internal static Component AddComponent(GameObject go, Type type)
-        {
-            return AddComponent(go, type, true);
-        }
-
-        static Component AddComponent(GameObject go, Type type, bool addRequired)
         {
             if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
             {
@@ -401,19 +351,6 @@ namespace UnityEngine
             if (type == typeof(Transform))
             {
                 return go._transform;
-            }
-            if (addRequired)
-            {
-                foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                {
-                    foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    {
-                        if (req != null && go.GetComponent(req) == null)
-                        {
-                            AddComponent(go, req, true);
-                        }
-                    }
-                }
             }
             Component c;
             try
@@ -548,8 +485,6 @@ namespace UnityEngine
             }
         }
 
-        // ================= messages =================
-
         static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> _methodCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 
         // All methods of that name with 0 or 1 parameter, most derived first, any access level.
@@ -650,25 +585,13 @@ namespace UnityEngine
             MonoBehaviour mb = b as MonoBehaviour;
             if (e != null && mb != null && !mb._destroyed)
             {
-                StartCoroutine(mb, e, null);
+                StartCoroutine(mb, e);
             }
         }
 
         internal static bool HasMessage(Type type, string name)
         {
             return Methods(type, name).Length > 0;
-        }
-
-        // Used by Invoke and StartCoroutine(string).
-        internal static object CallByName(MonoBehaviour target, string name, object arg, bool hasArg)
-        {
-            MethodInfo m = Pick(Methods(target.GetType(), name), arg, hasArg, false);
-            if (m == null)
-            {
-                Debug.LogError("Trying to call method " + target.GetType().Name + "." + name + " that couldn't be found.");
-                return null;
-            }
-            return Call(target, m, arg);
         }
 
         static bool SendTo(GameObject go, string name, object arg, bool hasArg)
@@ -691,57 +614,17 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
         {
             if (go._destroyed || !go.activeInHierarchy)
             {
                 return;
             }
-            if (!SendTo(go, name, arg, hasArg) && options == SendMessageOptions.RequireReceiver)
+            if (!SendTo(go, name, arg, hasArg))
             {
                 Debug.LogError("SendMessage " + name + " has no receiver!");
             }
         }
-
-        internal static void BroadcastMessage(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
-        {
-            if (go._destroyed || !go.activeInHierarchy)
-            {
-                return;
-            }
-            List<GameObject> all = new List<GameObject>();
-            CollectTree(go, all);
-            bool found = false;
-            foreach (GameObject g in all)
-            {
-                if (!g._destroyed && g.activeInHierarchy)
-                {
-                    found |= SendTo(g, name, arg, hasArg);
-                }
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + name + " has no receiver!");
-            }
-        }
-
-        internal static void SendMessageUpwards(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
-        {
-            bool found = false;
-            for (Transform t = go._transform; t != null; t = t._parent)
-            {
-                if (!t._gameObject._destroyed && t._gameObject.activeInHierarchy)
-                {
-                    found |= SendTo(t._gameObject, name, arg, hasArg);
-                }
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessageUpwards " + name + " has no receiver!");
-            }
-        }
-
-        // ================= frame phases =================
 
         static bool Runs(MonoBehaviour b)
         {
@@ -806,9 +689,7 @@ namespace UnityEngine
             }
         }
 
-        // ================= coroutines =================
-
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -822,8 +703,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c._owner = owner;
-            c._root = routine;
-            c._methodName = methodName;
             c._stack.Push(routine);
             _coroutines.Add(c);
             Step(c);
@@ -935,15 +814,12 @@ namespace UnityEngine
             }
         }
 
-        // ================= Invoke =================
-
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
             InvokeEntry e = new InvokeEntry();
             e.Target = target;
             e.Method = method;
             e.Due = Time._time + time;
-            e.Rate = rate;
             _invokes.Add(e);
         }
 
@@ -956,18 +832,6 @@ namespace UnityEngine
                     e.Cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (InvokeEntry e in _invokes)
-            {
-                if (!e.Cancelled && e.Target == (object)target && (method == null || e.Method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         static void RunInvokes()
@@ -987,18 +851,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (e.Rate > 0f)
-                {
-                    e.Due += e.Rate;
-                    if (e.Due < Time._time)
-                    {
-                        e.Due = Time._time + e.Rate;
-                    }
-                }
-                else
-                {
-                    e.Cancelled = true;
-                }
+                e.Cancelled = true;
                 MethodInfo m = Pick(Methods(e.Target.GetType(), e.Method), null, false, false);
                 if (m == null)
                 {
@@ -1009,8 +862,6 @@ namespace UnityEngine
             }
             _invokes.RemoveAll(e => e.Cancelled);
         }
-
-        // ================= destroy =================
 
         internal static void ScheduleDestroy(Object obj, float t)
         {
@@ -1164,8 +1015,6 @@ namespace UnityEngine
             _needStart.RemoveAll(c => c._destroyed);
         }
 
-        // ================= Instantiate =================
-
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
@@ -1228,7 +1077,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component d = AddComponent(dst, c.GetType(), false);
+                Component d = AddComponent(dst, c.GetType());
                 if (d == null)
                 {
                     continue;
@@ -1253,8 +1102,7 @@ namespace UnityEngine
 
         static readonly Dictionary<Type, FieldInfo[]> _copyFields = new Dictionary<Type, FieldInfo[]>();
 
-        // Instance fields from the component's type up to (not including) the engine's base classes;
-        // delegates and [NonSerialized] fields are left as the constructor made them.
+        // Instance fields below the engine's base classes, minus delegates and [NonSerialized].
         static FieldInfo[] CopyableFields(Type type)
         {
             FieldInfo[] result;
@@ -1339,8 +1187,6 @@ namespace UnityEngine
             return v;
         }
 
-        // ================= scenes =================
-
         internal static int LevelIndex(string name)
         {
             int i;
@@ -1350,18 +1196,6 @@ namespace UnityEngine
                 _levelIndex[name] = i;
             }
             return i;
-        }
-
-        internal static string LevelName(int index)
-        {
-            foreach (KeyValuePair<string, int> kv in _levelIndex)
-            {
-                if (kv.Value == index)
-                {
-                    return kv.Key;
-                }
-            }
-            return null;
         }
 
         internal static AsyncOperation ScheduleLoad(string name)
@@ -1377,7 +1211,6 @@ namespace UnityEngine
             AsyncOperation op = _pendingLoadOp;
             _pendingLoad = null;
             _pendingLoadOp = null;
-            _loading = true;
             try
             {
                 foreach (GameObject go in _gameObjects.ToArray())
@@ -1389,9 +1222,7 @@ namespace UnityEngine
                 }
                 Compact();
                 int level = LevelIndex(name);
-                Application._loadedLevel = level;
                 Application._loadedLevelName = name;
-                Time._levelLoadTime = Time._time;
                 BeginDefer();
                 try
                 {
@@ -1422,7 +1253,6 @@ namespace UnityEngine
             }
             finally
             {
-                _loading = false;
                 if (op != null)
                 {
                     op._isDone = true;

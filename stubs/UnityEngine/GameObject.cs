@@ -28,18 +28,7 @@ namespace UnityEngine
             Engine.RegisterComponent(_transform);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform { get { return _transform; } }
-        public GameObject gameObject { get { return this; } }
-
-        public bool activeSelf { get { return _activeSelf; } }
 
         public bool activeInHierarchy
         {
@@ -84,11 +73,6 @@ namespace UnityEngine
             Engine.HierarchyActivationChanged(this);
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         // --- components ---
 
         public T AddComponent<T>() where T : Component
@@ -130,41 +114,6 @@ namespace UnityEngine
             return c == null ? default(T) : (T)(object)c;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && c.GetType().Name == type)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && type.IsInstanceOfType(c))
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return Cast<T>(GetComponents(typeof(T)));
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<GameObject> all = new List<GameObject>();
@@ -193,11 +142,6 @@ namespace UnityEngine
         {
             Component c = GetComponentInChildren(typeof(T), includeInactive);
             return c == null ? default(T) : (T)(object)c;
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
         }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -232,28 +176,6 @@ namespace UnityEngine
             return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                if (t._gameObject.activeInHierarchy)
-                {
-                    Component c = t._gameObject.GetComponent(type);
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return null;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            Component c = GetComponentInParent(typeof(T));
-            return c == null ? default(T) : (T)(object)c;
-        }
-
         internal static T[] Cast<T>(Component[] cs)
         {
             T[] r = new T[cs.Length];
@@ -269,54 +191,17 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         // --- messages ---
 
         public void SendMessage(string methodName)
         {
-            Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
+            Engine.SendMessage(this, methodName, null, false);
         }
 
         public void SendMessage(string methodName, object value)
         {
-            Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, null, false, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, value, true, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            Engine.BroadcastMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Engine.BroadcastMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.BroadcastMessage(this, methodName, null, false, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Engine.BroadcastMessage(this, methodName, parameter, true, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Engine.SendMessageUpwards(this, methodName, value, value != null, options);
+            Engine.SendMessage(this, methodName, value, true);
         }
 
         // --- finding ---
@@ -324,36 +209,6 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             return Engine.FindGameObject(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

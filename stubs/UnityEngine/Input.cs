@@ -7,9 +7,7 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch
@@ -31,7 +29,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
         static Vector2 _lastTouchPosition;
-        static Vector3 _mousePosition;
 
         public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 acceleration { get; set; } = new Vector3(0f, 0f, -1f);
@@ -64,7 +61,6 @@ namespace UnityEngine
             _held.Clear();
             _up.Clear();
             _lastTouchPosition = Vector2.zero;
-            _mousePosition = Vector3.zero;
             multiTouchEnabled = true;
             acceleration = new Vector3(0f, 0f, -1f);
         }
@@ -92,7 +88,6 @@ namespace UnityEngine
                 t.deltaPosition = t.phase == TouchPhase.Began ? Vector2.zero : t.position - _lastTouchPosition;
                 t.deltaTime = Time.unscaledDeltaTime;
                 _lastTouchPosition = t.position;
-                _mousePosition = t.position;
                 _touches = new[] { t };
             }
             else
@@ -111,27 +106,7 @@ namespace UnityEngine
             return _touches[index];
         }
 
-        public static Vector3 mousePosition { get { return _mousePosition; } }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && _touches.Length > 0 && _touches[0].phase == TouchPhase.Began;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && _touches.Length > 0 && (_touches[0].phase == TouchPhase.Ended || _touches[0].phase == TouchPhase.Canceled);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && _touches.Length > 0 && _touches[0].phase != TouchPhase.Ended && _touches[0].phase != TouchPhase.Canceled;
-        }
-
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return _held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-        public static bool anyKey { get { return _held.Count > 0 || GetMouseButton(0); } }
-        public static bool anyKeyDown { get { return _down.Count > 0 || GetMouseButtonDown(0); } }
     }
 }

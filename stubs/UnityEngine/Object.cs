@@ -27,11 +27,6 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -101,11 +96,6 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        public static void DestroyObject(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target))
@@ -129,24 +119,9 @@ namespace UnityEngine
             go._dontDestroyOnLoad = true;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Clone(original, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Clone(original, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Engine.Clone(original, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Engine.Clone(original, position, rotation);
         }
 
         public static Object FindObjectOfType(Type type)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's legacy ParticleEmitter (not the real engine): counts live particles, draws nothing.
+// Stand-in for the Unity engine's legacy ParticleEmitter (not the real engine): draws nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,23 +6,12 @@ namespace UnityEngine
     public class ParticleEmitter : Behaviour
     {
         public bool emit = true;
-        public float minSize = 0.1f;
-        public float maxSize = 0.1f;
         public float minEnergy = 3f;
         public float maxEnergy = 3f;
         public float minEmission = 50f;
         public float maxEmission = 50f;
 
         readonly List<double> _deaths = new List<double>();
-
-        public int particleCount
-        {
-            get
-            {
-                _deaths.RemoveAll(d => d <= Time._time);
-                return _deaths.Count;
-            }
-        }
 
         public void Emit()
         {
@@ -35,11 +24,6 @@ namespace UnityEngine
             {
                 _deaths.Add(Time._time + Random.Range(minEnergy, maxEnergy));
             }
-        }
-
-        public void ClearParticles()
-        {
-            _deaths.Clear();
         }
     }
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
             _level = Mathf.Clamp(index, 0, names.Length - 1);
         }
 
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
-        {
-            SetQualityLevel(index);
-        }
-
         internal static void ResetState()
         {
             _level = DefaultLevel;

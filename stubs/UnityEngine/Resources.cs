@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Resources (not the real engine): loads <AppContext.BaseDirectory>/Resources/<name>.json with LitJson.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LitJson;
 
@@ -28,10 +29,17 @@ namespace UnityEngine
             return Path.Combine(AppContext.BaseDirectory, "Resources", name + ".json");
         }
 
-        // A type named like the last path segment that derives from Object gets filled from the JSON;
-        // anything else comes back as a TextAsset.
+        // Prefabs the host puts in the Resources folder, by path.
+        public static readonly Dictionary<string, Object> Prefabs = new Dictionary<string, Object>();
+
+        // A host prefab; else fills the Object type named like the last path segment, else returns a TextAsset.
         public static Object Load(string path)
         {
+            Object prefab;
+            if (Prefabs.TryGetValue(path, out prefab) && prefab)
+            {
+                return prefab;
+            }
             string file = PathOf(path);
             if (!File.Exists(file))
             {
@@ -89,10 +97,6 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation();
             op._isDone = true;
             return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 }

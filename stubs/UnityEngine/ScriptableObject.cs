@@ -6,24 +6,6 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            SendLoadMessages(so);
-            return so;
-        }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type t = Engine.FindTypeByName(className, typeof(ScriptableObject));
-            return t == null ? null : CreateInstance(t);
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         // Awake and OnEnable, as the engine sends when an asset is created or loaded.
         internal static void SendLoadMessages(ScriptableObject so)
         {

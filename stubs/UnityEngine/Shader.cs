@@ -13,8 +13,5 @@ namespace UnityEngine
         public static void WarmupAllShaders()
         {
         }
-
-        public int maximumLOD { get; set; } = -1;
-        public bool isSupported { get { return true; } }
     }
 }

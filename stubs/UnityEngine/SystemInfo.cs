@@ -11,12 +11,5 @@ namespace UnityEngine
         {
             get { return Environment.GetEnvironmentVariable("GAME_OS") ?? "Android OS 4.4 / API-19"; }
         }
-
-        public static string deviceModel { get { return "Generic Android device"; } }
-        public static string deviceName { get { return "device"; } }
-        public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("GAME_DEVICE_ID") ?? "00000000000000000000000000000001"; } }
-        public static int systemMemorySize { get { return 2048; } }
-        public static int graphicsMemorySize { get { return 512; } }
-        public static string graphicsDeviceName { get { return "Generic GPU"; } }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         internal byte[] _bytes = new byte[0];
 
         public string text { get { return Encoding.UTF8.GetString(_bytes); } }
-        public byte[] bytes { get { return _bytes; } }
 
         public override string ToString()
         {

@@ -9,20 +9,14 @@ namespace UnityEngine
         internal static double _unscaledTime;
         internal static double _fixedTime;
         internal static float _timeScale = 1f;
-        internal static double _levelLoadTime;
         internal static int _frameCount;
 
         public static float deltaTime { get { return _deltaTime; } }
-        public static float smoothDeltaTime { get { return _deltaTime; } }
         public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
         public static float time { get { return (float)_time; } }
-        public static float unscaledTime { get { return (float)_unscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)_unscaledTime; } }
-        public static float fixedTime { get { return (float)_fixedTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(_time - _levelLoadTime); } }
         public static int frameCount { get { return _frameCount; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         public static float timeScale
         {
@@ -38,7 +32,6 @@ namespace UnityEngine
             _unscaledTime = 0.0;
             _fixedTime = 0.0;
             _timeScale = 1f;
-            _levelLoadTime = 0.0;
             _frameCount = 0;
             fixedDeltaTime = 0.02f;
         }

@@ -10,14 +10,12 @@ namespace UnityEngine
         readonly string _url;
         readonly string _path;
         readonly byte[] _bytes;
-        readonly string _error;
 
         public WWW(string url)
         {
             _url = url;
             if (url.StartsWith("http://") || url.StartsWith("https://"))
             {
-                _error = "Could not resolve host (no network here)";
                 return;
             }
             _path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
@@ -25,36 +23,9 @@ namespace UnityEngine
             {
                 _bytes = File.ReadAllBytes(_path);
             }
-            else
-            {
-                _error = "Couldn't open file " + _path;
-            }
         }
 
-        public WWW(string url, byte[] postData) : this(url)
-        {
-        }
-
-        public string url { get { return _url; } }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public string error { get { return _error; } }
-        public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-        public string text { get { return _bytes == null ? "" : Encoding.UTF8.GetString(_bytes); } }
-        public AudioClip audioClip { get { return GetAudioClip(true); } }
-
-        public AudioClip GetAudioClip(bool threeD)
-        {
-            return GetAudioClip(threeD, false);
-        }
-
-        public AudioClip GetAudioClip(bool threeD, bool stream)
-        {
-            return GetAudioClip(threeD, stream, AudioType.UNKNOWN);
-        }
-
-        // The length comes from the Ogg Vorbis stream: sample rate from the identification header,
-        // sample count from the last page's granule position.
+        // Length = last Ogg page's granule position / sample rate.
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
         {
             AudioClip clip = AudioClip.Create(Path.GetFileNameWithoutExtension(_path ?? _url), 0f);
@@ -66,8 +37,6 @@ namespace UnityEngine
             long granule;
             if (ReadOgg(_bytes, out rate, out channels, out granule))
             {
-                clip._frequency = rate;
-                clip._channels = channels;
                 clip._length = (float)((double)granule / rate);
             }
             return clip;

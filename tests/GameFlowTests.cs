@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+public class GameFlowTests : GameTest
+{
+    static Game Play()
+    {
+        Game game = StartAtMainMenu();
+        Wait(() => MainMenuManager.Instance._nState == -1, 15f);
+        Do("tap PlayBtn");
+        Assert.Equal(Game.GameState.GS_Ready, game.gameState);
+        Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        return game;
+    }
+
+    static void Wreck(Game game)
+    {
+        game.Player.SelfCarState.OnDamage(1e6f, PlayerDeathType.Explosion);
+        Wait(() => game.gameState == Game.GameState.GS_Revive, 1f);
+    }
+
+    [Fact]
+    public void StartPlaysAndTheCarDrives()
+    {
+        Game game = Play();
+        float distance = game.Player.SelfCarState.Distance;
+        Do("wait 2");
+        Assert.True(game.Player.SelfCarState.Distance > distance + 10f);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void ReviveCostIsCappedAndDeclineLoses()
+    {
+        Game game = Play();
+        int[] costs = game.ReviveData._costList;
+        game.ReviveTimes = costs.Length + 3;
+        game.PlayerProfile.AddHardCurrency(100);
+        int hard = game.PlayerProfile.CurrentHardCurrency;
+        Wreck(game);
+        Do("tap ReviveBtn");
+        Assert.Equal(Game.GameState.GS_Play, game.gameState);
+        Assert.Equal(hard - costs[costs.Length - 1], game.PlayerProfile.CurrentHardCurrency);
+        Assert.True(game.Player.SelfCarState.IsGodMode);
+        Do("wait 4");
+        Wreck(game);
+        Do("tap ReviveDeclineBtn");
+        Assert.Equal(Game.GameState.GS_Lose, game.gameState);
+        Do("tap ResultPlayAgainBtn");
+        Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        Wreck(game);
+        Do("tap ReviveDeclineBtn");
+        Do("tap ResultMainMenuBtn");
+        Assert.Equal(Game.GameState.GS_MainMenu, game.gameState);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndResumeRestoresIt()
+    {
+        Game game = Play();
+        Do("wait 2");
+        Do("tap PauseBtn");
+        Assert.Equal(0f, Time.timeScale);
+        float distance = game.Player.SelfCarState.Distance;
+        Do("wait 1");
+        Assert.Equal(distance, game.Player.SelfCarState.Distance);
+        Do("tap ResumeBtn");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(game.Player.SelfCarState.Distance > distance);
+    }
+
+    [Fact]
+    public void FirstStartPlaysTheTutorialRunThenTheMenu()
+    {
+        Game game = StartGame();
+        Assert.True(TutorialManager.Instance.IsInTutorialRun);
+        Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        Engine.Reset();
+        game = StartGame();
+        Wait(() => game.gameState == Game.GameState.GS_MainMenu, 10f);
+        Assert.False(TutorialManager.Instance.IsInTutorialRun);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+}
