@@ -105,8 +105,11 @@ public class UiTests : GameTest
     public void OnSaleBadgeFollowsThePriceTable()
     {
         Unlocked();
+        StoreDataRemoter row = StorePriceManager.Instance.GetDataById("StoreOnSale", "onsale");
+        row._discountStartTime = System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+        row._discountEndTime = System.DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
         Wait(() => Menu._psStoreOnSale.gameObject.active, 3f);
-        StorePriceManager.Instance.GetDataById("StoreOnSale", "onsale")._discountEndTime = "2020-01-02 00:00:00";
+        row._discountEndTime = "2020-01-02 00:00:00";
         Wait(() => !Menu._psStoreOnSale.gameObject.active, 3f);
     }
 
