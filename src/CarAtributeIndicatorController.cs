@@ -20,14 +20,11 @@ public class CarAtributeIndicatorController : MonoBehaviour
         _carName.Text = vehicle.Name;
 
         StringBuilder text = new StringBuilder();
-        if (vehicle.RewardData != null)
+        foreach (ChestRewardData reward in vehicle.RewardData)
         {
-            foreach (ChestRewardData reward in vehicle.RewardData)
-            {
-                if (text.Length > 0)
-                    text.Append('\n');
-                text.Append(reward.name).Append(' ').Append(reward.Buffer1);
-            }
+            if (text.Length > 0)
+                text.Append('\n');
+            text.Append(reward.name).Append(' ').Append(reward.Buffer1);
         }
         _attributes.Text = text.ToString();
     }

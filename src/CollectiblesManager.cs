@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // Pickups on the road (nitro boxes, repair boxes): placed ahead of the car from the level's
@@ -58,12 +59,7 @@ public class CollectiblesManager : MonoBehaviour
     public void InitCollectiblesManager(CollectiblesLevel level)
     {
         _level = level;
-        float[] distances = new float[level.Spawns != null ? level.Spawns.Length : 0];
-        for (int i = 0; i < distances.Length; i++)
-        {
-            distances[i] = level.Spawns[i].Distance;
-        }
-        _pattern = new PatternLoopManager(distances, level._loopLength);
+        _pattern = new PatternLoopManager(level.Spawns?.Select(s => s.Distance).ToArray(), level._loopLength);
     }
 
     public void Reset()

@@ -18,7 +18,7 @@ public class ForceUpdateManager
             {
                 return false;
             }
-            return int.TryParse(Game.Instance.BuildInfo.BuildNumber.ToString(), out current) && current < minimum;
+            return int.TryParse(Game.Instance.BuildInfo.BuildNumber, out current) && current < minimum;
         }
     }
 }

@@ -70,11 +70,11 @@ public class ItemSkillCardController : MonoBehaviour
         else
         {
             int level = GetLevel();
-            int levelCount = GetLevelCount();
+            int levelCount = Levels.Length;
             _level.Text = "Lv " + level + " / " + levelCount;
             if (level < levelCount)
             {
-                _price.Text = StoreController.PriceText(item.Id, GetLevelId(level));
+                _price.Text = StoreController.PriceText(item.Id, Levels[level]._id);
                 canBuy = true;
             }
             else
@@ -107,33 +107,10 @@ public class ItemSkillCardController : MonoBehaviour
         }
     }
 
-    private int GetLevelCount()
+    // UpdateData[level] is the next level to buy; its id is the price row BuyHelper.BuySkillUpdate reads.
+    private UpdateData[] Levels
     {
-        ItemData item = _storeItemData.ItemData;
-        switch (ItemData.GetItemType(item))
-        {
-            case ItemData.ItemTypes.NitrogenUpdate: return ((ItemNitrogenUpdate)item).UpdateData.Length;
-            case ItemData.ItemTypes.ShockUpdate: return ((ItemShockUpdate)item).UpdateData.Length;
-            case ItemData.ItemTypes.OnCarUpdate: return ((ItemOnCarWeaponUpdate)item).UpdateData.Length;
-            case ItemData.ItemTypes.InCarUpdata: return ((ItemInCarWeaponUpdate)item).UpdateData.Length;
-            case ItemData.ItemTypes.SCBagUpdate: return ((ItemSCBagUpdate)item).UpdateData.Length;
-            default: return ((ItemRepairKitUpdate)item).UpdateData.Length;
-        }
-    }
-
-    // The price id of a level, as BuyHelper.BuySkillUpdate reads it.
-    private string GetLevelId(int level)
-    {
-        ItemData item = _storeItemData.ItemData;
-        switch (ItemData.GetItemType(item))
-        {
-            case ItemData.ItemTypes.NitrogenUpdate: return ((ItemNitrogenUpdate)item).UpdateData[level]._id;
-            case ItemData.ItemTypes.ShockUpdate: return ((ItemShockUpdate)item).UpdateData[level]._id;
-            case ItemData.ItemTypes.OnCarUpdate: return ((ItemOnCarWeaponUpdate)item).UpdateData[level]._id;
-            case ItemData.ItemTypes.InCarUpdata: return ((ItemInCarWeaponUpdate)item).UpdateData[level]._id;
-            case ItemData.ItemTypes.SCBagUpdate: return ((ItemSCBagUpdate)item).UpdateData[level]._id;
-            default: return ((ItemRepairKitUpdate)item).UpdateData[level]._id;
-        }
+        get { return ((ItemUpdate)_storeItemData.ItemData).UpdateData; }
     }
 
     // The page refreshes the rows when a purchase succeeds.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // A running level. Update, called by Game every frame of GS_Play, moves the car and steps the
@@ -22,7 +23,7 @@ public class Level
     public Level(LevelData data)
     {
         _data = data;
-        _obstaclePattern = new PatternLoopManager(Distances(data.Obstacles), data._loopLength);
+        _obstaclePattern = new PatternLoopManager(data.Obstacles?.Select(o => o.Distance).ToArray(), data._loopLength);
     }
 
     public bool IsHelicopterActive
@@ -112,19 +113,5 @@ public class Level
                 _obstacles.RemoveAt(i);
             }
         }
-    }
-
-    private static float[] Distances(LevelData.ObstacleData[] items)
-    {
-        if (items == null)
-        {
-            return new float[0];
-        }
-        float[] d = new float[items.Length];
-        for (int i = 0; i < items.Length; i++)
-        {
-            d[i] = items[i].Distance;
-        }
-        return d;
     }
 }

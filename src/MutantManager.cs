@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // Places the level's mutants ahead of the car, steps them each frame of the run, hands out the
@@ -63,12 +64,7 @@ public class MutantManager : MonoBehaviour
     public void Init(MutantLevel level)
     {
         _level = level;
-        float[] distances = new float[level.Spawns != null ? level.Spawns.Length : 0];
-        for (int i = 0; i < distances.Length; i++)
-        {
-            distances[i] = level.Spawns[i].Distance;
-        }
-        _pattern = new PatternLoopManager(distances, level._loopLength);
+        _pattern = new PatternLoopManager(level.Spawns?.Select(s => s.Distance).ToArray(), level._loopLength);
     }
 
     public void Reset()

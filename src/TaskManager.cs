@@ -13,7 +13,6 @@ public class TaskManager : MonoBehaviour
     private int _currentTaskIndex;
     private TaskData _currentTask;
     private bool _currentTaskFinished;
-    private bool _needShowChange;
 
     public static TaskManager Instance
     {
@@ -77,7 +76,6 @@ public class TaskManager : MonoBehaviour
         }
         _currentTaskFinished = false;
         _currentTaskIndex++;
-        _needShowChange = true;
         Game.Instance.PlayerProfile.CurrentStar++;
         VoiceDirector voice = Utils.Voice;
         if (voice != null)
@@ -88,9 +86,9 @@ public class TaskManager : MonoBehaviour
         Save();
     }
 
+    // Nothing here animates a task change, so there is no flag to clear.
     public void ResetNeedShowChange()
     {
-        _needShowChange = false;
     }
 
     // A task finished in a run that did not reach its end (the player quit to the menu) is dropped.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class Utils
 {
-    // A new player car for the vehicle: a copy of the car prefab registered as "Car/&lt;id&gt;"
+    // A new player car for the vehicle: a copy of the car prefab registered as "Car/<id>"
     // (or "Car/default"), with the vehicle recorded on its CarState.
     public static GameObject GetCarGameObject(VehicleData vehicle)
     {

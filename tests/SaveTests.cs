@@ -48,10 +48,12 @@ public class SaveTests : GameTest
     [Fact]
     public void OtherVersionIsLoggedAndRecorded()
     {
-        SaveDocument old = new SaveDocument();
+        StartGame().SaveImmediately();
+        SaveDocument old = SaveDocument.Load(Game.SaveFilePath);
         old.Version = 3;
-        old.Root["PlayerProfile"] = new SaveObject { ["Currency"] = 500 };
+        ((SaveObject)old.Root["PlayerProfile"])["Currency"] = 500;
         old.Save(Game.SaveFilePath);
+        Engine.Reset();
         AFlurry.LoggedEvents.Clear();
         Game game = StartGame();
         Assert.Equal(500, game.PlayerProfile.CurrentCurrency);
@@ -59,6 +61,7 @@ public class SaveTests : GameTest
         game.SaveImmediately();
         SaveArray history = (SaveArray)SaveDocument.Load(Game.SaveFilePath).Root["HistoryVersion"];
         Assert.Equal(new[] { 3, 4 }, history.Select(v => (int)v).OrderBy(v => v));
+        Assert.Equal(0, Engine.ErrorCount);
     }
 
     [Fact]
@@ -118,7 +121,7 @@ public class SaveTests : GameTest
     {
         StartAtMainMenu();
         Assert.True(MainMenuManager.Instance._btnICloud.IsHidden());
-        Environment.SetEnvironmentVariable("GAME_OS", "iPhone OS 6.1");
+        Environment.SetEnvironmentVariable("GAME_OS", "OS 6.1");
         try
         {
             MainMenuManager.Instance.CheckICloud();

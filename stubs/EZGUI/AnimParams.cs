@@ -20,9 +20,9 @@ public class AnimParams
         switch (type)
         {
             case EZAnimation.ANIM_TYPE.Translate:
-                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, done);
+                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, false, EZAnimation.linear, duration, delay, done);
             case EZAnimation.ANIM_TYPE.Scale:
-                return AnimateScale.Do(subject, mode, vec, to ? vec : vec2, EZAnimation.linear, duration, delay, done);
+                return AnimatePosition.Do(subject, mode, vec, to ? vec : vec2, true, EZAnimation.linear, duration, delay, done);
             default:
                 return FadeSprite.Do(subject, mode, color, to ? color : color2, EZAnimation.linear, duration, delay, done);
         }

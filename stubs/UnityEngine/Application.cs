@@ -42,7 +42,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            Engine.OpenedURLs.Add(url);
             Debug.Log("OpenURL: " + url);
         }
 

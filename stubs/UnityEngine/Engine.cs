@@ -19,7 +19,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static int ErrorCount { get; private set; }
         public static readonly List<string> Errors = new List<string>();
-        public static readonly List<string> OpenedURLs = new List<string>();
 
         static Engine()
         {
@@ -125,7 +124,6 @@ namespace UnityEngine
             QuitRequested = false;
             ErrorCount = 0;
             Errors.Clear();
-            OpenedURLs.Clear();
             InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.ResetState();
             Time.Reset();
