@@ -110,14 +110,8 @@ public class HUDManager : MonoBehaviour
         _breakRecordPanel.gameObject.SetActiveRecursively(false);
         _superNitrogenUI.gameObject.SetActiveRecursively(false);
         _carControllerUI.SetActiveRecursively(_showCarController);
-        if (OwnedAmount("Shock") > 0)
-        {
-            _superShockBtn.Show();
-        }
-        else
-        {
-            _superShockBtn.Hide(noTween: true);
-        }
+        // No written code uses the shock, so its button stays hidden.
+        _superShockBtn.Hide(noTween: true);
     }
 
     public void Pause()
