@@ -34,6 +34,9 @@ public static class Program
             Command(line);
             Print();
         }
+        // Quits as the engine does: the next frame runs OnApplicationQuit and saves the prefs.
+        Application.Quit();
+        Engine.Frame();
         return 0;
     }
 

@@ -12,12 +12,16 @@ public static partial class SceneBuilder
         AddPersistent<FlurryManager>("FlurryManager");
         AddPersistent<ABTestManager>("ABTestManager");
         TaskManager taskManager = AddPersistent<TaskManager>("TaskManager");
+        // The task icon prefabs are active children of an inactive holder, so copies come out
+        // active; the holder lives as long as the manager does.
+        Transform icons = NewObject("TaskIcons", taskManager.transform).transform;
+        icons.gameObject.SetActive(false);
         taskManager._tasks = new TaskData[]
         {
-            NewTask(taskManager.transform, "Warm-up", "Drive 0.5 miles in one run.", 0.5f),
-            NewTask(taskManager.transform, "Road trip", "Drive 1 mile in one run.", 1f),
-            NewTask(taskManager.transform, "Long haul", "Drive 2 miles in one run.", 2f),
-            NewTask(taskManager.transform, "Marathon", "Drive 3 miles in one run.", 3f)
+            NewTask(icons, "Warm-up", "Drive 0.5 miles in one run.", 0.5f),
+            NewTask(icons, "Road trip", "Drive 1 mile in one run.", 1f),
+            NewTask(icons, "Long haul", "Drive 2 miles in one run.", 2f),
+            NewTask(icons, "Marathon", "Drive 3 miles in one run.", 3f)
         };
     }
 
@@ -28,13 +32,10 @@ public static partial class SceneBuilder
         return go.AddComponent<T>();
     }
 
-    // The task's icon prefab is an inactive child of the task manager, so it lives as long as the
-    // manager does.
+    // The task's icon prefab carries a blank placeholder sprite.
     private static TaskData NewTask(Transform parent, string title, string description, float miles)
     {
-        GameObject icon = new GameObject("TaskIcon");
-        icon.transform.parent = parent;
-        icon.SetActiveRecursively(false);
+        GameObject icon = NewSprite<SimpleSprite>("TaskIcon", parent).gameObject;
         TaskData task = new TaskData();
         task.Title = title;
         task.Description = description;

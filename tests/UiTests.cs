@@ -215,6 +215,7 @@ public class UiTests : GameTest
         FeaturedMissionController featured = InGameTaskUIController.Instance._featuredMission;
         Assert.Equal(TaskManager.Instance.CurrentTask.Title, featured._title.Text);
         Assert.Equal(1, featured._anchorTaskIcon.childCount);
+        Assert.True(featured._anchorTaskIcon.GetChild(0).gameObject.activeInHierarchy);
         Do("tap TaskCloseBtn");
 
         ChangeSimpleSpriteColorUIButton play = (ChangeSimpleSpriteColorUIButton)Menu._btnPlay;
