@@ -751,6 +751,8 @@ public class Game : MonoBehaviour
                 HUDManager.Instance.startPausing = false;
                 break;
             case GameState.GS_Lose:
+                _playerProfile.PlayerAchievement.TotalMileage += _player.SelfCarState.GetMiles;
+                Save();
                 InGameMenuController.Instance.OpenResultMenu();
                 TaskManager.Instance.ChangeCompleteTask();
                 HUDManager.Instance.startPausing = false;

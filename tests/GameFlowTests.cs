@@ -46,12 +46,18 @@ public class GameFlowTests : GameTest
         Wreck(game);
         Do("tap ReviveDeclineBtn");
         Assert.Equal(Game.GameState.GS_Lose, game.gameState);
+        float miles = game.Player.SelfCarState.GetMiles;
+        Assert.Equal(miles, game.PlayerProfile.PlayerAchievement.TotalMileage);
         Do("tap ResultPlayAgainBtn");
         Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        Do("wait 1");
         Wreck(game);
         Do("tap ReviveDeclineBtn");
+        miles += game.Player.SelfCarState.GetMiles;
         Do("tap ResultMainMenuBtn");
         Assert.Equal(Game.GameState.GS_MainMenu, game.gameState);
+        Assert.True(game.Load());
+        Assert.Equal(miles, game.PlayerProfile.PlayerAchievement.TotalMileage, 4);
         Assert.Equal(0, Engine.ErrorCount);
     }
 
