@@ -26,6 +26,7 @@ public static partial class SceneBuilder
         holder.SetActive(false);
 
         GameObject cameraObject = NewObject("MainCamera", holder.transform);
+        cameraObject.tag = "MainCamera";
         cameraObject.AddComponent<Camera>();
         CarCamera carCamera = cameraObject.AddComponent<CarCamera>();
         carCamera._normalLayer = ~(1 << MainMenuOnlyLayer);

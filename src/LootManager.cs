@@ -76,7 +76,7 @@ public class LootManager : MonoBehaviour
             return;
         }
         LootData loot = PickLoot();
-        if (_perfectUIPrefab != null && loot._softCurrency >= _perfectSoftCurrency)
+        if (IsPerfect(loot))
         {
             PerfectUI perfect = (Instantiate(_perfectUIPrefab) as GameObject).GetComponent<PerfectUI>();
             perfect.Loot = loot;
@@ -86,9 +86,20 @@ public class LootManager : MonoBehaviour
         CreateOneLootUI(position, loot);
     }
 
-    // Places one loot on the road under worldPos.
+    private bool IsPerfect(LootData loot)
+    {
+        return _perfectUIPrefab != null && loot._softCurrency >= _perfectSoftCurrency;
+    }
+
+    // Places one loot on the road under worldPos; a perfect loot, handed on by its popup, goes
+    // straight to the player.
     public void CreateOneLootUI(Vector3 worldPos, LootData loot)
     {
+        if (IsPerfect(loot))
+        {
+            Collect(loot);
+            return;
+        }
         GameObject go = Spawner.Spawn(_lootPrefab, new Vector3(worldPos.x, 0.5f, worldPos.z), Quaternion.identity);
         if (go == null)
         {

@@ -239,12 +239,16 @@ public class UiTests : GameTest
         }
         PerfectUI perfect = Object.FindObjectOfType<PerfectUI>();
         Assert.NotEqual(Vector3.zero, perfect.transform.position);
+        LootManager.Instance.Reset();
+        LootManager.Instance.Init(null);
+        int coins = Game.Instance.PlayerProfile.CurrentCurrency;
         Engine.Frame();
         Assert.True(Playing(perfect._sfx));
-        Assert.Null(GameObject.Find("CoinBig"));
+        Assert.False(Playing(LootManager.Instance._pickupSfx));
         Engine.RunSeconds(1.6f);
         Assert.True(perfect == null);
-        Assert.NotNull(GameObject.Find("CoinBig"));
+        Assert.Equal(coins + perfect.Loot._softCurrency * SpecialLevelManager.Instance.CoinMultiplier, Game.Instance.PlayerProfile.CurrentCurrency);
+        Assert.True(Playing(LootManager.Instance._pickupSfx));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
