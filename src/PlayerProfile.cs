@@ -101,11 +101,16 @@ public class PlayerProfile
         return GetItem(_vehicleId) as VehicleData;
     }
 
-    // Puts the weapon in the slot of its kind (in-car or on-car).
+    // Puts the weapon in the slot of its kind (in-car or on-car); a weapon mounted by an upgrade
+    // becomes the player's own.
     public void EquipItemWeapon(ItemData item)
     {
         WeaponData weapon = (WeaponData)item;
         _weaponIds[weapon.IsInCarWeapon ? SLOT_IN_CAR : SLOT_ON_CAR] = weapon.Id;
+        if (_playerInventory.GetItemAmount(item) == 0)
+        {
+            _playerInventory.AddItem(item);
+        }
     }
 
     public void EquipItemWeapon(ItemData onCarSlot, ItemData inCarSlot)

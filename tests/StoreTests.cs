@@ -85,6 +85,10 @@ public class StoreTests : GameTest
             Assert.Equal(before - u.price, P.CurrentCurrency);
         }
         Assert.Equal(new[] { "weapon02", "InCarWeapon_2" }, P.GetEpuippedWeapon().Select(w => w.Id));
+        Assert.All(P.GetEpuippedWeapon(), w => Assert.Equal(1, P.PlayerInventory.GetItemAmount(w)));
+        Do("tap BtnBackGarage");
+        Do("tap BtnWeapons");
+        Assert.Equal("Equipped", Under("BtnEquip_weapon02", "WeaponState"));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
