@@ -263,6 +263,12 @@ public static partial class SceneBuilder
             chests._chestSlots[i].localPosition = new Vector3(-200f + 200f * i, 0f, 0f);
         }
         chests._openChest = NewSfx("OpenChestSfx", chestsObject.transform, 1f, 100);
+        chests._rewards = new ChestRewardData[]
+        {
+            new ChestRewardData { name = "Double Gold", Type = ChestRewardTypes.SCForKillMutantsBuff, Buffer1 = 2f },
+            new ChestRewardData { name = "Heavy Rounds", Type = ChestRewardTypes.WeaponDamageBuff, Buffer1 = 1.5f },
+            new ChestRewardData { name = "Armor Plating", Type = ChestRewardTypes.ArmorPlatingBuff, Buffer1 = 0.5f }
+        };
 
         // The chest prefab; the manager renames each copy's button "ChestBtn" + slot.
         GameObject prefab = NewObject("ChestPrefab", prefabs);

@@ -141,7 +141,7 @@ public class CarState : MonoBehaviour
         {
             return;
         }
-        _hp = Mathf.Max(0f, _hp - damage);
+        _hp = Mathf.Max(0f, _hp - damage * Game.Instance.GetChestRewardBuffValue(ChestRewardTypes.ArmorPlatingBuff));
         PlayerHPBarManager.Instance.SetHP(_hp);
         if (_hp <= 0f)
         {

@@ -47,6 +47,7 @@ public class ChestUI : MonoBehaviour
             _button.controlIsEnabled = false;
             // _button.Data must hold an int, or this cast throws.
             TaskChestManager.Instance.SelectIndex = (int)_button.Data;
+            TaskChestManager.Instance.GiveSelectedReward();
 
             _spotLists.gameObject.SetActiveRecursively(true);
             TaskChestManager.Instance._openChest.Play();

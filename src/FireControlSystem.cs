@@ -96,7 +96,7 @@ public class FireControlSystem : MonoBehaviour
         }
         _clip--;
         _fireCooldown = _fireInterval;
-        float damage = SpendBullet() ? _damage * 2f : _damage;
+        float damage = (SpendBullet() ? _damage * 2f : _damage) * Game.Instance.GetChestRewardBuffValue(ChestRewardTypes.WeaponDamageBuff);
         if (mutant != null)
         {
             mutant.OnDamage(damage);

@@ -348,6 +348,13 @@ public class Game : MonoBehaviour
 
     public Dictionary<ChestRewardTypes, SFValueType> InUseChestRewardBuffs => _inUseChestRewards;
 
+    // The factor a buff in use applies to its quantity in this run; 1 when it is not in use.
+    public float GetChestRewardBuffValue(ChestRewardTypes type)
+    {
+        SFValueType buff;
+        return _inUseChestRewards.TryGetValue(type, out buff) ? buff.Value : 1f;
+    }
+
     private void Awake()
     {
         _buildInfo = Resources.Load("BuildInfo") as BuildInfo;

@@ -144,7 +144,7 @@ public class LootManager : MonoBehaviour
 
     private void Collect(LootData loot)
     {
-        int amount = loot._softCurrency * SpecialLevelManager.Instance.CoinMultiplier;
+        int amount = Mathf.RoundToInt(loot._softCurrency * SpecialLevelManager.Instance.CoinMultiplier * Game.Instance.GetChestRewardBuffValue(ChestRewardTypes.SCForKillMutantsBuff));
         Game.Instance.PlayerProfile.AddCurrency(amount);
         StatisticsManager.Instance.CoinCounter += amount;
         if (_pickupSfx != null)

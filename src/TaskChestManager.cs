@@ -13,6 +13,9 @@ public class TaskChestManager : MonoBehaviour
     public Vector3 _dismissTo = new Vector3(0f, -600f, 0f);
     public SfxPlayer _openChest;
 
+    // The reward in each slot's chest.
+    public ChestRewardData[] _rewards;
+
     // Index of the opened chest, -1 while none is open.
     [HideInInspector]
     public int SelectIndex = -1;
@@ -53,6 +56,14 @@ public class TaskChestManager : MonoBehaviour
             chest.BringIn(_bringInFrom);
             _chests.Add(chest);
         }
+    }
+
+    // The opened chest's reward waits in the profile for the next run.
+    public void GiveSelectedReward()
+    {
+        ChestRewardData reward = _rewards[SelectIndex];
+        Game.Instance.PlayerProfile.ChestRewardBuffs[reward.Type] = new SFValueType(reward.name, reward.Buffer1);
+        Game.Instance.Save();
     }
 
     // Sends the chests away (they return to the pool when their move ends) and forgets the pick.

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -58,6 +59,38 @@ public class GameFlowTests : GameTest
         Assert.Equal(Game.GameState.GS_MainMenu, game.gameState);
         Assert.True(game.Load());
         Assert.Equal(miles, game.PlayerProfile.PlayerAchievement.TotalMileage, 4);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void TripleGoldTriplesLootCoinsAndAnOpenedChestActsInTheNextRun()
+    {
+        Game game = StartAtMainMenu();
+        PlayerProfile p = game.PlayerProfile;
+        p.PlayerInventory.AddItem(game.ItemDatabase["item_buffer_sc_3x"]);
+        Wait(() => MainMenuManager.Instance._nState == -1, 15f);
+        Do("tap PlayBtn");
+        Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        Func<int> coinsOfADrop = () =>
+        {
+            int before = p.CurrentCurrency;
+            LootManager.Instance.CreateOneLootUI(game.Player.transform.position, new LootData { _name = "CoinSmall", _softCurrency = 5 });
+            Engine.Frame();
+            return p.CurrentCurrency - before;
+        };
+        Assert.Equal(15, coinsOfADrop());
+        Wreck(game);
+        Do("tap ReviveDeclineBtn");
+        Do("tap ChestBtn2");
+        Do("tap ResultPlayAgainBtn");
+        Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        Assert.Equal(5, coinsOfADrop());
+        Do("wait 4");
+        CarState car = game.Player.SelfCarState;
+        float hp = car.HP;
+        car.OnDamage(10f, PlayerDeathType.Mutant);
+        Assert.Equal(hp - 5f, car.HP);
+        Assert.Empty(p.ChestRewardBuffs);
         Assert.Equal(0, Engine.ErrorCount);
     }
 
