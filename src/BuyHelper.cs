@@ -520,7 +520,10 @@ public class BuyHelper
              }
          }
         // Now we begin the purchase flow.
-        BuyItem(_storeData);
+        if (_storeData != null)
+        {
+            BuyItem(_storeData);
+        }
     }
 
     public void OnIAPPurchaseSucceeded(string id)
@@ -556,6 +559,11 @@ public class BuyHelper
                     _storeData = i;
                 }
             }
+        }
+        // A product the store does not sell cannot be credited.
+        if (_storeData == null)
+        {
+            return;
         }
         if (ItemData.GetItemType(_storeData.ItemData) == ItemData.ItemTypes.Car)
         {

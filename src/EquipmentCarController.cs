@@ -403,7 +403,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 			}
 		}
 		
-		for(int idx = 0; idx < equipmentIndex; idx++)
+		for(int idx = 0; idx < equipmentIndex - 1; idx++)
 		{
 			_carItemList[idx].transform.localScale = new Vector3(0f, 0f, 0f);
 		}

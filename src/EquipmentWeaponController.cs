@@ -639,6 +639,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
             if (itemEquip[0] != null)
             {
+                _weaponItem1.SetActiveRecursively(true);
                 CurrentEquippedItemHandle equipment1 = _weaponItem1.GetComponent<CurrentEquippedItemHandle>();
                 equipment1.NameText.Text = itemEquip[0].Name;
                 GameObject itemImage = Instantiate(itemEquip[0].ThumbImagePrefab) as GameObject;
@@ -657,6 +658,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
             if (itemEquip[1] != null)
             {
+                _weaponItem2.SetActiveRecursively(true);
                 CurrentEquippedItemHandle equipment2 = _weaponItem2.GetComponent<CurrentEquippedItemHandle>();
                 equipment2.NameText.Text = itemEquip[1].Name;
                 GameObject itemImage = Instantiate(itemEquip[1].ThumbImagePrefab) as GameObject;

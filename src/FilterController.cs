@@ -185,6 +185,8 @@ public class FilterController : MonoBehaviour
     /// </summary>
     public void StartHideTransition()
     {
+        _transitionFinished = false;
+
         _indexTransition = _filters.Count - 1;
         _filters[_indexTransition].Panel.AddTempTransitionDelegate(StartNextFilterTransitionDismiss);
         _filters[_indexTransition].Panel.StartTransition(UIPanelManager.SHOW_MODE.DismissForward);

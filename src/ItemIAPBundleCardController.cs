@@ -169,9 +169,9 @@ public class ItemIAPBundleCardController : MonoBehaviour
             full = CheckItemMax(bundleInfo._bundleInfo1) || full ? true : false;
             full = CheckItemMax(bundleInfo._bundleInfo2) || full ? true : false;
             
-            // The purchase starts and the tap sound plays only when the store reports that in-app
-            // purchase is available.
-            if (!StoreController.Instance.CheckIapState())
+            // The purchase starts and the tap sound plays only when none of the bundle's items is
+            // already at its maximum and the store reports that in-app purchase is available.
+            if (full || !StoreController.Instance.CheckIapState())
             {
                 return;
             }

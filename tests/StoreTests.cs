@@ -149,6 +149,7 @@ public class StoreTests : GameTest
         StartAtMainMenu();
         AInAppPurchase.SimulatePurchase("t5a|PURCHASED|hc_pack_small|inapp|hc_pack_small");
         AInAppPurchase.SimulatePurchase("t5b|PURCHASED|sc_pack_small|inapp|sc_pack_small");
+        AInAppPurchase.SimulatePurchase("t5c|PURCHASED|pack_not_sold|inapp|pack_not_sold");
         Assert.Equal(50, P.CurrentHardCurrency);
         Assert.Equal(5150, P.CurrentCurrency);
         Assert.Equal(0, Engine.ErrorCount);
@@ -162,6 +163,7 @@ public class StoreTests : GameTest
         Assert.Equal("Dune Crusher", Text("CarName"));
         Assert.Equal("car01", P.GetEpuippedVehicle().Id);
         Do("wait 0.5");
+        Assert.NotEqual(Vector3.zero, GameObject.Find("CarList").transform.GetChild(0).localScale);
         Do("tap BtnIndicatorUp");
         P.PlayerInventory.AddItem(Item("car02"));
         Do("wait 0.5");
@@ -175,7 +177,9 @@ public class StoreTests : GameTest
         StoreController store = Open();
         Do("tap BtnFilter");
         Do("wait 0.5");
-        Do("tap Filter_bank");
+        GameObject.Find("Filter_bank").GetComponent<UIButton>().SimulateTap();
+        Assert.False(store._filterController.ShowFilter());
+        Do("wait 0.5");
         Assert.True(store.ShowingIap);
         Assert.Equal("Bank", Text("FilterCurrentName"));
         var ids = store._filterController._filterAnchor.GetComponentsInChildren<StoreFilterHandle>(true)
