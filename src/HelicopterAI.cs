@@ -41,8 +41,8 @@ public class FragmentDie : MonoBehaviour
             SwitchOn(new Vector3(0, 0, 0.999f).normalized, 80289.16f);
         }
 
-        // Steps run at most once per _intervalTime, but each step advances by Time.deltaTime
-        // rather than by the time that actually passed.
+        // Steps run at most once per _intervalTime, and each step advances by _intervalTime, or by
+        // one frame's time when that is longer.
         if (Time.time > _lastUpdateTime + _intervalTime)
         {
             _lastUpdateTime = Time.time;
@@ -96,7 +96,7 @@ public class FragmentDie : MonoBehaviour
     private void SimulateOne(ref ObjInfo objInfo)
     {
         
-        float intervalTime = Time.deltaTime;
+        float intervalTime = Mathf.Max(_intervalTime, Time.deltaTime);
         // Move first, then bend the direction, so each step travels along the previous step's
         // heading.
         objInfo._targetObjTR.position += objInfo._dir * objInfo._speed * intervalTime;
@@ -104,8 +104,8 @@ public class FragmentDie : MonoBehaviour
         objInfo._targetObjTR.localRotation = Quaternion.Slerp(objInfo._targetObjTR.localRotation, Quaternion.LookRotation(objInfo._dir), 0.2f);
 
         // Gravity bends the unit direction instead of slowing it. After Normalize the speed is
-        // unchanged and only friction and bounces reduce it. For example, dir (0,0,1) with dt 0.02
-        // becomes (0,-0.02,1), normalized.
+        // unchanged and only friction and bounces reduce it. For example, dir (0,0,1) with dt 0.1
+        // becomes (0,-0.1,1), normalized.
         objInfo._dir.y -= _fallSpeed * intervalTime;
         objInfo._dir.Normalize();
 
@@ -517,6 +517,12 @@ public class HelicopterAI : MonoBehaviour, IHPBar
                     // Marks the time of death; UpdateBodyState derives the rotor spin-down from
                     // it.
                     stateCheckTime = Time.time;
+                    // A helicopter killed before it chased has no target yet; the wreck is
+                    // recycled against the player.
+                    if (targetTranform == null)
+                    {
+                        targetTranform = Game.Instance.Player.transform;
+                    }
                     gameObject.collider.isTrigger = true;
                     Data._dieSignals.SendSignals(this);
 
@@ -720,9 +726,9 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         else
         {
             // With the 677 cancelling in the rotation below, each step turns the rotor by 100 *
-            // deltaTime / (stateCheckTime - Time.time) degrees, which shrinks as time since death
-            // grows.
-            rotorSpeed = (1 / (stateCheckTime - Time.time)) * 100 / 677;
+            // deltaTime / (t + 100 / 677) degrees, t being the time since death: the normal speed
+            // at death, shrinking as t grows.
+            rotorSpeed = (1 / (Time.time - stateCheckTime + 100f / 677)) * 100 / 677;
             tailRotorSpeed = rotorSpeed;
         }
 
@@ -928,7 +934,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             {
                 if (Mathf.Abs(angle) > 0.9f)
                 {
-                    localRotation.y = angle;
+                    localRotation.y += angle;
                 }
             }
             else

@@ -60,7 +60,8 @@ public class TutorialHelicopterTests : GameTest
     public void DistanceEntryFiresOnlyInsideItsWindow()
     {
         TutorialData d = new TutorialData { Id = "x", ReachMile = 1, Text = "x" };
-        Check(d);
+        TutorialData later = new TutorialData { Id = "y", ReachMile = 1, Text = "y" };
+        Check(d, later);
         CarState car = Game.Instance.Player.SelfCarState;
         foreach (float mile in new[] { 0.999f, 1.021f, 1f })
         {
@@ -70,6 +71,7 @@ public class TutorialHelicopterTests : GameTest
             Engine.Frame();
         }
         Assert.False(d.Enable);
+        Assert.True(later.Enable);
         Assert.Equal("x", Hint.GetComponent<SpriteText>().Text);
     }
 
@@ -152,6 +154,10 @@ public class TutorialHelicopterTests : GameTest
         Assert.Equal(0f, h.HP);
         Assert.Equal(1, StatisticsManager.Instance.AircraftDeathCounters[0]);
         Assert.False(Game.Instance.CurLevel.IsHelicopterActive);
+        Transform rotor = h.transform.FindChild(h.Data._rotorName);
+        float z = rotor.localRotation.eulerAngles.z;
+        Engine.RunFrames(3);
+        Assert.InRange((rotor.localRotation.eulerAngles.z - z + 360f) % 360f, 1f, 90f);
         Wait(() => h.State == S.Idle, 10);
         Assert.NotNull(Object.FindObjectOfType<FragmentDie>());
         Assert.False(h.gameObject.active);
@@ -176,6 +182,16 @@ public class TutorialHelicopterTests : GameTest
         Assert.Equal(0f, h.HP);
         Assert.Equal(1, StatisticsManager.Instance.AircraftDeathCounters[0]);
         Assert.False(Game.Instance.CurLevel.IsHelicopterActive);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void HelicopterKilledBeforeItChasesIsRecycled()
+    {
+        HelicopterAI h = Helicopter(S.Prepare);
+        h.OnDamage(h.HP);
+        Assert.Equal(S.Death, h.State);
+        Wait(() => h.State == S.Idle, 10);
         Assert.Equal(0, Engine.ErrorCount);
     }
 
