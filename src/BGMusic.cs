@@ -50,7 +50,7 @@ public class BGMusic : MonoBehaviour
 
         // This is recorded before the loading check, so a request made during a load replaces the
         // pending one. The running load then plays its clip only if it is still the newest
-        // request.
+        // request, and otherwise loads the newest.
         _loadingMusicName = musicName;
         if( _isLoading )
             yield break;
@@ -68,10 +68,10 @@ public class BGMusic : MonoBehaviour
         {
             audio.clip = www.GetAudioClip( false, true, AudioType.OGGVORBIS );
 
-            while ( !audio.clip.isReadyToPlay )
+            while ( !audio.clip.isReadyToPlay && www.error == null )
             {
                 Debug.Log( "Music " + filePath + " not ready." );
-                // Polls five times a second until the stream can start.
+                // Polls five times a second until the stream can start or the file fails.
                 yield return new WaitForSeconds( 0.2f );
             }
 
@@ -81,6 +81,10 @@ public class BGMusic : MonoBehaviour
             {
                 audio.Play();
                 _currentMusicName = musicName;
+            }
+            else
+            {
+                StartCoroutine( StreamPlay( _loadingMusicName ) );
             }
 
             Debug.Log( "Playing music " + filePath );

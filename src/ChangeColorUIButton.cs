@@ -1,8 +1,8 @@
 using UnityEngine;
     
 /// <summary>
-/// Applies _activeColor while pressed or dragged, and white on release, tap or leaving the button.
-/// _oldColor is always white, so a non-white starting colour is not restored.
+/// Applies _activeColor while pressed or dragged, and its starting colour on release, tap or
+/// leaving the button.
 /// </summary>
 public class ChangeColorUIButton : UIButton
 {
@@ -17,7 +17,7 @@ public class ChangeColorUIButton : UIButton
     {
         base.Start();
 
-        _oldColor = Color.white;
+        _oldColor = color;
     }
 
     public override void OnInput (ref POINTER_INFO ptr)

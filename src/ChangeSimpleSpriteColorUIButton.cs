@@ -34,8 +34,6 @@ public class ChangeSimpleSpriteColorUIButton : UIButton
     {
         base.Start();
 
-        // Every sprite's restore colour is white rather than its own colour. A sprite that starts
-        // non-white ends up white after the first release.
         _oldColor = Color.white;
 
         SimpleSprite ss;
@@ -50,7 +48,8 @@ public class ChangeSimpleSpriteColorUIButton : UIButton
                 ss = (SimpleSprite)sss[i];
                 _sscsList[i] = new SimpleSpriteColorStruct();
                 _sscsList[i]._ss = ss;
-                _sscsList[i]._oldColor = _oldColor;
+                // Each sprite's restore colour is its own colour at start.
+                _sscsList[i]._oldColor = ss.color;
             }
         }
     }

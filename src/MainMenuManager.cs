@@ -394,13 +394,12 @@ public class MainMenuManager : MonoBehaviour {
 			else if(PopupManager.Instance != null)
 			{
 				
-				// Any shown window other than the force-update one quits the app. The force-update
-				// window is only closed.
+				// The force-update window quits the app. Any other shown window is only closed.
 				if (WindowManager.Instance.IsShowing())
 				{
 					string forceUpgradeString = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_TITLE");
 					
-					if (!WindowManager.Instance.IsShowing(forceUpgradeString))
+					if (WindowManager.Instance.IsShowing(forceUpgradeString))
 					{
 						AFlurry.EndSession ();
         				Application.Quit ();	

@@ -35,7 +35,10 @@ public class SoundManager : MonoBehaviour
 	}
     void OnDestroy()
     {
-        _instant = null;
+        if( _instant == this )
+        {
+            _instant = null;
+        }
     }
     /// <summary>
     /// Clears the pause flag so Resume won't restart this sound. The channel binding is kept.
@@ -71,7 +74,7 @@ public class SoundManager : MonoBehaviour
                 {
                     find = channel;
                 }
-                else if( playingArray[ channel ].audio.priority > playingArray[ find ].audio.priority )
+                else if( playingArray[ find ].audio.isPlaying && playingArray[ channel ].audio.priority > playingArray[ find ].audio.priority )
                 {
                     find = channel;
                 }

@@ -70,7 +70,7 @@ public class UiTests : GameTest
         AAds.Custom.Show("prestitial-bg");
         Do("key Escape");
         Assert.False(AAds.Custom.IsActive("prestitial-bg"));
-        PopupManager.Instance.ShowSimplePopup("STR_FORCE_UPDATE_TITLE", "", PopupManager.PopupType.Medium);
+        PopupManager.Instance.ShowSimplePopup("Any", "", PopupManager.PopupType.Medium);
         Do("key Escape");
         Assert.False(WindowManager.Instance.IsShowing() || Engine.QuitRequested);
         Do("tap StoreBtn");
@@ -96,7 +96,7 @@ public class UiTests : GameTest
 
         Engine.Reset();
         Unlocked();
-        PopupManager.Instance.ShowSimplePopup("Any", "", PopupManager.PopupType.Medium);
+        PopupManager.Instance.ShowSimplePopup("STR_FORCE_UPDATE_TITLE", "", PopupManager.PopupType.Medium);
         Do("key Escape");
         Assert.True(Engine.QuitRequested);
     }
@@ -133,6 +133,7 @@ public class UiTests : GameTest
     public void ChannelsTakeFreeThenEvictByPriorityElseRefuse()
     {
         Unlocked();
+        Object.Destroy(new GameObject("SceneSoundManager").AddComponent<SoundManager>().gameObject);
         Engine.RunSeconds(2f);
         int bound = 0;
         foreach (SfxPlayer p in Object.FindObjectsOfType<SfxPlayer>())

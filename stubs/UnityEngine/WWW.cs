@@ -25,6 +25,11 @@ namespace UnityEngine
             }
         }
 
+        public string error
+        {
+            get { return _bytes == null ? "Couldn't open " + _url : null; }
+        }
+
         // Length = last Ogg page's granule position / sample rate.
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
         {
