@@ -33,11 +33,13 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     #region Behaviour
 
     /// <summary>
-    /// Refreshes cards, info and the indicator from the profile each time this is shown. Before
-    /// Init the lists are empty, and _initialized skips the indicator update.
+    /// Refreshes cards, info and the indicator from the profile each time this is shown, and drops
+    /// a page-turn chain that hiding the page stopped. Before Init the lists are empty, and
+    /// _initialized skips the indicator update.
     /// </summary>
     private void OnEnable()
     {
+        _pageTurningTime = 0;
         UpdateWeaponInfoState();
         UpdateAllWeaponItemState();
         UpdateSwitchWeaponIndicator();
@@ -346,12 +348,13 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     /// <summary>
     /// This must run before _panelManager.MoveForward, because CurrentPanel is still the outgoing
     /// card here. The incoming card sits at list position one lower (panel index one higher). It
-    /// gets its buttons enabled and the resize delegate hooked.
+    /// gets its buttons enabled and the resize delegate hooked; the outgoing card's go off.
     /// </summary>
     private void StartForwardTransition()
     {
         int currentPanelIndex = (_panelManager.CurrentPanel.index);
         int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+        _weaponCardItems[defaultPnaelIndex].GetComponent<ItemWeaponCardController>().DisableButton();
 
         if (defaultPnaelIndex - 1 >= 0)
         {
@@ -404,6 +407,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     {
         int currentPanelIndex = (_panelManager.CurrentPanel.index);
         int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+        _weaponCardItems[defaultPnaelIndex].GetComponent<ItemWeaponCardController>().DisableButton();
 
         // Mirror of StartForwardTransition: the incoming card sits at list position one higher
         // (panel index one lower).
@@ -416,7 +420,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
     /// <summary>
     /// The same trim for backward turns. Card q+1 becomes the shrunk card behind. Cards from q+2 up
-    /// and all cards below q are scaled to zero and lose their buttons.
+    /// and all cards below q-1 are scaled to zero and lose their buttons.
     /// </summary>
     private void SetBackTransitionSize(UIPanelBase panel, EZTransition transition)
     {
@@ -438,7 +442,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
             }
         }
 
-        for (int i = 0; i < defaultPnaelIndex; i++)
+        for (int i = 0; i < defaultPnaelIndex - 1; i++)
         {
             _weaponPanelList[i].transform.localScale = new Vector3(0f, 0f, 0f);
             _weaponCardItems[i].GetComponent<ItemWeaponCardController>().DisableButton();
@@ -482,6 +486,12 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     {
         if (_initialized)
         {
+            // A second turn during a transition would run the resize delegates out of order.
+            if (_panelManager.CurrentPanel.IsTransitioning)
+            {
+                return;
+            }
+
             int currentPanelIndex = _panelManager.CurrentPanel.index;
 
             currentPanelIndex += 1;
@@ -515,6 +525,12 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     {
         if (_initialized)
         {
+            // A second turn during a transition would run the resize delegates out of order.
+            if (_panelManager.CurrentPanel.IsTransitioning)
+            {
+                return;
+            }
+
             int currentPanelIndex = _panelManager.CurrentPanel.index;
             currentPanelIndex = currentPanelIndex - 1;
 

@@ -190,6 +190,7 @@ public class FilterController : MonoBehaviour
         _indexTransition = _filters.Count - 1;
         _filters[_indexTransition].Panel.AddTempTransitionDelegate(StartNextFilterTransitionDismiss);
         _filters[_indexTransition].Panel.StartTransition(UIPanelManager.SHOW_MODE.DismissForward);
+        _filterBgButton.transform.collider.enabled = false;
         if(_filterBg) {
             _filterBg.SetActiveRecursively(false);
         }

@@ -111,7 +111,18 @@ public class StoreTests : GameTest
         Assert.Equal("200 / 200", Under("BtnEquip_weapon01", "WeaponInfoPrefab(Clone)/WeaponAmmo"));
         Do("tap BtnCloseSwitch");
         Do("tap BtnIndicatorDown");
+        Do("tap BtnIndicatorDown");
+        Do("wait 0.5");
+        Assert.True(GameObject.Find("BtnDetail_weapon02").GetComponent<UIButton>().controlIsEnabled);
+        Assert.False(GameObject.Find("BtnDetail_weapon01").GetComponent<UIButton>().controlIsEnabled);
+        Assert.NotEqual(Vector3.zero, GameObject.Find("WeaponDeck").transform.GetChild(0).localScale);
         Assert.Equal(0, Engine.ErrorCount);
+        Do("swipe up");
+        Do("tap BtnBackGarage");
+        Do("tap BtnWeapons");
+        Do("swipe down");
+        Do("wait 1");
+        Assert.True(GameObject.Find("BtnDetail_weapon01").GetComponent<UIButton>().controlIsEnabled);
     }
 
     [Fact]
@@ -151,6 +162,10 @@ public class StoreTests : GameTest
         AInAppPurchase.SimulatePurchase("t5b|PURCHASED|sc_pack_small|inapp|sc_pack_small");
         AInAppPurchase.SimulatePurchase("t5c|PURCHASED|pack_not_sold|inapp|pack_not_sold");
         Assert.Equal(50, P.CurrentHardCurrency);
+        Engine.Frame();
+        Game.Instance.SendMessage("onTapjoyPointsReceived", "5");
+        Engine.Frame();
+        Assert.Equal(55, (int)((SaveObject)SaveDocument.Load(Game.SaveFilePath).Root["PlayerProfile"])["HardCurrency"]);
         Assert.Equal(5150, P.CurrentCurrency);
         Assert.Equal(0, Engine.ErrorCount);
     }
@@ -180,6 +195,7 @@ public class StoreTests : GameTest
         GameObject.Find("Filter_bank").GetComponent<UIButton>().SimulateTap();
         Assert.False(store._filterController.ShowFilter());
         Do("wait 0.5");
+        Assert.False(GameObject.Find("BtnFilterBg").transform.collider.enabled);
         Assert.True(store.ShowingIap);
         Assert.Equal("Bank", Text("FilterCurrentName"));
         var ids = store._filterController._filterAnchor.GetComponentsInChildren<StoreFilterHandle>(true)
