@@ -1100,6 +1100,7 @@ public class Game : MonoBehaviour
         FlurryManager.Instance.AddEvent(new FlurryEvent1stLevel());
         FlurryManager.Instance.AddEvent(new FlurryEventGamePlayCar(new CarType(Instance.PlayerProfile.GetEpuippedVehicle().Id)));
         MainMenuManager.Instance.Hide();
+        TaskManager.Instance.SetCurrentTaskUnFinish();
     }
 
     public void GoToMainMenu()
@@ -1531,6 +1532,7 @@ public class Game : MonoBehaviour
         {
             PlayerProfile playerProfile = Instance.PlayerProfile;
             playerProfile.AddHardCurrency(num);
+            Save();
         }
         if (PopupManager.Instance != null)
         {

@@ -947,8 +947,9 @@ public class MainMenuManager : MonoBehaviour {
 					ABTestManager.SaveFileName,
 					TaskManager.SaveFileName
 				};
-				// Only these four save files are packed. If packing returns null, the save is
-				// skipped without a popup.
+				// Only these four save files are packed, after the game writes its progress. If
+				// packing returns null, the save is skipped without a popup.
+				Game.Instance.SaveImmediately();
 				SaveDocument save = SaveUtils.PackSaveDocument(filenames);
 				
 				if (save != null)

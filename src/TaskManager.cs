@@ -33,8 +33,7 @@ public class TaskManager : MonoBehaviour
     // Set when the car is in combat (run start, revive); the current task is checked only then.
     public bool BeginCheckInCombat { get; set; }
 
-    // The task shown to the player; null once every task is done. It moves on to the next task in
-    // InitTaskData, so the result menu still shows the task just completed.
+    // The task shown to the player and checked in a run; null once every task is done.
     public TaskData CurrentTask => _currentTask;
 
     private void Awake()
@@ -76,6 +75,7 @@ public class TaskManager : MonoBehaviour
         }
         _currentTaskFinished = false;
         _currentTaskIndex++;
+        InitTaskData();
         Game.Instance.PlayerProfile.CurrentStar++;
         VoiceDirector voice = Utils.Voice;
         if (voice != null)
@@ -91,7 +91,8 @@ public class TaskManager : MonoBehaviour
     {
     }
 
-    // A task finished in a run that did not reach its end (the player quit to the menu) is dropped.
+    // A task finished in a run that did not reach its end (the player left for the menu or the
+    // store) is dropped.
     public void SetCurrentTaskUnFinish()
     {
         _currentTaskFinished = false;

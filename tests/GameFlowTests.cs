@@ -31,6 +31,35 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
+    public void AMissionReachedEarnsOneStarAndTheNextRunChecksTheNextMission()
+    {
+        Game game = Play();
+        for (int run = 0; run < 3; run++)
+        {
+            CarState car = game.Player.SelfCarState;
+            Vector3 p = car.transform.localPosition;
+            car.transform.localPosition = new Vector3(p.x, p.y, (run == 2 ? 1.6f : 0.6f) * 1609.344f - car.BaseDistance);
+            Do("wait 0.1");
+            if (run == 2)
+            {
+                // Leaving the run for the store drops the mission reached in it.
+                Do("tap PauseBtn");
+                Do("tap PauseStoreBtn");
+                Do("tap BtnCloseStore");
+                Do("tap PlayBtn");
+                Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+            }
+            Wreck(game);
+            Do("tap ReviveDeclineBtn");
+            Assert.Equal(1, game.PlayerProfile.CurrentStar);
+            Assert.Equal("Road trip", TaskManager.Instance.CurrentTask.Title);
+            Do("tap ResultPlayAgainBtn");
+            Wait(() => game.gameState == Game.GameState.GS_Play, 10f);
+        }
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
     public void ReviveCostIsCappedAndDeclineLoses()
     {
         Game game = Play();

@@ -131,6 +131,7 @@ public class SaveTests : GameTest
             Do("tap PopupBtn1");
             Assert.Equal("No saved game was found in the cloud.", PopupManager.Instance._text.Text);
             Do("tap PopupBtn1");
+            Game.Instance.PlayerProfile.AddCurrency(50);
             Do("tap ICloudBtn");
             Do("tap PopupBtn2");
             Assert.Equal("Your game is being saved to the cloud.", PopupManager.Instance._text.Text);
@@ -140,7 +141,7 @@ public class SaveTests : GameTest
             Do("tap ICloudBtn");
             Do("tap PopupBtn1");
             Assert.Equal("Your saved game has been loaded.", PopupManager.Instance._text.Text);
-            Assert.Equal(150, Game.Instance.PlayerProfile.CurrentCurrency);
+            Assert.Equal(200, Game.Instance.PlayerProfile.CurrentCurrency);
             Assert.Equal(0, Engine.ErrorCount);
         }
         finally
