@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class ChangeSimpleSpriteColorUIButton : UIButton
 {
-    Color _oldColor;
     struct SimpleSpriteColorStruct
     {
         public SimpleSprite _ss;
@@ -33,8 +32,6 @@ public class ChangeSimpleSpriteColorUIButton : UIButton
     public override void Start()
     {
         base.Start();
-
-        _oldColor = Color.white;
 
         SimpleSprite ss;
         Component[] sss = transform.GetComponentsInChildren(typeof(SimpleSprite), true);

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class ChangeTextColorUIButton : UIButton
 {
-    Color _oldColor;
     struct SpriteTextColorStruct
     {
         public SpriteText _st;
@@ -33,8 +32,6 @@ public class ChangeTextColorUIButton : UIButton
     public override void Start()
     {
         base.Start();
-
-        _oldColor = Color.white;
 
         SpriteText st;
         Component[] sts = transform.GetComponentsInChildren(typeof(SpriteText), true);
