@@ -5,7 +5,7 @@ using UnityEngine;
 // texture path is only worked out and logged.
 public static class AppInterface
 {
-    public static string GetPlayerNameTextruePath(string alias)
+    public static string GetPlayerNameTexturePath(string alias)
     {
         string path = Path.Combine(Application.persistentDataPath, "names", alias + ".png");
         Debug.Log("AppInterface: player name texture for " + alias + " -> " + path);

@@ -94,7 +94,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 		{
 			UpdateShowEquipmentState();
 			UpdateVehicleInfoState();
-			_carIndicator.SetIndicator(_playerProfile.GetEpuippedVehicle());
+			_carIndicator.SetIndicator(_playerProfile.GetEquippedVehicle());
 			UpdateSwitchCarIndicator();
 			UpdateValidPowerUpItemNumber();
 			_slideTip.SetActiveRecursively(false);
@@ -162,7 +162,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 			_buyHelper.EventOnBuySuccess += OnBuyBulletSuccess;
 			
 			CreateVehicleList();
-			_carIndicator.InitIndicator(_playerProfile.GetEpuippedVehicle());
+			_carIndicator.InitIndicator(_playerProfile.GetEquippedVehicle());
 			
 			// Set only after the list exists, because the update methods that check it index into
 			// the card lists.
@@ -181,7 +181,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 			{
 				// If the equipped vehicle is not in the visible store list, selectedIndex stays 0
 				// and the first car is shown.
-				if(storeItemData.ItemData.Id == _playerProfile.GetEpuippedVehicle().Id)
+				if(storeItemData.ItemData.Id == _playerProfile.GetEquippedVehicle().Id)
 				{
 					selectedIndex = i;
 				}
@@ -340,7 +340,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 	{
 		if(_initialized)
 		{
-			_carIndicator.SetIndicator(_playerProfile.GetEpuippedVehicle());
+			_carIndicator.SetIndicator(_playerProfile.GetEquippedVehicle());
 		}
 	}
 	
@@ -433,7 +433,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 				// attribute bars updated, but the equipped vehicle stays the same.
 				if(_playerProfile.PlayerInventory.GetItemAmount(_carItemData[equipmentIndex]) != 0)
 				{
-					_playerProfile.EpuipItemVehicle(_carItemData[equipmentIndex]);
+					_playerProfile.EquipItemVehicle(_carItemData[equipmentIndex]);
 				}
 				
 				// The delegate must be registered on the neighbouring panel before the manager
@@ -464,7 +464,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 				int equipmentIndex = _storeCarItemList.Count() - 1 - currentPanelIndex;
 				if(_playerProfile.PlayerInventory.GetItemAmount(_carItemData[equipmentIndex]) != 0)
 				{
-					_playerProfile.EpuipItemVehicle(_carItemData[equipmentIndex]);
+					_playerProfile.EquipItemVehicle(_carItemData[equipmentIndex]);
 				}
 				
 				StartBackTransition();

@@ -623,7 +623,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     /// <summary>
     /// Opening the equip panel first equips the card currently shown, if the player owns at least
     /// one and it is not already in a slot. It then rebuilds the refill price and both slot
-    /// displays. itemEquip is read at [0] and [1], so GetEpuippedWeapon must return at least two
+    /// displays. itemEquip is read at [0] and [1], so GetEquippedWeapon must return at least two
     /// entries, with null for an empty slot.
     /// </summary>
     public void InitSwitchWeaponPanel()
@@ -647,7 +647,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
                 }
             }
 
-            WeaponData[] itemEquip = _playerProfile.GetEpuippedWeapon();
+            WeaponData[] itemEquip = _playerProfile.GetEquippedWeapon();
 
             // "N0" groups thousands and shows no decimals in the current culture, so 12345 shows
             // as "12,345" under en-US.
@@ -759,7 +759,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
     public void RefillPlayerEquippedWeapon()
     {
-        WeaponData[] itemEquip = _playerProfile.GetEpuippedWeapon();
+        WeaponData[] itemEquip = _playerProfile.GetEquippedWeapon();
         _buyHelper.BuyBullet(itemEquip, false);
         StoreController.Instance.BtnTapSfx.Play();
     }

@@ -389,7 +389,7 @@ public class Game : MonoBehaviour
         GameObject gameObject = null;
         if (_player != null)
         {
-            if (!string.Equals(_player.SelfCarState.InUseVehicleData.Id, _playerProfile.GetEpuippedVehicle().Id))
+            if (!string.Equals(_player.SelfCarState.InUseVehicleData.Id, _playerProfile.GetEquippedVehicle().Id))
             {
                 UnityEngine.Object.DestroyImmediate(_player.gameObject);
                 _player = null;
@@ -401,7 +401,7 @@ public class Game : MonoBehaviour
         }
         if (_player == null)
         {
-            gameObject = Utils.GetCarGameObject(_playerProfile.GetEpuippedVehicle());
+            gameObject = Utils.GetCarGameObject(_playerProfile.GetEquippedVehicle());
             gameObject.name = "Player";
             gameObject.tag = "Player";
             gameObject.transform.parent = _levelRootTransform;
@@ -424,7 +424,7 @@ public class Game : MonoBehaviour
         {
             _fcs = gameObject.AddComponent<FireControlSystem>();
         }
-        WeaponData[] epuippedWeapon = _playerProfile.GetEpuippedWeapon();
+        WeaponData[] epuippedWeapon = _playerProfile.GetEquippedWeapon();
         int[] weaponsBullet = _playerProfile.GetWeaponsBullet(epuippedWeapon);
         _fcs.SetCarWeapon(epuippedWeapon, weaponsBullet);
         MutantManager.Instance.PlayerState = Player.SelfCarState;
@@ -635,7 +635,7 @@ public class Game : MonoBehaviour
         {
             if (fd._score > 100)
             {
-                AppInterface.GetPlayerNameTextruePath(fd._alias);
+                AppInterface.GetPlayerNameTexturePath(fd._alias);
                 yield return new WaitForSeconds(0.2f);
             }
         }
@@ -655,7 +655,7 @@ public class Game : MonoBehaviour
         Screen.sleepTimeout = -1;
         AAds.SetDebug(Debug.isDebugBuild);
         AAds.Tapjoy.Init(base.gameObject.name, LocalizationHelper.getTapjoyAppID, LocalizationHelper.getTapjoySecretkey, "640x100");
-        AAds.PlayHaven.Init(LocalizationHelper.getPlaHavenAppID, LocalizationHelper.getPlaHavenSecretkey);
+        AAds.PlayHaven.Init(LocalizationHelper.getPlayHavenAppID, LocalizationHelper.getPlayHavenSecretkey);
         if (AInAppPurchase.BillingSupported)
         {
             AInAppPurchase.Init(base.gameObject.name, AJavaTools.GetBuildType().Contains("google") ? "google" : "amazon", Debug.isDebugBuild);
@@ -895,7 +895,7 @@ public class Game : MonoBehaviour
         _playerProfile.PlayerInventory.Reset();
         _playerProfile.PlayerAchievement.Reset();
         _reviveTimes = 0;
-        _playerProfile.EpuipItemVehicle(ItemDatabase["car01"]);
+        _playerProfile.EquipItemVehicle(ItemDatabase["car01"]);
         _playerProfile.PlayerInventory.AddItem(ItemDatabase["car01"]);
         _playerProfile.PlayerInventory.AddItem(Instance.ItemDatabase["Nitro"], 0);
         _playerProfile.EquipSkillItem(Instance.ItemDatabase["Nitro"]);
@@ -1098,7 +1098,7 @@ public class Game : MonoBehaviour
         Reset();
         PlayerCarLaunch();
         FlurryManager.Instance.AddEvent(new FlurryEvent1stLevel());
-        FlurryManager.Instance.AddEvent(new FlurryEventGamePlayCar(new CarType(Instance.PlayerProfile.GetEpuippedVehicle().Id)));
+        FlurryManager.Instance.AddEvent(new FlurryEventGamePlayCar(new CarType(Instance.PlayerProfile.GetEquippedVehicle().Id)));
         MainMenuManager.Instance.Hide();
         TaskManager.Instance.SetCurrentTaskUnFinish();
     }
@@ -1263,7 +1263,7 @@ public class Game : MonoBehaviour
         _mainCamera.animation.Play("player_appearance");
         MutantManager.Instance.GenerateTrailerMutants();
         (Instance.Fcs.GetUsingOnCarWeapon() as OnCarWeapon).GameObject.transform.localPosition = new Vector3(0f, 10000f, -10000f);
-        string id = Instance.PlayerProfile.GetEpuippedVehicle().Id;
+        string id = Instance.PlayerProfile.GetEquippedVehicle().Id;
         FlurryManager.Instance.AddEvent(new FlurryEventGamePlayStart(new CarType(id)));
         Player.EnablePhysics(action: true);
     }

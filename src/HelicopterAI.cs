@@ -234,7 +234,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
     {
         get { return _healthPoint; }
     }
-    public Transform TargetTranform
+    public Transform TargetTransform
     {
         set { targetTranform = value; }
         get { return targetTranform; }
@@ -354,7 +354,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             case EState.Death:
                 {
                     // The wreck is recycled once the target is more than 10 units ahead in z.
-                    if (TargetTranform.localPosition.z  > _myTR.localPosition.z + 10)
+                    if (TargetTransform.localPosition.z  > _myTR.localPosition.z + 10)
                     {
                         ChangeState(EState.Idle);
                     }

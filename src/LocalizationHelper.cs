@@ -23,9 +23,9 @@ public static class LocalizationHelper
 
     public static string getTapjoyPPAID => Get("TapjoyPPAID");
 
-    public static string getPlaHavenAppID => Get("PlayHavenAppID");
+    public static string getPlayHavenAppID => Get("PlayHavenAppID");
 
-    public static string getPlaHavenSecretkey => Get("PlayHavenSecretKey");
+    public static string getPlayHavenSecretkey => Get("PlayHavenSecretKey");
 
     public static string getServerNotificationSKU => Get("ServerNotificationSKU");
 }

@@ -91,12 +91,12 @@ public class PlayerProfile
         _featuredAppCount++;
     }
 
-    public void EpuipItemVehicle(ItemData item)
+    public void EquipItemVehicle(ItemData item)
     {
         _vehicleId = item.Id;
     }
 
-    public VehicleData GetEpuippedVehicle()
+    public VehicleData GetEquippedVehicle()
     {
         return GetItem(_vehicleId) as VehicleData;
     }
@@ -125,7 +125,7 @@ public class PlayerProfile
         }
     }
 
-    public WeaponData[] GetEpuippedWeapon()
+    public WeaponData[] GetEquippedWeapon()
     {
         return new WeaponData[]
         {

@@ -310,7 +310,7 @@ public class StoreController : MonoBehaviour
     {
         if (storeData.ItemData is VehicleData)
         {
-            _playerProfile.EpuipItemVehicle(storeData.ItemData);
+            _playerProfile.EquipItemVehicle(storeData.ItemData);
         }
         UpdateAllVehicleItemState();
         _equipmentWeaponController.UpdateAllWeaponItemState();

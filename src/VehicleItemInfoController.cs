@@ -31,7 +31,7 @@ public class VehicleItemInfoController : MonoBehaviour
         if (owned)
         {
             _price.Text = string.Empty;
-            _state.Text = _playerProfile.GetEpuippedVehicle().Id == car.Id ? "Equipped" : "Owned";
+            _state.Text = _playerProfile.GetEquippedVehicle().Id == car.Id ? "Equipped" : "Owned";
             _requirement.Text = string.Empty;
         }
         else

@@ -21,8 +21,8 @@ public class SaveTests : GameTest
         PlayerProfile p = StartGame().PlayerProfile;
         Assert.Equal(Path.Combine(Application.persistentDataPath, "savegame"), Game.SaveFilePath);
         Assert.Equal(150, SavedCurrency());
-        WeaponData[] w = p.GetEpuippedWeapon();
-        Assert.Equal(new[] { "car01", "weapon01", "InCarWeapon_1" }, new[] { p.GetEpuippedVehicle().Id, w[0].Id, w[1].Id });
+        WeaponData[] w = p.GetEquippedWeapon();
+        Assert.Equal(new[] { "car01", "weapon01", "InCarWeapon_1" }, new[] { p.GetEquippedVehicle().Id, w[0].Id, w[1].Id });
         Assert.Equal(new[] { 0, 0 }, p.GetWeaponsBullet(w));
         Assert.True(p.IsEquipped(Game.Instance.ItemDatabase["Nitro"]) && p.IsEquipped(Game.Instance.ItemDatabase["Shock"]));
         Assert.Equal(0, p.CurrentStar + p.NitrogenLevel + p.ShockLevel + p.OnCarWeaponLevel);
@@ -39,7 +39,7 @@ public class SaveTests : GameTest
         Assert.Equal(200, SavedCurrency());
         Engine.Reset();
         p = StartGame().PlayerProfile;
-        Assert.Equal(new[] { 200, 3, 2, 7 }, new[] { p.CurrentCurrency, p.CurrentStar, p.ShockLevel, p.GetWeaponBullet(p.GetEpuippedWeapon()[0]) });
+        Assert.Equal(new[] { 200, 3, 2, 7 }, new[] { p.CurrentCurrency, p.CurrentStar, p.ShockLevel, p.GetWeaponBullet(p.GetEquippedWeapon()[0]) });
         Assert.True(p.CurrentFeaturedAppCount >= fa);
         Assert.False(SettingsManager.Instance.SoundEnabled);
         Assert.Equal(0, Engine.ErrorCount);

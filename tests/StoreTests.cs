@@ -84,8 +84,8 @@ public class StoreTests : GameTest
             Assert.Equal(1, u.level());
             Assert.Equal(before - u.price, P.CurrentCurrency);
         }
-        Assert.Equal(new[] { "weapon02", "InCarWeapon_2" }, P.GetEpuippedWeapon().Select(w => w.Id));
-        Assert.All(P.GetEpuippedWeapon(), w => Assert.Equal(1, P.PlayerInventory.GetItemAmount(w)));
+        Assert.Equal(new[] { "weapon02", "InCarWeapon_2" }, P.GetEquippedWeapon().Select(w => w.Id));
+        Assert.All(P.GetEquippedWeapon(), w => Assert.Equal(1, P.PlayerInventory.GetItemAmount(w)));
         Do("tap BtnBackGarage");
         Do("tap BtnWeapons");
         Assert.Equal("Equipped", Under("BtnEquip_weapon02", "WeaponState"));
@@ -176,14 +176,14 @@ public class StoreTests : GameTest
         Open();
         Do("tap BtnIndicatorDown");
         Assert.Equal("Dune Crusher", Text("CarName"));
-        Assert.Equal("car01", P.GetEpuippedVehicle().Id);
+        Assert.Equal("car01", P.GetEquippedVehicle().Id);
         Do("wait 0.5");
         Assert.NotEqual(Vector3.zero, GameObject.Find("CarList").transform.GetChild(0).localScale);
         Do("tap BtnIndicatorUp");
         P.PlayerInventory.AddItem(Item("car02"));
         Do("wait 0.5");
         Do("swipe left");
-        Assert.Equal("car02", P.GetEpuippedVehicle().Id);
+        Assert.Equal("car02", P.GetEquippedVehicle().Id);
     }
 
     [Fact]
