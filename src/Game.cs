@@ -130,7 +130,7 @@ public class Game : MonoBehaviour
 
     private List<FriendData> _friendList = new List<FriendData>();
 
-    private List<FriendData> _usingfriendList = new List<FriendData>();
+    private List<FriendData> _usingFriendList = new List<FriendData>();
 
     private bool _needCheckPlayerNameTextures;
 
@@ -230,7 +230,7 @@ public class Game : MonoBehaviour
             _pause = true;
             Time.timeScale = 0f;
             Resources.UnloadUnusedAssets();
-            if ((bool)HUDManager.Instance)
+            if (HUDManager.Instance)
             {
                 HUDManager.Instance.Pause();
             }
@@ -247,7 +247,7 @@ public class Game : MonoBehaviour
         {
             _pause = false;
             Time.timeScale = 1f;
-            if ((bool)HUDManager.Instance)
+            if (HUDManager.Instance)
             {
                 HUDManager.Instance.Resume();
             }
@@ -294,10 +294,10 @@ public class Game : MonoBehaviour
         get
         {
             if (dataPath == null)
-                using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-                using (AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity"))
-                using (AndroidJavaObject dir = ca.Call<AndroidJavaObject>("getFilesDir"))
-                    dataPath= dir.Call<string>("getPath");
+                using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject filesDir = activity.Call<AndroidJavaObject>("getFilesDir"))
+                    dataPath= filesDir.Call<string>("getPath");
             
             return Path.Combine(dataPath, SaveFileName);
         }
@@ -305,7 +305,7 @@ public class Game : MonoBehaviour
 
     public int GetSaveDataVersion()
     {
-        return 4;
+        return SAVE_VERSION_CURRENT;
     }
 
     public bool HasShowLegalInfo
@@ -378,15 +378,15 @@ public class Game : MonoBehaviour
     {
         if (_mainCamera == null)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(mainCameraObject) as GameObject;
-            _mainCamera = gameObject.GetComponent<Camera>();
+            GameObject cameraObject = UnityEngine.Object.Instantiate(mainCameraObject) as GameObject;
+            _mainCamera = cameraObject.GetComponent<Camera>();
         }
         _mainCamera.transform.parent = _levelRootTransform;
     }
 
     private void InitPlayers()
     {
-        GameObject gameObject = null;
+        GameObject playerObject = null;
         if (_player != null)
         {
             if (!string.Equals(_player.SelfCarState.InUseVehicleData.Id, _playerProfile.GetEquippedVehicle().Id))
@@ -396,22 +396,22 @@ public class Game : MonoBehaviour
             }
             else
             {
-                gameObject = _player.gameObject;
+                playerObject = _player.gameObject;
             }
         }
         if (_player == null)
         {
-            gameObject = Utils.GetCarGameObject(_playerProfile.GetEquippedVehicle());
-            gameObject.name = "Player";
-            gameObject.tag = "Player";
-            gameObject.transform.parent = _levelRootTransform;
-            _player = gameObject.GetComponent<CarController>();
+            playerObject = Utils.GetCarGameObject(_playerProfile.GetEquippedVehicle());
+            playerObject.name = "Player";
+            playerObject.tag = "Player";
+            playerObject.transform.parent = _levelRootTransform;
+            _player = playerObject.GetComponent<CarController>();
             _fcs = null;
         }
         ObstacleController.PlayerTrans = _player.transform;
         PatternLoopManager.PlayerTrans = _player.transform;
         InitCamera();
-        _mainCamera.GetComponent<CarCamera>().Target = gameObject.transform;
+        _mainCamera.GetComponent<CarCamera>().Target = playerObject.transform;
         _mainCamera.GetComponent<CarCamera>().enabled = false;
         _mainCamera.GetComponent<CarCamera>().Reset();
         _player.Init();
@@ -422,7 +422,7 @@ public class Game : MonoBehaviour
         }
         if (_fcs == null)
         {
-            _fcs = gameObject.AddComponent<FireControlSystem>();
+            _fcs = playerObject.AddComponent<FireControlSystem>();
         }
         WeaponData[] epuippedWeapon = _playerProfile.GetEquippedWeapon();
         int[] weaponsBullet = _playerProfile.GetWeaponsBullet(epuippedWeapon);
@@ -432,11 +432,11 @@ public class Game : MonoBehaviour
 
         if (SimpleSky.Instance == null)
         {
-            GameObject gameObject2 = UnityEngine.Object.Instantiate(SimpleSkyPrefab) as GameObject;
-            gameObject2.transform.parent = _levelRootTransform;
+            GameObject skyObject = UnityEngine.Object.Instantiate(SimpleSkyPrefab) as GameObject;
+            skyObject.transform.parent = _levelRootTransform;
         }
 
-        if ((bool)SettingsManager.Instance)
+        if (SettingsManager.Instance)
         {
             if (SettingsManager.Instance.UseAccControl)
             {
@@ -480,17 +480,17 @@ public class Game : MonoBehaviour
 
     public void OpenForceUpdate()
     {
-        string text = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_TITLE");
-        string text2 = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_CONTENT");
-        string text3 = AJavaTools.GetBuildType();
-        if (text3 == "amazon")
+        string title = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_TITLE");
+        string content = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_CONTENT");
+        string buildType = AJavaTools.GetBuildType();
+        if (buildType == "amazon")
         {
-            text2 = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_CONTENT_AMAZON");
+            content = LocaleManager.Instance.GetString("STR_FORCE_UPDATE_CONTENT_AMAZON");
         }
         string primaryString = LocaleManager.Instance.GetString("STR_OK");
         string secondaryString = LocaleManager.Instance.GetString("STR_RATE_BUTTON2");
         Pause(true);
-        PopupManager.Instance.ShowTwoButtonPopup(text, text2, PopupManager.PopupType.Medium, primaryString, "LaunchUpgrade", this, secondaryString, "CloseGame", this);
+        PopupManager.Instance.ShowTwoButtonPopup(title, content, PopupManager.PopupType.Medium, primaryString, "LaunchUpgrade", this, secondaryString, "CloseGame", this);
     }
 
     private void LaunchUpgrade()
@@ -621,7 +621,7 @@ public class Game : MonoBehaviour
             {
                 _needCheckPlayerNameTextures = false;
                 _checkingPlayerNameTextures = true;
-                _usingfriendList.AddRange(_friendList);
+                _usingFriendList.AddRange(_friendList);
                 StartCoroutine(StartGeneratePlayerNameTextures());
                 break;
             }
@@ -631,15 +631,15 @@ public class Game : MonoBehaviour
 
     private IEnumerator StartGeneratePlayerNameTextures()
     {
-        foreach (FriendData fd in _usingfriendList)
+        foreach (FriendData friend in _usingFriendList)
         {
-            if (fd._score > 100)
+            if (friend._score > 100)
             {
-                AppInterface.GetPlayerNameTexturePath(fd._alias);
+                AppInterface.GetPlayerNameTexturePath(friend._alias);
                 yield return new WaitForSeconds(0.2f);
             }
         }
-        _usingfriendList.Clear();
+        _usingFriendList.Clear();
         _checkingPlayerNameTextures = false;
     }
 
@@ -714,20 +714,20 @@ public class Game : MonoBehaviour
 
     private void DestroyLevel()
     {
-        GameObject gameObject = GameObject.Find("CombatSceneRoot");
-        if ((bool)gameObject)
+        GameObject combatSceneRoot = GameObject.Find("CombatSceneRoot");
+        if (combatSceneRoot)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            UnityEngine.Object.Destroy(combatSceneRoot);
         }
-        if ((bool)_levelRootTransform)
+        if (_levelRootTransform)
         {
             UnityEngine.Object.Destroy(_levelRootTransform.gameObject);
         }
-        if ((bool)_spawnPoolRoot)
+        if (_spawnPoolRoot)
         {
             UnityEngine.Object.Destroy(_spawnPoolRoot.gameObject);
         }
-        if ((bool)_UIPoolRoot)
+        if (_UIPoolRoot)
         {
             UnityEngine.Object.Destroy(_UIPoolRoot.gameObject);
         }
@@ -793,15 +793,14 @@ public class Game : MonoBehaviour
 
     private void OnEnterState(GameState state)
     {
-        GameState gameState = state;
-        if (gameState == GameState.GS_MainMenuInit)
+        if (state == GameState.GS_MainMenuInit)
         {
             Shader.WarmupAllShaders();
-            GameObject gameObject = new GameObject();
-            gameObject.name = "LevelRoot";
-            gameObject.transform.position = Vector3.zero;
-            gameObject.transform.localPosition = Vector3.zero;
-            _levelRootTransform = gameObject.transform;
+            GameObject levelRoot = new GameObject();
+            levelRoot.name = "LevelRoot";
+            levelRoot.transform.position = Vector3.zero;
+            levelRoot.transform.localPosition = Vector3.zero;
+            _levelRootTransform = levelRoot.transform;
             _spawnPoolRoot = new GameObject("SpawnPool").transform;
             _UIPoolRoot = new GameObject("UIPoolRoot").transform;
             InitPlayers();
@@ -922,7 +921,7 @@ public class Game : MonoBehaviour
         lock (lockObject)
         {
             SaveDocument saveDocument = new SaveDocument();
-            saveDocument.Version = 4;
+            saveDocument.Version = SAVE_VERSION_CURRENT;
             Save(saveDocument.Root, saveDocument);
             return saveDocument.Save(SaveFilePath);
         }
@@ -937,7 +936,7 @@ public class Game : MonoBehaviour
             if (saveDocument != null)
             {
                 Load(saveDocument.Root, saveDocument);
-                if (saveDocument.Version != 4)
+                if (saveDocument.Version != SAVE_VERSION_CURRENT)
                 {
                     FlurryManager.Instance.AddEvent(new FlurryEventGamePlayResultGold(new TotalGoldType(Instance.PlayerProfile.PlayerAchievement.ResultGold), new TotalGoldType(Instance.PlayerProfile.CurrentCurrency)));
                     if (!_historyVersion.Contains(saveDocument.Version))
@@ -954,27 +953,27 @@ public class Game : MonoBehaviour
 
     protected void Save(SaveObject saveObject, SaveDocument document)
     {
-        SaveObject saveObject2 = new SaveObject();
-        _playerProfile.Save(saveObject2, document);
-        saveObject[SAVE_TAG_PLAYER_PROFILE] = saveObject2;
-        SaveObject saveObject3 = new SaveObject();
-        TutorialManager.Instance.Save(saveObject3, document);
-        saveObject[SAVE_TAG_TUTORIAL_MANAGER] = saveObject3;
-        SaveObject saveObject4 = new SaveObject();
-        SettingsManager.Instance.Save(saveObject4, document);
-        saveObject[SAVE_TAG_SETTING_MANAGER] = saveObject4;
-        SaveObject saveObject5 = new SaveObject();
-        RateManager.Instance.Save(saveObject5, document);
-        saveObject[SAVE_TAG_RATE_MANAGER] = saveObject5;
+        SaveObject profileObject = new SaveObject();
+        _playerProfile.Save(profileObject, document);
+        saveObject[SAVE_TAG_PLAYER_PROFILE] = profileObject;
+        SaveObject tutorialObject = new SaveObject();
+        TutorialManager.Instance.Save(tutorialObject, document);
+        saveObject[SAVE_TAG_TUTORIAL_MANAGER] = tutorialObject;
+        SaveObject settingsObject = new SaveObject();
+        SettingsManager.Instance.Save(settingsObject, document);
+        saveObject[SAVE_TAG_SETTING_MANAGER] = settingsObject;
+        SaveObject rateObject = new SaveObject();
+        RateManager.Instance.Save(rateObject, document);
+        saveObject[SAVE_TAG_RATE_MANAGER] = rateObject;
         saveObject[SAVE_TAG_REVIVE_INDEX] = _reviveTimes;
-        if (!_historyVersion.Contains(4))
+        if (!_historyVersion.Contains(SAVE_VERSION_CURRENT))
         {
-            _historyVersion.Add(4);
+            _historyVersion.Add(SAVE_VERSION_CURRENT);
         }
         SaveArray saveArray = new SaveArray();
-        foreach (int item2 in _historyVersion)
+        foreach (int version in _historyVersion)
         {
-            saveArray.Add(item2);
+            saveArray.Add(version);
         }
         saveObject[SAVE_TAG_HISTORY_VERSION] = saveArray;
     }
@@ -990,9 +989,9 @@ public class Game : MonoBehaviour
         if (saveArray != null)
         {
             _historyVersion.Clear();
-            foreach (SaveValue item in saveArray)
+            foreach (SaveValue version in saveArray)
             {
-                _historyVersion.Add((int)item);
+                _historyVersion.Add((int)version);
             }
         }
     }
@@ -1092,7 +1091,7 @@ public class Game : MonoBehaviour
         {
             SetGameState(GameState.GS_Ready);
         }
-        _mainCamera.cullingMask = (int)_mainCamera.GetComponent<CarCamera>()._normalLayer;
+        _mainCamera.cullingMask = _mainCamera.GetComponent<CarCamera>()._normalLayer;
         UpdateChestRewardBuffer();
         HUDManager.Instance.Init();
         Reset();
@@ -1250,7 +1249,7 @@ public class Game : MonoBehaviour
         _mainCamera.GetComponent<CarCameraEffect>().enabled = true;
         _mainCamera.GetComponent<CarCameraEffect>().ResetPosition();
         _mainCamera.GetComponent<CarCameraEffect>().SetTarget(StartGround.transform.FindChild("LookTarget"), setPosImmediately: true);
-        _mainCamera.cullingMask = (int)_mainCamera.GetComponent<CarCamera>()._mainMenuLayer;
+        _mainCamera.cullingMask = _mainCamera.GetComponent<CarCamera>()._mainMenuLayer;
         HUDManager.Instance.HideAll();
         PlayerHPBarManager.Instance.Hide();
         SimpleSky.Instance.Hide();
@@ -1272,20 +1271,20 @@ public class Game : MonoBehaviour
     {
         StartGround.transform.FindChild("billboard_02").gameObject.SetActiveRecursively(state: false);
         _mainCamera.GetComponent<CarCameraEffect>().Target = Instance.Player.SelfCarState.BrokenTR;
-        Transform transform = StartGround.transform.FindChild("billboardExplosion");
-        for (int i = 0; i < transform.GetChildCount(); i++)
+        Transform explosionRoot = StartGround.transform.FindChild("billboardExplosion");
+        for (int i = 0; i < explosionRoot.GetChildCount(); i++)
         {
-            transform.GetChild(i).particleEmitter.emit = true;
+            explosionRoot.GetChild(i).particleEmitter.emit = true;
         }
     }
 
     public void PlayerGoNormal()
     {
-        CarCamera component = _mainCamera.GetComponent<CarCamera>();
-        component.Target = _mainCamera.GetComponent<CarCameraEffect>().Target;
-        component.ContinueMove();
-        component.enabled = true;
-        component.animation.Stop();
+        CarCamera carCamera = _mainCamera.GetComponent<CarCamera>();
+        carCamera.Target = _mainCamera.GetComponent<CarCameraEffect>().Target;
+        carCamera.ContinueMove();
+        carCamera.enabled = true;
+        carCamera.animation.Stop();
         SetGameState(GameState.GS_Play);
         HUDManager.Instance.ShowHUD();
         PlayerHPBarManager.Instance.Show();
@@ -1342,11 +1341,11 @@ public class Game : MonoBehaviour
             InUseChestRewardBuffs.Add(itemBufferData.RewardData.Type, new SFValueType(itemBufferData.RewardData.name, itemBufferData.RewardData.Buffer1));
             Instance.PlayerProfile.PlayerInventory.RemoveItem(itemBufferData);
         }
-        foreach (ChestRewardData rewardDatum in _player.SelfCarState.Data.RewardData)
+        foreach (ChestRewardData rewardData in _player.SelfCarState.Data.RewardData)
         {
-            if (!InUseChestRewardBuffs.ContainsKey(rewardDatum.Type) && (rewardDatum.Type == ChestRewardTypes.ArmorPlatingBuff || rewardDatum.Type == ChestRewardTypes.FastMeterFillBuff || rewardDatum.Type == ChestRewardTypes.SCForKillMutantsBuff || rewardDatum.Type == ChestRewardTypes.WeaponDamageBuff))
+            if (!InUseChestRewardBuffs.ContainsKey(rewardData.Type) && (rewardData.Type == ChestRewardTypes.ArmorPlatingBuff || rewardData.Type == ChestRewardTypes.FastMeterFillBuff || rewardData.Type == ChestRewardTypes.SCForKillMutantsBuff || rewardData.Type == ChestRewardTypes.WeaponDamageBuff))
             {
-                InUseChestRewardBuffs.Add(rewardDatum.Type, new SFValueType(rewardDatum.name, rewardDatum.Buffer1));
+                InUseChestRewardBuffs.Add(rewardData.Type, new SFValueType(rewardData.name, rewardData.Buffer1));
             }
         }
         Save();
@@ -1354,13 +1353,13 @@ public class Game : MonoBehaviour
 
     private void DisableAnimateUI()
     {
-        GameObject gameObject = null;
+        GameObject uiObject = null;
         while (_UIPoolRoot.GetChildCount() > 0)
         {
-            gameObject = _UIPoolRoot.GetChild(0).gameObject;
-            gameObject.transform.parent = null;
-            gameObject.SetActiveRecursively(state: false);
-            Spawner.Destroy(gameObject);
+            uiObject = _UIPoolRoot.GetChild(0).gameObject;
+            uiObject.transform.parent = null;
+            uiObject.SetActiveRecursively(state: false);
+            Spawner.Destroy(uiObject);
         }
         HUDManager.Instance._yourRecordPanel.gameObject.SetActiveRecursively(state: false);
         HUDManager.Instance._breakRecordPanel.gameObject.SetActiveRecursively(state: false);
@@ -1415,12 +1414,12 @@ public class Game : MonoBehaviour
         lock (processedIDs)
         {
             Debug.Log("Unity: onPurchaseStateChange: " + response);
-            string[] array = response.Split('|');
-            string purchaseId = array[0];
-            string purchaseState = array[1];
-            string productId = array[2];
-            string itemType = array[3];
-            string productIdentifier = array[4];
+            string[] fields = response.Split('|');
+            string purchaseId = fields[0];
+            string purchaseState = fields[1];
+            string productId = fields[2];
+            string itemType = fields[3];
+            string productIdentifier = fields[4];
 
             if (purchaseState.Equals("PURCHASED") || purchaseState.Equals("SUCCESSFUL"))
             {
@@ -1525,38 +1524,30 @@ public class Game : MonoBehaviour
 
     private void onTapjoyPointsReceived(string info)
     {
-        int num = Convert.ToInt32(info);
-        Debug.Log("Unity: onTapjoyPointsReceived: " + num);
-        bool flag = GWalletHelper.AddCurrency(num, "CREDIT_TAPJOY_AWARD", "Tapjoy");
-        if (!flag)
+        int points = Convert.ToInt32(info);
+        Debug.Log("Unity: onTapjoyPointsReceived: " + points);
+        if (!GWalletHelper.AddCurrency(points, "CREDIT_TAPJOY_AWARD", "Tapjoy"))
         {
-            PlayerProfile playerProfile = Instance.PlayerProfile;
-            playerProfile.AddHardCurrency(num);
+            Instance.PlayerProfile.AddHardCurrency(points);
             Save();
         }
         if (PopupManager.Instance != null)
         {
-            PopupManager.Instance.ShowSingleButtonPopup(LocaleManager.Instance.GetString("STR_TAPJOY_CREDITS"), num + " " + LocaleManager.Instance.GetString("STR_TAPJOY_CREDITS_AWARDED"), PopupManager.PopupType.Medium, "Ok", "CloseAllWindows", WindowManager.Instance);
+            PopupManager.Instance.ShowSingleButtonPopup(LocaleManager.Instance.GetString("STR_TAPJOY_CREDITS"), points + " " + LocaleManager.Instance.GetString("STR_TAPJOY_CREDITS_AWARDED"), PopupManager.PopupType.Medium, "Ok", "CloseAllWindows", WindowManager.Instance);
         }
         AAds.Tapjoy.ClearPoints();
     }
 
     private void onCustomBannerTap(string info)
     {
-        string[] array = info.Split('|');
-        int num = int.Parse(array[0]);
-        string text = array[1];
-        float num2 = float.Parse(array[2]);
-        float num3 = float.Parse(array[3]);
-        Debug.Log("Unity: onCustomBannerTap " + num + " [" + text + "] (" + num2 + "," + num3 + ")");
+        string[] fields = info.Split('|');
+        Debug.Log("Unity: onCustomBannerTap " + int.Parse(fields[0]) + " [" + fields[1] + "] (" + float.Parse(fields[2]) + "," + float.Parse(fields[3]) + ")");
     }
 
     private void onAdColonyV4VCResult(string info)
     {
-        string[] array = info.Split('|');
-        string arg = array[0];
-        int num = Convert.ToInt32(array[1]);
-        Debug.Log("Unity: onAdColonyV4VCResult: " + arg + ": " + num);
+        string[] fields = info.Split('|');
+        Debug.Log("Unity: onAdColonyV4VCResult: " + fields[0] + ": " + Convert.ToInt32(fields[1]));
     }
 
     private void onBrandBoostItemReady(string itemKey)

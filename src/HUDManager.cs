@@ -110,7 +110,7 @@ public class HUDManager : MonoBehaviour
         _breakRecordPanel.gameObject.SetActiveRecursively(false);
         _superNitrogenUI.gameObject.SetActiveRecursively(false);
         _carControllerUI.SetActiveRecursively(_showCarController);
-        // No written code uses the shock, so its button stays hidden.
+        // Nothing in the game uses the shock, so its button stays hidden.
         _superShockBtn.Hide(noTween: true);
     }
 

@@ -72,9 +72,9 @@ public static class SaveUtils
                     Debug.LogWarning( "Component " + name + " already present on the GameObject" );
                 }
                 
-                SaveObject co = new SaveObject();
-                saveable.Save( co, document );
-                saveObject[ name ] = co;
+                SaveObject componentObject = new SaveObject();
+                saveable.Save( componentObject, document );
+                saveObject[ name ] = componentObject;
             }
         }
     }
@@ -111,10 +111,10 @@ public static class SaveUtils
             {
                 string name = components[ i ].GetType().Name;
 
-                SaveObject co = saveObject[ name ] as SaveObject;
-                if( co != null )
+                SaveObject componentObject = saveObject[ name ] as SaveObject;
+                if( componentObject != null )
                 {
-                    saveable.Load( co, document );
+                    saveable.Load( componentObject, document );
                 }
                 else
                 {
