@@ -48,18 +48,18 @@ public class FragmentDie : MonoBehaviour
             _lastUpdateTime = Time.time;
             if (_objInfos != null)
             {
-                // bf stays true only when no fragment is still enabled, and then the whole object
+                // allStopped stays true only when no fragment is still enabled, and then the whole object
                 // goes back to Spawner. Before SwitchOn, _objInfos is null and nothing happens.
-                bool bf = true;
+                bool allStopped = true;
                 for (int i = 0; i < _objInfos.Length; ++i)
                 {
                     if (_objInfos[i]._enable)
                     {
                         SimulateOne(ref _objInfos[i]);
-                        bf = false;
+                        allStopped = false;
                     }
                 }
-                if (bf)
+                if (allStopped)
                 {
                     Spawner.Destroy(gameObject);
                 }
@@ -78,7 +78,7 @@ public class FragmentDie : MonoBehaviour
         // Every call rebuilds all fragment states from their current transforms. _fragmentTRs must
         // be set.
         _objInfos = new ObjInfo[_fragmentTRs.Length];
-        Quaternion qr = Quaternion.LookRotation(dir);
+        Quaternion lookRotation = Quaternion.LookRotation(dir);
         for (int i = 0; i < _objInfos.Length; ++i)
         {
             _objInfos[i] = new ObjInfo();
@@ -86,7 +86,7 @@ public class FragmentDie : MonoBehaviour
             // Negative pitch tilts forward upward, so with the defaults each fragment launches
             // 30–60° above dir and within ±20° of yaw around it.
             Quaternion orgDir = Quaternion.Euler(Random.Range(-_maxFlyAngle, -_minFlyAngle), Random.Range(-_horizontalAngle/2, _horizontalAngle/2), 0);
-            _objInfos[i]._dir =  (qr * orgDir) * Vector3.forward;
+            _objInfos[i]._dir =  (lookRotation * orgDir) * Vector3.forward;
             // With the default _speed of 60, launch speed falls between 55 and 65.
             _objInfos[i]._speed = Random.Range(_speed - 5, _speed + 5);
             _objInfos[i]._enable = true;
@@ -205,11 +205,11 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             _data._dieSignals.CheckReceiver(transform);
 
             GameObject damagePos = _myTR.FindChild(_data._damagePosObject._name).gameObject;
-            SpawnObject so = damagePos.GetComponent<SpawnObject>();
-            if (so == null)
+            SpawnObject spawnObject = damagePos.GetComponent<SpawnObject>();
+            if (spawnObject == null)
             {
-                so = damagePos.AddComponent<SpawnObject>();
-                so.Data = _data._damagePosObject._spawnObjectData;
+                spawnObject = damagePos.AddComponent<SpawnObject>();
+                spawnObject.Data = _data._damagePosObject._spawnObjectData;
             }
         }
 
@@ -236,8 +236,8 @@ public class HelicopterAI : MonoBehaviour, IHPBar
     }
     public Transform TargetTransform
     {
-        set { targetTranform = value; }
-        get { return targetTranform; }
+        set { targetTransform = value; }
+        get { return targetTransform; }
     }
     /// <summary>
     /// attackTargetPos is stored relative to the helicopter's z at selection time. Adding the
@@ -269,7 +269,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
     EState m_prvState;
     Vector3 prePosition;
     Vector3 preRotation;
-    Transform targetTranform;
+    Transform targetTransform;
 
     float _healthPoint;
 
@@ -375,9 +375,9 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     void OnDrawGizmos()
     {
-        if (targetTranform)
+        if (targetTransform)
         {
-            Vector3 tarpos = targetTranform.position;
+            Vector3 tarpos = targetTransform.position;
             Vector3 targetPos = tarpos;
             targetPos.y = Data._hoverHeight;
             targetPos.z -= Data._keepDistanceFromTarget;
@@ -411,7 +411,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             Spawner.Destroy(_brokenSmoke);
             _brokenSmoke = null;
         }
-        targetTranform = null;
+        targetTransform = null;
         // Data must already be assigned, and so must firepowerSystem (via Init).
         _healthPoint = Data._maxHP;
         gameObject.collider.isTrigger = false;
@@ -482,9 +482,9 @@ public class HelicopterAI : MonoBehaviour, IHPBar
                     movementState = EMovementState.GotoPredictTarget;
                     needLookAtTarget = false;
                     // An explicitly assigned target is kept; the player is only the fallback.
-                    if (targetTranform == null)
+                    if (targetTransform == null)
                     {
-                        targetTranform = Game.Instance.Player.transform;
+                        targetTransform = Game.Instance.Player.transform;
                     }
                     curAcceleration = Data._acceleration;
                     break;
@@ -519,9 +519,9 @@ public class HelicopterAI : MonoBehaviour, IHPBar
                     stateCheckTime = Time.time;
                     // A helicopter killed before it chased has no target yet; the wreck is
                     // recycled against the player.
-                    if (targetTranform == null)
+                    if (targetTransform == null)
                     {
-                        targetTranform = Game.Instance.Player.transform;
+                        targetTransform = Game.Instance.Player.transform;
                     }
                     gameObject.collider.isTrigger = true;
                     Data._dieSignals.SendSignals(this);
@@ -559,7 +559,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     void AddDrift()
     {
-        if ((targetTranform.localPosition - _myTR.localPosition).x < 0)
+        if ((targetTransform.localPosition - _myTR.localPosition).x < 0)
         {
 
         }
@@ -591,17 +591,17 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         float intervalTime = Time.deltaTime;
         // Speed and turn rate are estimated from the change since the previous step, divided by
         // deltaTime.
-        Vector3 vDif = (_myTR.localPosition - prePosition) / intervalTime;
-        Vector3 preAngle = (_myTR.localRotation.eulerAngles - preRotation) / intervalTime;
+        Vector3 velocity = (_myTR.localPosition - prePosition) / intervalTime;
+        Vector3 angularVelocity = (_myTR.localRotation.eulerAngles - preRotation) / intervalTime;
 
         bool needChanged = false;
         Vector3 curAngle = _myTR.localRotation.eulerAngles;
 
         // Speed magnitude is projected onto the facing, so tilt follows heading and speed, not the
         // actual direction of motion.
-        Vector3 local = Forward * vDif.magnitude;
+        Vector3 headingVelocity = Forward * velocity.magnitude;
         float dVerticalAngle = 0;
-        float speedOfVertical = Mathf.Clamp(Mathf.Abs(local.z), 0, 80);
+        float speedOfVertical = Mathf.Clamp(Mathf.Abs(headingVelocity.z), 0, 80);
         if (speedOfVertical > 0.1f)
         {
             // Pitch grows linearly up to speed 80. At speed 40 with a 20° maximum it is 10°,
@@ -609,7 +609,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             dVerticalAngle = speedOfVertical * Data._bodyVertialAngleMax / 80;
             if (dVerticalAngle > 0.1f)
             {
-                dVerticalAngle *= -Mathf.Sign(local.z);
+                dVerticalAngle *= -Mathf.Sign(headingVelocity.z);
                 needChanged = true;
             }
         }
@@ -623,14 +623,14 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         }
 
         float dHorizontalAngle = 0;
-        float speedOfHorizontal = Mathf.Clamp(Mathf.Abs(local.x), 0, 60);
+        float speedOfHorizontal = Mathf.Clamp(Mathf.Abs(headingVelocity.x), 0, 60);
         if (speedOfHorizontal > 0.1f)
         {
             // Roll works the same way, capped at speed 60.
             dHorizontalAngle = speedOfHorizontal * Data._bodyHorizontalAngleMax / 60;
             if (dHorizontalAngle > 0.1f)
             {
-                dHorizontalAngle *= -Mathf.Sign(local.x);
+                dHorizontalAngle *= -Mathf.Sign(headingVelocity.x);
                 needChanged = true;
             }
         }
@@ -697,28 +697,28 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         if (State != EState.Death)
         {
 
-            if (vDif.y > 0.1f)
+            if (velocity.y > 0.1f)
             {
                 rotorSpeed = 1.5f;
             }
-            else if (vDif.y < -0.1f)
+            else if (velocity.y < -0.1f)
             {
                 rotorSpeed = 0.5f;
             }
 
-            float absValue = Mathf.Abs(vDif.z);
-            if (absValue > 10)
+            float zSpeed = Mathf.Abs(velocity.z);
+            if (zSpeed > 10)
             {
                 // Forward or backward speed above 10 overrides the climb setting and maps 10–100
                 // onto a rotor speed of 1–2, so 55 gives 1.5.
-                rotorSpeed = (Mathf.Clamp(absValue, 10, 100) - 10) / (100 - 10) + 1.0f;
+                rotorSpeed = (Mathf.Clamp(zSpeed, 10, 100) - 10) / (100 - 10) + 1.0f;
             }
 
-            if (preAngle.y > 0.1f)
+            if (angularVelocity.y > 0.1f)
             {
                 tailRotorSpeed = 1.5f;
             }
-            else if (preAngle.y < -0.1f)
+            else if (angularVelocity.y < -0.1f)
             {
                 tailRotorSpeed = 0.5f;
             }
@@ -756,12 +756,12 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     public Vector3 GetTargetPos()
     {
-        return targetTranform.localPosition;
+        return targetTransform.localPosition;
     }
 
     public Vector3 GetPredictTarget()
     {
-        Vector3 predictTarget = targetTranform.localPosition;
+        Vector3 predictTarget = targetTransform.localPosition;
         predictTarget.y = Data._hoverHeight;
         // The predicted point is at hover height, _keepDistanceFromTarget ahead of the target in
         // z.
@@ -771,7 +771,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     public  float GetTargetVelocity()
     {
-        return targetTranform.GetComponent<CarController>().LocalVelocity.z;
+        return targetTransform.GetComponent<CarController>().LocalVelocity.z;
     }
 
     void UpdateGotoTarget()
@@ -781,7 +781,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
         float dis = (predictTarget.z - _myTR.localPosition.z);
         // Within 8 units of the predicted point, switch to facing the target. Acceleration drops
-        // to 10 and then climbs back at 3 per second in UpdateMovment.
+        // to 10 and then climbs back at 3 per second in UpdateMovement.
         if (dis < 8f && needLookAtTarget == false)
         {
             needLookAtTarget = true;
@@ -802,10 +802,10 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         else
         {
             // 直接看向目标
-            LookAtTarget(targetTranform.localPosition);
+            LookAtTarget(targetTransform.localPosition);
 
             // 脱离攻击区
-            UpdateMovment();
+            UpdateMovement();
             // 飞机方向与无人机方向的角度
             float dif = Vector3.Angle(Forward, Vector3.forward);
             // Stay begins once the nose points within 1° of -z, facing back along the road. The HP
@@ -841,7 +841,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         curMoveDir.Normalize();
         _myTR.localPosition += curMoveDir * curSpeed * Time.deltaTime;
     }
-    void UpdateMovment()
+    void UpdateMovement()
     {
         Vector3 predictTarget = GetPredictTarget();
         Vector3 dif = predictTarget - _myTR.localPosition; // 移动的方向
@@ -908,7 +908,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         float angle = LookAtTarget(GetPredictTarget());
         if (!float.IsNaN(angle) && Mathf.Abs(angle) < 90)      // 说明开始看向预测目标
         {
-            UpdateMovment();
+            UpdateMovement();
         }
     }
 
@@ -928,9 +928,9 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
         if (!float.IsNaN(angle))
         {
-            float playerForBodyAngle = angleSpeed * Time.deltaTime;
+            float maxStepAngle = angleSpeed * Time.deltaTime;
             // Turning is limited to angleSpeed (50°) per second.
-            if (Mathf.Abs(angle) <= playerForBodyAngle)
+            if (Mathf.Abs(angle) <= maxStepAngle)
             {
                 if (Mathf.Abs(angle) > 0.9f)
                 {
@@ -941,11 +941,11 @@ public class HelicopterAI : MonoBehaviour, IHPBar
             {
                 if (angle > 0)
                 {
-                    localRotation.y += playerForBodyAngle;
+                    localRotation.y += maxStepAngle;
                 }
                 else if (angle < 0)
                 {
-                    localRotation.y -= playerForBodyAngle;
+                    localRotation.y -= maxStepAngle;
                 }
             }
             _myTR.localRotation = Quaternion.Euler(localRotation);
@@ -964,7 +964,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
         }
         else 
         {
-            LookAtTarget(targetTranform.localPosition);
+            LookAtTarget(targetTransform.localPosition);
             HoldPosition();
             // 随时瞄准！万一目标位置变化了呢
             SelectAttackTargetPos();
@@ -1075,7 +1075,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     public void UpdateConsideration()
     {
-        UpdateMovment();
+        UpdateMovement();
 
         if (Time.time - stateCheckTime > Data._considerationTime)
         {
@@ -1090,7 +1090,7 @@ public class HelicopterAI : MonoBehaviour, IHPBar
 
     public void UpdateStay()
     {
-        UpdateMovment();
+        UpdateMovement();
         if (Time.time - stateCheckTime > Data._stayTime)
         {
             ChangeState(EState.Consideration);

@@ -46,19 +46,19 @@ public class TutorialStateCheck : TutorialManager.TutorialState
         // then.
         if (Game.Instance.gameState == Game.GameState.GS_Play && Game.Instance.Player.SelfCarState.State != CarState.EState.Death)
         {
-            foreach (TutorialData i in _owner.TutorialDataList.Items)
+            foreach (TutorialData tutorialData in _owner.TutorialDataList.Items)
             {
                 // Only ReachDistance entries disable themselves after firing. Meet, stay and
                 // corner entries stay live and can fire again at later counts.
-                if (!i.Enable)
+                if (!tutorialData.Enable)
                     continue;
 
-                switch (i.ConditionType)
+                switch (tutorialData.ConditionType)
                 {
                     case TutorialConditionType.ReachDistance:
                         {
                             float curMile = _owner.GameManagerWrapper.Player.SelfCarState.GetMiles;
-                            float reachMile = i.ReachMile;
+                            float reachMile = tutorialData.ReachMile;
                             // Fires only while mileage is in [ReachMile, ReachMile + 0.02). For
                             // example, ReachMile 1.5 matches from 1.5 up to but not including
                             // 1.52. If one frame carries the mileage past that window, the entry
@@ -67,27 +67,27 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                             {
                                 // Spaces are stripped from Id before comparing, so "wel come" also
                                 // matches "welcome".
-                                string str = i.Id.Replace(" ", string.Empty);
+                                string id = tutorialData.Id.Replace(" ", string.Empty);
 
-                                _owner.TriggerTutorialData = i;
+                                _owner.TriggerTutorialData = tutorialData;
                                 _owner.SetTutorialState(_owner.StateTrigger);
                                 // Disabling stops the same entry firing again on the next frames
                                 // while mileage is still inside the window.
-                                i.Enable = false;
+                                tutorialData.Enable = false;
 
                                 // Only these three ids send an analytics event. Other distance
                                 // entries trigger without one.
-                                if (str == "welcome")
+                                if (id == "welcome")
                                 {
                                     FlurryEventTutorial flurryEvent = new FlurryEventTutorial("WH_tutorial_01_welcome");
                                     FlurryManager.Instance.AddEvent(flurryEvent);
                                 }
-                                else if (str == "tilt")
+                                else if (id == "tilt")
                                 {
                                     FlurryEventTutorial flurryEvent = new FlurryEventTutorial("WH_tutorial_02_tilt");
                                     FlurryManager.Instance.AddEvent(flurryEvent);
                                 }
-                                else if (str == "meter")
+                                else if (id == "meter")
                                 {
                                     FlurryEventTutorial flurryEvent = new FlurryEventTutorial("WH_tutorial_meter");
                                     FlurryManager.Instance.AddEvent(flurryEvent);
@@ -113,12 +113,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                     && mutantInfo.Mutant.State != Mutant.EState.Die
                                     && mutantInfo.Mutant.State != Mutant.EState.None
                                     && !mutantInfo.Mutant.IsMountOnCar 
-                                    && mutantInfo.Mutant.Distance - Game.Instance.Player.SelfCarState.Distance <= i.MeetMutantDistance)
+                                    && mutantInfo.Mutant.Distance - Game.Instance.Player.SelfCarState.Distance <= tutorialData.MeetMutantDistance)
                                 {
                                     // ThickArmor and Explosion are matched by type. Type None is
                                     // split by name: "MutantBlood" is Blood, and any other name is
                                     // Jumper.
-                                    if (mutantInfo.Mutant.Data.Type == MutantTypes.ThickArmor && i.MutantType == TutorialMutantType.ThickArmor)
+                                    if (mutantInfo.Mutant.Data.Type == MutantTypes.ThickArmor && tutorialData.MutantType == TutorialMutantType.ThickArmor)
                                     {
                                         // HasMeetIt makes each mutant add to its kind's counter
                                         // once. The hint fires when the counter equals a
@@ -134,12 +134,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                         // again on later frames while the counter still matches.
                                         if (!mutantInfo.Mutant.HasTriggerMeetTutorial)
                                         {
-                                            for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                            for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                             {
-                                                if (_owner.MeetMutantThickArmorEventCount == i.TriggersTimes[j])
+                                                if (_owner.MeetMutantThickArmorEventCount == tutorialData.TriggersTimes[j])
                                                 {
                                                     mutantInfo.Mutant.HasTriggerMeetTutorial = true;
-                                                    _owner.TriggerTutorialData = i;
+                                                    _owner.TriggerTutorialData = tutorialData;
                                                     _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                     // Returning ends the scan as soon as the state
                                                     // changes. No later entry can replace
@@ -150,7 +150,7 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                         }
                                     }
                                     else if (mutantInfo.Mutant.Data.Type == MutantTypes.None
-                                        && mutantInfo.Mutant.Data._name != "MutantBlood" && i.MutantType == TutorialMutantType.Jumper)
+                                        && mutantInfo.Mutant.Data._name != "MutantBlood" && tutorialData.MutantType == TutorialMutantType.Jumper)
                                     {
                                         if (!mutantInfo.Mutant.HasMeetIt)
                                         {
@@ -160,19 +160,19 @@ public class TutorialStateCheck : TutorialManager.TutorialState
 
                                         if (!mutantInfo.Mutant.HasTriggerMeetTutorial)
                                         {
-                                            for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                            for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                             {
-                                                if (_owner.MeetMutantJumperEventCount == i.TriggersTimes[j])
+                                                if (_owner.MeetMutantJumperEventCount == tutorialData.TriggersTimes[j])
                                                 {
                                                     mutantInfo.Mutant.HasTriggerMeetTutorial = true;
-                                                    _owner.TriggerTutorialData = i;
+                                                    _owner.TriggerTutorialData = tutorialData;
                                                     _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                     return;
                                                 }
                                             }
                                         }
                                     }
-                                    else if (mutantInfo.Mutant.Data.Type == MutantTypes.Explosion && i.MutantType == TutorialMutantType.Explosion)
+                                    else if (mutantInfo.Mutant.Data.Type == MutantTypes.Explosion && tutorialData.MutantType == TutorialMutantType.Explosion)
                                     {
                                         if (!mutantInfo.Mutant.HasMeetIt)
                                         {
@@ -182,12 +182,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
 
                                         if (!mutantInfo.Mutant.HasTriggerMeetTutorial)
                                         {
-                                            for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                            for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                             {
-                                                if (_owner.MeetMutantExplosionEventCount == i.TriggersTimes[j])
+                                                if (_owner.MeetMutantExplosionEventCount == tutorialData.TriggersTimes[j])
                                                 {
                                                     mutantInfo.Mutant.HasTriggerMeetTutorial = true;
-                                                    _owner.TriggerTutorialData = i;
+                                                    _owner.TriggerTutorialData = tutorialData;
                                                     _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                     return;
                                                 }
@@ -195,7 +195,7 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                         }
                                     }
                                     else if (mutantInfo.Mutant.Data.Type == MutantTypes.None && mutantInfo.Mutant.Data._name == "MutantBlood"
-                                        && i.MutantType == TutorialMutantType.Blood)
+                                        && tutorialData.MutantType == TutorialMutantType.Blood)
                                     {
                                         if (!mutantInfo.Mutant.HasMeetIt)
                                         {
@@ -205,12 +205,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
 
                                         if (!mutantInfo.Mutant.HasTriggerMeetTutorial)
                                         {
-                                            for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                            for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                             {
-                                                if (_owner.MeetMutantBloodEventCount == i.TriggersTimes[j])
+                                                if (_owner.MeetMutantBloodEventCount == tutorialData.TriggersTimes[j])
                                                 {
                                                     mutantInfo.Mutant.HasTriggerMeetTutorial = true;
-                                                    _owner.TriggerTutorialData = i;
+                                                    _owner.TriggerTutorialData = tutorialData;
                                                     _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                     return;
                                                 }
@@ -244,7 +244,7 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                         // Unlike the meet case, type None is not split by name
                                         // here, so any None-type mount counts as Jumper.
                                         // HasHandleMountOnCar limits each mutant to one count.
-                                        if (mutantInfo.Mutant.Data.Type == MutantTypes.ThickArmor && i.MutantType == TutorialMutantType.ThickArmor)
+                                        if (mutantInfo.Mutant.Data.Type == MutantTypes.ThickArmor && tutorialData.MutantType == TutorialMutantType.ThickArmor)
                                         {
                                             if (!mutantInfo.Mutant.HasHandleMountOnCar)
                                             {
@@ -254,12 +254,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
 
                                             if (!mutantInfo.Mutant.HasTriggerStayTutorial)
                                             {
-                                                for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                                for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                                 {
-                                                    if (_owner.StayMutantThickArmorEventCount == i.TriggersTimes[j])
+                                                    if (_owner.StayMutantThickArmorEventCount == tutorialData.TriggersTimes[j])
                                                     {
                                                         mutantInfo.Mutant.HasTriggerStayTutorial = true;
-                                                        _owner.TriggerTutorialData = i;
+                                                        _owner.TriggerTutorialData = tutorialData;
                                                         _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                         return;
                                                     }
@@ -267,7 +267,7 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                             }
                                         }
                                         else if (mutantInfo.Mutant.Data.Type == MutantTypes.None
-                                            && i.MutantType == TutorialMutantType.Jumper)
+                                            && tutorialData.MutantType == TutorialMutantType.Jumper)
                                         {
                                             if (!mutantInfo.Mutant.HasHandleMountOnCar)
                                             {
@@ -277,12 +277,12 @@ public class TutorialStateCheck : TutorialManager.TutorialState
 
                                             if (!mutantInfo.Mutant.HasTriggerStayTutorial)
                                             {
-                                                for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                                for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                                 {
-                                                    if (_owner.StayMutantJumperEventCount == i.TriggersTimes[j])
+                                                    if (_owner.StayMutantJumperEventCount == tutorialData.TriggersTimes[j])
                                                     {
                                                         mutantInfo.Mutant.HasTriggerStayTutorial = true;
-                                                        _owner.TriggerTutorialData = i;
+                                                        _owner.TriggerTutorialData = tutorialData;
                                                         _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                                         return;
                                                     }
@@ -307,48 +307,48 @@ public class TutorialStateCheck : TutorialManager.TutorialState
                                 // only when the entry's TurnType matches. With several matching
                                 // entries, only the first counts the corner, because it sets
                                 // IsInCorner.
-                                if (_owner.CarControllerWrapper.CornerType == TurnTypes.None && i.TurnType == TurnTypes.None)
+                                if (_owner.CarControllerWrapper.CornerType == TurnTypes.None && tutorialData.TurnType == TurnTypes.None)
                                 {
                                     _owner.MeetCornerLeftEventCount++;
                                     _owner.IsInCorner = true;
 
                                     // Same rule as mutants: fires when the corner count for this
                                     // turn type equals a TriggersTimes value.
-                                    for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                    for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                     {
-                                        if (_owner.MeetCornerLeftEventCount == i.TriggersTimes[j])
+                                        if (_owner.MeetCornerLeftEventCount == tutorialData.TriggersTimes[j])
                                         {
-                                            _owner.TriggerTutorialData = i;
+                                            _owner.TriggerTutorialData = tutorialData;
                                             _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                             return;
                                         }
                                     }
                                 }
-                                else if (_owner.CarControllerWrapper.CornerType == TurnTypes.Right && i.TurnType == TurnTypes.Right)
+                                else if (_owner.CarControllerWrapper.CornerType == TurnTypes.Right && tutorialData.TurnType == TurnTypes.Right)
                                 {
                                     _owner.MeetCornerRightEventCount++;
                                     _owner.IsInCorner = true;
 
-                                    for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                    for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                     {
-                                        if (_owner.MeetCornerRightEventCount == i.TriggersTimes[j])
+                                        if (_owner.MeetCornerRightEventCount == tutorialData.TriggersTimes[j])
                                         {
-                                            _owner.TriggerTutorialData = i;
+                                            _owner.TriggerTutorialData = tutorialData;
                                             _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                             return;
                                         }
                                     }
                                 }
-                                else if (_owner.CarControllerWrapper.CornerType == TurnTypes.TShape && i.TurnType == TurnTypes.TShape)
+                                else if (_owner.CarControllerWrapper.CornerType == TurnTypes.TShape && tutorialData.TurnType == TurnTypes.TShape)
                                 {
                                     _owner.MeetCornerTShapeEventCount++;
                                     _owner.IsInCorner = true;
 
-                                    for (int j = 0; j < i.TriggersTimes.Length; ++j)
+                                    for (int j = 0; j < tutorialData.TriggersTimes.Length; ++j)
                                     {
-                                        if (_owner.MeetCornerTShapeEventCount == i.TriggersTimes[j])
+                                        if (_owner.MeetCornerTShapeEventCount == tutorialData.TriggersTimes[j])
                                         {
-                                            _owner.TriggerTutorialData = i;
+                                            _owner.TriggerTutorialData = tutorialData;
                                             _owner.SetTutorialState(TutorialManager.Instance.StateTrigger);
                                             return;
                                         }

@@ -9,7 +9,7 @@ public class TutorialStateTrigger : TutorialManager.TutorialState
     private bool _beginTapScreenEvent;
     private float _timeAtLastFrame = 0;
     private float _timeAtCurrentFrame = 0;
-    private float _deltaTime = 0;
+    private float _elapsedTime = 0;
     private bool _canHandleTapScreen;
 
     #region Public functions
@@ -34,12 +34,12 @@ public class TutorialStateTrigger : TutorialManager.TutorialState
         if (_beginTapScreenEvent == true)
         {
             _timeAtCurrentFrame = Time.realtimeSinceStartup;
-            _deltaTime += _timeAtCurrentFrame - _timeAtLastFrame;
+            _elapsedTime += _timeAtCurrentFrame - _timeAtLastFrame;
             _timeAtLastFrame = _timeAtCurrentFrame;
 
             // Taps are ignored until _tapScreenEventDelay seconds have passed. For example, with a
             // 0.5 delay a tap 0.3 s after entry does nothing.
-            if (_deltaTime > _owner.TriggerTutorialData._tapScreenEventDelay)
+            if (_elapsedTime > _owner.TriggerTutorialData._tapScreenEventDelay)
             {
                 _canHandleTapScreen = true;
                 _beginTapScreenEvent = false;
@@ -66,7 +66,7 @@ public class TutorialStateTrigger : TutorialManager.TutorialState
                     // delay.
                     _timeAtLastFrame = Time.realtimeSinceStartup;
                     _timeAtCurrentFrame = 0;
-                    _deltaTime = 0;
+                    _elapsedTime = 0;
                     _canHandleTapScreen = false;
 
                     // Hide pause button
