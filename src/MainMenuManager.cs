@@ -11,7 +11,7 @@ public class MainMenuManager : MonoBehaviour {
 	/// sets it to -1 (none) at the end of the intro. Values 0 and up record the button pressed
 	/// last.
 	/// </summary>
-	public int _nState = -2;
+	public int _nState = (int)ButtonType.Anim;
 	
 	private enum ButtonType {
 		Anim = -2,
@@ -87,7 +87,7 @@ public class MainMenuManager : MonoBehaviour {
 	
 	private int _nCurAnimStep;
 	private float _fAnimSteppingLogo = 0.0f;
-	private int _fAnimStepState=0;
+	private int _nAnimStepState=0;
 	
 	public SfxPlayer _logoSfxPlayer;
 	public SfxPlayer _menuingSfxPlayer;
@@ -164,7 +164,7 @@ public class MainMenuManager : MonoBehaviour {
 		CopyRight();
 		
 		
-		_nState = -2;
+		_nState = (int)ButtonType.Anim;
 	}
 	
 	void OnMoreGame()
@@ -196,9 +196,9 @@ public class MainMenuManager : MonoBehaviour {
 	
 	void OnSale()
 	{
-		int outValue = StorePriceManager.GetFinalDataById("StoreOnSale", "onsale", 2);
+		int onSale = StorePriceManager.GetFinalDataById("StoreOnSale", "onsale", 2);
 		
-  		if(outValue>0)
+  		if(onSale>0)
 		{
 			_psStoreOnSale.gameObject.SetActiveRecursively(true);
 		}
@@ -461,7 +461,7 @@ public class MainMenuManager : MonoBehaviour {
 	
 	void InitAnimLogo()
 	{
-		_fAnimStepState = 0;
+		_nAnimStepState = 0;
 		_fAnimSteppingLogo = 0.0f;
 		_bIsAnimLogo = true;
 		
@@ -480,24 +480,23 @@ public class MainMenuManager : MonoBehaviour {
 	{
 		_fAnimSteppingLogo += Time.deltaTime * _fAnimStepLogo;
 		
-		float tempValueZ = -5.0f * _fAnimSteppingLogo;
-		float scaleValue = 6.0f + tempValueZ;
+		float scaleValue = 6.0f - 5.0f * _fAnimSteppingLogo;
 		if( scaleValue < 1.0)
 		{
 			scaleValue = 1.0f;
 		}
 		
-		if(_fAnimStepState == 0)
+		if(_nAnimStepState == 0)
 		{
 			_ssLogoZombie.gameObject.transform.localScale = new Vector3(scaleValue, scaleValue, 1);
 		}
 		
-		if(_fAnimStepState == 1)
+		if(_nAnimStepState == 1)
 		{
 			_ssLogoJoyride.gameObject.transform.localScale = new Vector3(scaleValue, scaleValue, 1);
 		}
 		
-		if(_fAnimStepState == 2)
+		if(_nAnimStepState == 2)
 		{
 			scaleValue = _fAnimSteppingLogo;
 			if(scaleValue > 0.85) scaleValue = 0.85f;
@@ -506,7 +505,7 @@ public class MainMenuManager : MonoBehaviour {
 		}
 		
 		// Runs once, because _nCurAnimStep changes and Update stops calling RunAnimLogo.
-		if(_fAnimStepState == 3)
+		if(_nAnimStepState == 3)
 		{
 			_nCurAnimStep = _nAnimStepMenu;
 			
@@ -520,7 +519,7 @@ public class MainMenuManager : MonoBehaviour {
 		// shadow stage.
 		if(_fAnimSteppingLogo > 1.0)
 		{
-			if(_fAnimStepState == 0 || _fAnimStepState ==1)
+			if(_nAnimStepState == 0 || _nAnimStepState ==1)
 			{
 				CarCamera carCamera = Game.Instance.MainCamera.GetComponent<CarCamera>();
 				carCamera.Shake();
@@ -531,7 +530,7 @@ public class MainMenuManager : MonoBehaviour {
 			}
 			
 			_fAnimSteppingLogo = 0.0f;
-			_fAnimStepState++;
+			_nAnimStepState++;
 		}
 		
 		if (!GWalletHelper.IsGWalletDisplayActive ())
@@ -676,7 +675,7 @@ public class MainMenuManager : MonoBehaviour {
 		}
 		
 		// The end of the intro clamps progress, stops the shake and restores the captured
-		// amplitude. It also unlocks the buttons through _nState = -1.
+		// amplitude. It also unlocks the buttons through _nState = ButtonType.none.
 		if (_fAnimStepping > 1.0)
 		{
 			carCamera.StopShake();
@@ -684,7 +683,7 @@ public class MainMenuManager : MonoBehaviour {
 			_fAnimStepping = 1.0f;
 			_bIsBtnAnim = false;
 			
-			_nState = -1;
+			_nState = (int)ButtonType.none;
 			
 			carCamera.ShakeAmplitude = _fShakeAmplitudeInitial;
 			

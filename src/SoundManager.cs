@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
-    private static SoundManager _instant = null;
+    private static SoundManager _instance = null;
     public static SoundManager Instance
     {
         get
         {
-            return _instant;
+            return _instance;
         }
     }
 	/// <summary>
@@ -20,9 +20,9 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	void Awake() 
 	{
-        if( _instant == null || !_instant )
+        if( _instance == null || !_instance )
         {
-            _instant = this;
+            _instance = this;
             playingArray = new SfxPlayer[channels];
             pauseState = new bool[channels];
             for( int i = 0; i < channels; ++i )
@@ -31,13 +31,13 @@ public class SoundManager : MonoBehaviour
                 pauseState[ i ] = false;
             }
         }
-        DontDestroyOnLoad( _instant );
+        DontDestroyOnLoad( _instance );
 	}
     void OnDestroy()
     {
-        if( _instant == this )
+        if( _instance == this )
         {
-            _instant = null;
+            _instance = null;
         }
     }
     /// <summary>
@@ -64,7 +64,7 @@ public class SoundManager : MonoBehaviour
         int channel = player.Channel;
         if( channel < 0 )
         {
-            int find = 0;
+            int candidate = 0;
             //find an idel channel or a lower priority one
             for( channel = 0; channel < channels; ++channel )
             {
@@ -72,11 +72,11 @@ public class SoundManager : MonoBehaviour
                     break;
                 if( !playingArray[ channel ].audio.isPlaying )
                 {
-                    find = channel;
+                    candidate = channel;
                 }
-                else if( playingArray[ find ].audio.isPlaying && playingArray[ channel ].audio.priority > playingArray[ find ].audio.priority )
+                else if( playingArray[ candidate ].audio.isPlaying && playingArray[ channel ].audio.priority > playingArray[ candidate ].audio.priority )
                 {
-                    find = channel;
+                    candidate = channel;
                 }
             }
 
@@ -84,14 +84,14 @@ public class SoundManager : MonoBehaviour
             if( channel == channels )
             {
                 //if lower than all the playing array, replace
-                if( playingArray[ find ].audio.priority >= player.audio.priority )
+                if( playingArray[ candidate ].audio.priority >= player.audio.priority )
                 {
-                    playingArray[ find ].Channel = -1;
-                    if( playingArray[ find ].audio.isPlaying )
+                    playingArray[ candidate ].Channel = -1;
+                    if( playingArray[ candidate ].audio.isPlaying )
                     {
-                        playingArray[ find ].audio.Stop();
+                        playingArray[ candidate ].audio.Stop();
                     }
-                    channel = find;
+                    channel = candidate;
                 }
                 else
                 {
