@@ -61,7 +61,7 @@ public class BuyHelper
         FailedAnotherOrderInProgress,
     }
     
-    public void BuyBullet(WeaponData[] wds, bool exernalConfirmation)
+    public void BuyBullet(WeaponData[] wds, bool externalConfirmation)
     {
         Cost cost = new Cost();
         foreach (WeaponData wd in wds)
@@ -108,7 +108,7 @@ public class BuyHelper
         return false;
     }
 
-    public void BuyBullet(WeaponData wd, bool exernalConfirmation)
+    public void BuyBullet(WeaponData wd, bool externalConfirmation)
     {
         Cost cost = new Cost();
         cost.Currency = CalculateFullBulletPrice(wd);
@@ -285,8 +285,8 @@ public class BuyHelper
                     }
                     _playerProfile.OnCarWeaponLevel++;
                     string weaponId = ocu.UpdateData[level].ItemData.Id;
-                    ItemData id = Game.Instance.ItemDatabase[weaponId];
-                    _playerProfile.EquipItemWeapon(id);
+                    ItemData weaponItem = Game.Instance.ItemDatabase[weaponId];
+                    _playerProfile.EquipItemWeapon(weaponItem);
                     if (EventOnBuyUpdateItemSuccess != null)
                     {
                         EventOnBuyUpdateItemSuccess();
@@ -323,8 +323,8 @@ public class BuyHelper
                     }
                     _playerProfile.InCarWeaponLevel++;
                     string weaponId = ocu.UpdateData[level].ItemData.Id;
-                    ItemData id = Game.Instance.ItemDatabase[weaponId];
-                    _playerProfile.EquipItemWeapon(id);
+                    ItemData weaponItem = Game.Instance.ItemDatabase[weaponId];
+                    _playerProfile.EquipItemWeapon(weaponItem);
                     if (EventOnBuyUpdateItemSuccess != null)
                     {
                         EventOnBuyUpdateItemSuccess();
@@ -610,8 +610,8 @@ public class BuyHelper
 
                 #region Buy Complish
                 FlurryEventWithTotalMileSection fe = new FlurryEventWithTotalMileSection("WH_buy_promotion_bundle", Game.Instance.PlayerProfile.PlayerAchievement.TotalMileage);
-                ItemType fits = new ItemType(id);
-                fe.AddParameter(fits.GetKeyString(), fits.GetValueString());
+                ItemType itemType = new ItemType(id);
+                fe.AddParameter(itemType.GetKeyString(), itemType.GetValueString());
                 FlurryManager.Instance.AddEvent(fe);
                 #endregion
                 Game.Instance.Save();

@@ -34,15 +34,15 @@ public class ChangeSimpleSpriteColorUIButton : UIButton
         base.Start();
 
         SimpleSprite ss;
-        Component[] sss = transform.GetComponentsInChildren(typeof(SimpleSprite), true);
+        Component[] sprites = transform.GetComponentsInChildren(typeof(SimpleSprite), true);
         // With no SimpleSprite children the array stays null. OnInput checks for that before
         // tinting.
-        if(sss.Length > 0)
+        if(sprites.Length > 0)
         {
-            _sscsList = new SimpleSpriteColorStruct[sss.Length];
-            for(int i = 0;i < sss.Length;i++)
+            _sscsList = new SimpleSpriteColorStruct[sprites.Length];
+            for(int i = 0;i < sprites.Length;i++)
             {
-                ss = (SimpleSprite)sss[i];
+                ss = (SimpleSprite)sprites[i];
                 _sscsList[i] = new SimpleSpriteColorStruct();
                 _sscsList[i]._ss = ss;
                 // Each sprite's restore colour is its own colour at start.

@@ -34,15 +34,15 @@ public class ChangeTextColorUIButton : UIButton
         base.Start();
 
         SpriteText st;
-        Component[] sts = transform.GetComponentsInChildren(typeof(SpriteText), true);
+        Component[] texts = transform.GetComponentsInChildren(typeof(SpriteText), true);
         // With no SpriteText children the array stays null. OnInput checks for that before
         // tinting.
-        if(sts.Length > 0)
+        if(texts.Length > 0)
         {
-            _stcsList = new SpriteTextColorStruct[sts.Length];
-            for(int i = 0;i < sts.Length;i++)
+            _stcsList = new SpriteTextColorStruct[texts.Length];
+            for(int i = 0;i < texts.Length;i++)
             {
-                st = (SpriteText)sts[i];
+                st = (SpriteText)texts[i];
                 _stcsList[i] = new SpriteTextColorStruct();
                 _stcsList[i]._st = st;
                 // The restore colour is captured once at Start. A colour set on the text later is

@@ -599,41 +599,41 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 						                    select i;
 		
 		int result = 0;
-		int playerMoneny = Game.Instance.PlayerProfile.CurrentCurrency;
+		int playerMoney = Game.Instance.PlayerProfile.CurrentCurrency;
 		foreach(StoreData storeData in storeDatas)
 		{
 			if(ItemData.GetItemType(storeData.ItemData) == ItemData.ItemTypes.NitrogenUpdate)
 			{
-				int currentAmount = _playerProfile.NitrogenLevel;
+				int currentLevel = _playerProfile.NitrogenLevel;
 				ItemNitrogenUpdate updateItem = storeData.ItemData as ItemNitrogenUpdate;
-				if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+				if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 				{
 					result += 1;
 				}
 			}
 			else if(ItemData.GetItemType(storeData.ItemData) == ItemData.ItemTypes.ShockUpdate)
 			{
-				int currentAmount = _playerProfile.ShockLevel;
+				int currentLevel = _playerProfile.ShockLevel;
 				ItemShockUpdate updateItem = storeData.ItemData as ItemShockUpdate;
-				if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+				if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 				{
 					result += 1;
 				}
 			}
 			else if(ItemData.GetItemType(storeData.ItemData) == ItemData.ItemTypes.OnCarUpdate)
 			{
-				int currentAmount = _playerProfile.OnCarWeaponLevel;
+				int currentLevel = _playerProfile.OnCarWeaponLevel;
 				ItemOnCarWeaponUpdate updateItem = storeData.ItemData as ItemOnCarWeaponUpdate;
-				if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+				if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 				{
 					result += 1;
 				}
 			}
 			else if(ItemData.GetItemType(storeData.ItemData) == ItemData.ItemTypes.InCarUpdata)
 			{
-				int currentAmount = _playerProfile.InCarWeaponLevel;
+				int currentLevel = _playerProfile.InCarWeaponLevel;
 				ItemInCarWeaponUpdate updateItem = storeData.ItemData as ItemInCarWeaponUpdate;
-				if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+				if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 				{
 					result += 1;
 				}
@@ -645,9 +645,9 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 				Requirements.CheckResult requirementResult = CheckRequirements(storeData.Requirements);
 				if(requirementResult == Requirements.CheckResult.Success || Game.Instance.PlayerProfile.PlayerInventory.GetItemAmount(storeData.ItemData) > 0)
 				{
-					int currentAmount = Game.Instance.PlayerProfile.SCBagLevel;
+					int currentLevel = Game.Instance.PlayerProfile.SCBagLevel;
 					ItemSCBagUpdate updateItem = storeData.ItemData as ItemSCBagUpdate;
-					if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+					if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 					{
 						result += 1;
 					}
@@ -658,9 +658,9 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 				Requirements.CheckResult requirementResult = CheckRequirements(storeData.Requirements);
 				if(requirementResult == Requirements.CheckResult.Success || Game.Instance.PlayerProfile.PlayerInventory.GetItemAmount(storeData.ItemData) > 0)
 				{
-					int currentAmount = Game.Instance.PlayerProfile.RepairKitLevel;
+					int currentLevel = Game.Instance.PlayerProfile.RepairKitLevel;
 					ItemRepairKitUpdate updateItem = storeData.ItemData as ItemRepairKitUpdate;
-					if(updateItem.UpdateData.Length - 1 >= currentAmount && playerMoneny >= updateItem.UpdateData[currentAmount].UpdateCostData.BuyCost.Currency)
+					if(updateItem.UpdateData.Length - 1 >= currentLevel && playerMoney >= updateItem.UpdateData[currentLevel].UpdateCostData.BuyCost.Currency)
 					{
 						result += 1;
 					}
@@ -669,7 +669,7 @@ public class EquipmentCarController : MonoBehaviour, IInputInterface
 			else if(ItemData.GetItemType(storeData.ItemData) == ItemData.ItemTypes.Consumption)
 			{
 				// Consumables have no level, so they are compared against their store price.
-				if(playerMoneny >= storeData.BuyCost.Currency)
+				if(playerMoney >= storeData.BuyCost.Currency)
 				{
 					result += 1;
 				}

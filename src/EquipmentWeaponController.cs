@@ -199,33 +199,33 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
                 i++;
             }
 
-            int defaultPnaelIndex = 0;
+            int defaultListPosition = 0;
 
             // The deck opens on list position 0, so the earlier-card block below cannot run with
             // this default. Only the next-card block and its loop apply.
-            _panelManager.BringInImmediate(_weaponPanelList[defaultPnaelIndex].GetComponent<UIPanel>(), UIPanelManager.MENU_DIRECTION.Forwards);
+            _panelManager.BringInImmediate(_weaponPanelList[defaultListPosition].GetComponent<UIPanel>(), UIPanelManager.MENU_DIRECTION.Forwards);
 
             // init prev panel alpha & scale
-            if (defaultPnaelIndex - 1 >= 0)
+            if (defaultListPosition - 1 >= 0)
             {
-                UIPanel forwardPanel1 = _weaponPanelList[defaultPnaelIndex - 1].GetComponent<UIPanel>();
+                UIPanel forwardPanel = _weaponPanelList[defaultListPosition - 1].GetComponent<UIPanel>();
 
-                float scaleBack1 = forwardPanel1.Transitions.list[0].animParams[1].vec.x;
+                float scaleBack = forwardPanel.Transitions.list[0].animParams[1].vec.x;
 
-                _weaponPanelList[defaultPnaelIndex - 1].transform.localScale = new Vector3(scaleBack1, scaleBack1, scaleBack1);
+                _weaponPanelList[defaultListPosition - 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
 
-                _weaponPanelList[defaultPnaelIndex - 1].transform.localPosition = forwardPanel1.Transitions.list[0].animParams[0].vec;
+                _weaponPanelList[defaultListPosition - 1].transform.localPosition = forwardPanel.Transitions.list[0].animParams[0].vec;
 
-                _weaponCardItems[defaultPnaelIndex - 1].GetComponent<ItemWeaponCardController>().DisableButton();
+                _weaponCardItems[defaultListPosition - 1].GetComponent<ItemWeaponCardController>().DisableButton();
 
-                Color color = forwardPanel1.Transitions.list[0].animParams[2].color;
+                Color color = forwardPanel.Transitions.list[0].animParams[2].color;
 
-                SetUIAlpha(_weaponCardItems[defaultPnaelIndex - 1], color);
+                SetUIAlpha(_weaponCardItems[defaultListPosition - 1], color);
 
-                for (int j = 0; j < defaultPnaelIndex - 1; j++)
+                for (int j = 0; j < defaultListPosition - 1; j++)
                 {
                     _weaponPanelList[j].transform.localScale = new Vector3(0f, 0f, 0f);
-                    _weaponPanelList[j].transform.localPosition = forwardPanel1.Transitions.list[0].animParams[0].vec;
+                    _weaponPanelList[j].transform.localPosition = forwardPanel.Transitions.list[0].animParams[0].vec;
 
                     _weaponCardItems[j].GetComponent<ItemWeaponCardController>().DisableButton();
 
@@ -234,9 +234,9 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
             }
 
             //init next panel alpha & scale
-            if (defaultPnaelIndex + 1 < _weaponPanelList.Count)
+            if (defaultListPosition + 1 < _weaponPanelList.Count)
             {
-                UIPanel backPanel = _weaponPanelList[defaultPnaelIndex + 1].GetComponent<UIPanel>();
+                UIPanel backPanel = _weaponPanelList[defaultListPosition + 1].GetComponent<UIPanel>();
 
                 // This reads the card panel prefab's transition setup. Transitions.list[0] needs
                 // the uniform scale in animParams[1].vec.x and the tint in animParams[2].color,
@@ -244,17 +244,17 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
                 // throws here and in the resize delegates.
                 float scaleBack = backPanel.Transitions.list[0].animParams[1].vec.x;
 
-                _weaponPanelList[defaultPnaelIndex + 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
+                _weaponPanelList[defaultListPosition + 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
 
-                _weaponPanelList[defaultPnaelIndex + 1].transform.localPosition = backPanel.Transitions.list[1].animParams[0].vec;
+                _weaponPanelList[defaultListPosition + 1].transform.localPosition = backPanel.Transitions.list[1].animParams[0].vec;
 
-                _weaponCardItems[defaultPnaelIndex + 1].GetComponent<ItemWeaponCardController>().DisableButton();
+                _weaponCardItems[defaultListPosition + 1].GetComponent<ItemWeaponCardController>().DisableButton();
 
                 Color initColor = backPanel.Transitions.list[0].animParams[2].color;
 
-                SetUIAlpha(_weaponCardItems[defaultPnaelIndex + 1], initColor);
+                SetUIAlpha(_weaponCardItems[defaultListPosition + 1], initColor);
 
-                for (int j = defaultPnaelIndex + 2; j < _weaponPanelList.Count; j++)
+                for (int j = defaultListPosition + 2; j < _weaponPanelList.Count; j++)
                 {
                     _weaponPanelList[j].transform.localScale = new Vector3(0f, 0f, 0f);
                     _weaponPanelList[j].transform.localPosition = backPanel.Transitions.list[1].animParams[0].vec;
@@ -265,7 +265,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
                 }
             }
 
-            UpdateSwitchIndicatorInternal(defaultPnaelIndex);
+            UpdateSwitchIndicatorInternal(defaultListPosition);
         }
     }
 
@@ -353,13 +353,13 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     private void StartForwardTransition()
     {
         int currentPanelIndex = (_panelManager.CurrentPanel.index);
-        int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
-        _weaponCardItems[defaultPnaelIndex].GetComponent<ItemWeaponCardController>().DisableButton();
+        int listPosition = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+        _weaponCardItems[listPosition].GetComponent<ItemWeaponCardController>().DisableButton();
 
-        if (defaultPnaelIndex - 1 >= 0)
+        if (listPosition - 1 >= 0)
         {
-            _weaponPanelList[defaultPnaelIndex - 1].GetComponent<UIPanel>().AddTempTransitionDelegate(SetForwardTransitionSize);
-            _weaponCardItems[defaultPnaelIndex - 1].GetComponent<ItemWeaponCardController>().EnableButton();
+            _weaponPanelList[listPosition - 1].GetComponent<UIPanel>().AddTempTransitionDelegate(SetForwardTransitionSize);
+            _weaponCardItems[listPosition - 1].GetComponent<ItemWeaponCardController>().EnableButton();
         }
     }
 
@@ -371,17 +371,17 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     private void SetForwardTransitionSize(UIPanelBase panel, EZTransition transition)
     {
         int panelIndex = (panel.index);
-        int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - panelIndex);
+        int listPosition = (_storeWeaponItemList.Count() - 1 - panelIndex);
 
-        if (defaultPnaelIndex - 1 >= 0)
+        if (listPosition - 1 >= 0)
         {
             float scaleBack = panel.Transitions.list[0].animParams[1].vec.x;
 
-            _weaponPanelList[defaultPnaelIndex - 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
+            _weaponPanelList[listPosition - 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
 
-            _weaponCardItems[defaultPnaelIndex - 1].GetComponent<ItemWeaponCardController>().DisableButton();
+            _weaponCardItems[listPosition - 1].GetComponent<ItemWeaponCardController>().DisableButton();
 
-            for (int i = 0; i < defaultPnaelIndex - 1; i++)
+            for (int i = 0; i < listPosition - 1; i++)
             {
                 _weaponPanelList[i].transform.localScale = new Vector3(0f, 0f, 0f);
                 _weaponCardItems[i].GetComponent<ItemWeaponCardController>().DisableButton();
@@ -389,7 +389,7 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
         }
 
 
-        for (int i = defaultPnaelIndex + 2; i < _storeWeaponItemList.Count(); i++)
+        for (int i = listPosition + 2; i < _storeWeaponItemList.Count(); i++)
         {
             _weaponPanelList[i].transform.localScale = new Vector3(0f, 0f, 0f);
             _weaponCardItems[i].GetComponent<ItemWeaponCardController>().DisableButton();
@@ -406,15 +406,15 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     private void StartBackTransition()
     {
         int currentPanelIndex = (_panelManager.CurrentPanel.index);
-        int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
-        _weaponCardItems[defaultPnaelIndex].GetComponent<ItemWeaponCardController>().DisableButton();
+        int listPosition = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+        _weaponCardItems[listPosition].GetComponent<ItemWeaponCardController>().DisableButton();
 
         // Mirror of StartForwardTransition: the incoming card sits at list position one higher
         // (panel index one lower).
-        if (defaultPnaelIndex + 1 <= _storeWeaponItemList.Count() - 1)
+        if (listPosition + 1 <= _storeWeaponItemList.Count() - 1)
         {
-            _weaponPanelList[defaultPnaelIndex + 1].GetComponent<UIPanel>().AddTempTransitionDelegate(SetBackTransitionSize);
-            _weaponCardItems[defaultPnaelIndex + 1].GetComponent<ItemWeaponCardController>().EnableButton();
+            _weaponPanelList[listPosition + 1].GetComponent<UIPanel>().AddTempTransitionDelegate(SetBackTransitionSize);
+            _weaponCardItems[listPosition + 1].GetComponent<ItemWeaponCardController>().EnableButton();
         }
     }
 
@@ -425,24 +425,24 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     private void SetBackTransitionSize(UIPanelBase panel, EZTransition transition)
     {
         int panelIndex = (panel.index);
-        int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - panelIndex);
+        int listPosition = (_storeWeaponItemList.Count() - 1 - panelIndex);
 
-        if (defaultPnaelIndex + 1 <= _storeWeaponItemList.Count() - 1)
+        if (listPosition + 1 <= _storeWeaponItemList.Count() - 1)
         {
             float scaleBack = panel.Transitions.list[0].animParams[1].vec.x;
 
-            _weaponPanelList[defaultPnaelIndex + 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
+            _weaponPanelList[listPosition + 1].transform.localScale = new Vector3(scaleBack, scaleBack, scaleBack);
 
-            _weaponCardItems[defaultPnaelIndex + 1].GetComponent<ItemWeaponCardController>().DisableButton();
+            _weaponCardItems[listPosition + 1].GetComponent<ItemWeaponCardController>().DisableButton();
 
-            for (int i = defaultPnaelIndex + 2; i < _storeWeaponItemList.Count(); i++)
+            for (int i = listPosition + 2; i < _storeWeaponItemList.Count(); i++)
             {
                 _weaponPanelList[i].transform.localScale = new Vector3(0f, 0f, 0f);
                 _weaponCardItems[i].GetComponent<ItemWeaponCardController>().DisableButton();
             }
         }
 
-        for (int i = 0; i < defaultPnaelIndex - 1; i++)
+        for (int i = 0; i < listPosition - 1; i++)
         {
             _weaponPanelList[i].transform.localScale = new Vector3(0f, 0f, 0f);
             _weaponCardItems[i].GetComponent<ItemWeaponCardController>().DisableButton();
@@ -500,12 +500,12 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
             {
                 // Computed from the incremented index, so the indicator reflects the card being
                 // moved to, and it updates before the panel manager moves.
-                int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+                int listPosition = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
 
                 StartForwardTransition();
 
                 //init switch weapon indicator
-                UpdateSwitchIndicatorInternal(defaultPnaelIndex);
+                UpdateSwitchIndicatorInternal(listPosition);
 
                 _panelManager.MoveForward();
                 StoreController.Instance.ItemSlideSfx.Play();
@@ -536,13 +536,13 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
             if (currentPanelIndex >= 0)
             {
-                int defaultPnaelIndex = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
+                int listPosition = (_storeWeaponItemList.Count() - 1 - currentPanelIndex);
 
                 StartBackTransition();
 
 
                 //init switch weapon indicator
-                UpdateSwitchIndicatorInternal(defaultPnaelIndex);
+                UpdateSwitchIndicatorInternal(listPosition);
 
                 _panelManager.MoveBack();
                 StoreController.Instance.ItemSlideSfx.Play();
@@ -559,11 +559,11 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
         if (_initialized)
         {
 
-            int _currentPanelIndex = _panelManager.CurrentPanel.index;
+            int currentPanelIndex = _panelManager.CurrentPanel.index;
 
-            int defaultPnaelIndex = (_weaponPanelList.Count() - 1 - _currentPanelIndex);
+            int listPosition = (_weaponPanelList.Count() - 1 - currentPanelIndex);
 
-            UpdateSwitchIndicatorInternal(defaultPnaelIndex);
+            UpdateSwitchIndicatorInternal(listPosition);
         }
     }
 
@@ -571,10 +571,10 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
     /// Index is a list position, not a panel index. The last card takes the first branch even when
     /// it is also position 0.
     /// </summary>
-    private void UpdateSwitchIndicatorInternal(int Index)
+    private void UpdateSwitchIndicatorInternal(int index)
     {
-        int indexForward = Index + 1;
-        int indexBack = Index - 1;
+        int indexForward = index + 1;
+        int indexBack = index - 1;
 
 
         if (indexForward > _weaponPanelList.Count() - 1)
@@ -634,9 +634,9 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
             if (currentPanelIndex >= 0)
             {
-                int defaultPnaelIndex = (_weaponItemList.Count() - 1 - currentPanelIndex);
+                int listPosition = (_weaponItemList.Count() - 1 - currentPanelIndex);
 
-                ItemData itemChanged = _weaponItemList[defaultPnaelIndex];
+                ItemData itemChanged = _weaponItemList[listPosition];
 
                 if (!_playerProfile.IsEquipped(itemChanged) &&
                     _playerProfile.PlayerInventory.GetItemAmount(itemChanged) != 0)
@@ -702,9 +702,9 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
         if (currentPanelIndex >= 0)
         {
-            int defaultPnaelIndex = (_weaponItemList.Count() - 1 - currentPanelIndex);
+            int listPosition = (_weaponItemList.Count() - 1 - currentPanelIndex);
 
-            ItemData itemChanged = _weaponItemList[defaultPnaelIndex];
+            ItemData itemChanged = _weaponItemList[listPosition];
 
             if (!_playerProfile.IsEquipped(itemChanged) && _playerProfile.PlayerInventory.GetItemAmount(itemChanged) != 0)
             {
@@ -734,9 +734,9 @@ public class EquipmentWeaponController : MonoBehaviour, IInputInterface {
 
         if (currentPanelIndex >= 0)
         {
-            int defaultPnaelIndex = (_weaponItemList.Count() - 1 - currentPanelIndex);
+            int listPosition = (_weaponItemList.Count() - 1 - currentPanelIndex);
 
-            ItemData itemChanged = _weaponItemList[defaultPnaelIndex];
+            ItemData itemChanged = _weaponItemList[listPosition];
 
             if (!_playerProfile.IsEquipped(itemChanged) && _playerProfile.PlayerInventory.GetItemAmount(itemChanged) != 0)
             {

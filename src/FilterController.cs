@@ -26,10 +26,10 @@ public class FilterController : MonoBehaviour
     private int _indexTransition;
     private bool _transitionFinished;
 
-    private StoreCategoryData[] _storeCateGoryData;
+    private StoreCategoryData[] _storeCategoryData;
     public StoreCategoryData[] StoreCateGoryData {
         get {
-            return _storeCateGoryData;
+            return _storeCategoryData;
         }
     }
 
@@ -55,20 +55,20 @@ public class FilterController : MonoBehaviour
         // bring-in delays are 0, 0.01, 0.02, 0.03 and dismiss delays are 0.04, 0.03, 0.02, 0.01.
         float tempShowTransitionDelay = tempDuration * (categoryDatas.GetLength(0) - 1);
 
-	_storeCateGoryData = categoryDatas;
+	_storeCategoryData = categoryDatas;
 
         // Stops one short of the array: the current category is shown in the header, not as a
         // button. SetCurrentFilterName depends on this count.
         for (int i = 0; i < categoryDatas.GetLength(0) - 1; i++)
         {
             GameObject tempGo = Instantiate(_filterPrefab) as GameObject;
-            StoreFilterHandle tempStoreFilterHanle = tempGo.GetComponent<StoreFilterHandle>();
+            StoreFilterHandle tempStoreFilterHandle = tempGo.GetComponent<StoreFilterHandle>();
 
             tempGo.name = categoryDatas[i].CategoryId;
 			
-            tempStoreFilterHanle.SetInfo(categoryDatas[i]);
+            tempStoreFilterHandle.SetInfo(categoryDatas[i]);
             Utils.SetParent(tempGo.transform, _filterAnchor.transform);
-            _filters.Add(tempStoreFilterHanle);
+            _filters.Add(tempStoreFilterHandle);
 
             // The first button's prefab position sets the top of the stack and the base depth for
             // all buttons.
@@ -83,16 +83,16 @@ public class FilterController : MonoBehaviour
             tempGo.transform.localPosition = new Vector3(0f, 0f, tempPosZ);
             // Button i slides from y0 - i*h to y0 - (i+1)*h. With h = 40, button 0 goes y0 to
             // y0-40 and button 1 goes y0-40 to y0-80.
-            SetBringInTransition(tempStoreFilterHanle.Panel,
-                tempDelay, tempDuration, tempPosZ, tempStartPosY, tempStartPosY - tempStoreFilterHanle.FilterButton.height);
+            SetBringInTransition(tempStoreFilterHandle.Panel,
+                tempDelay, tempDuration, tempPosZ, tempStartPosY, tempStartPosY - tempStoreFilterHandle.FilterButton.height);
 
-            SetDismissTransition(tempStoreFilterHanle.Panel,
-                tempShowTransitionDelay, tempDuration, tempPosZ, tempStartPosY, tempStartPosY - tempStoreFilterHanle.FilterButton.height);
+            SetDismissTransition(tempStoreFilterHandle.Panel,
+                tempShowTransitionDelay, tempDuration, tempPosZ, tempStartPosY, tempStartPosY - tempStoreFilterHandle.FilterButton.height);
 
-            tempStoreFilterHanle.FilterButton.Data = categoryDatas[i];
-            tempStoreFilterHanle.FilterButton.AddInputDelegate(OnFilterInput);
+            tempStoreFilterHandle.FilterButton.Data = categoryDatas[i];
+            tempStoreFilterHandle.FilterButton.AddInputDelegate(OnFilterInput);
 
-            tempStartPosY -= tempStoreFilterHanle.FilterButton.height;
+            tempStartPosY -= tempStoreFilterHandle.FilterButton.height;
 
             tempDelay += tempDuration;
             tempShowTransitionDelay -= tempDuration;
@@ -234,15 +234,15 @@ public class FilterController : MonoBehaviour
     {
         _currentFilterName.Text = filterName;
 
-        int j = 0;
-        foreach (StoreCategoryData i in _storeCateGoryData) {
-            if(filterName == i.CategoryName) {
+        int filterIndex = 0;
+        foreach (StoreCategoryData categoryData in _storeCategoryData) {
+            if(filterName == categoryData.CategoryName) {
                 continue;
             }
-            StoreFilterHandle tmpHandle = _filters[j].GetComponent<StoreFilterHandle>();
-            tmpHandle.SetInfo(i);
-            tmpHandle.FilterButton.Data = i;
-            j++;
+            StoreFilterHandle tmpHandle = _filters[filterIndex].GetComponent<StoreFilterHandle>();
+            tmpHandle.SetInfo(categoryData);
+            tmpHandle.FilterButton.Data = categoryData;
+            filterIndex++;
         }
     }
 
@@ -256,12 +256,12 @@ public class FilterController : MonoBehaviour
                 ShowFilter();
                 // This is the filter that was tapped
                
-                StoreCategoryData currentFilterName = (StoreCategoryData)((IEZDragDrop)(ptr.targetObj)).Data;
+                StoreCategoryData selectedCategory = (StoreCategoryData)ptr.targetObj.Data;
 				
-                string currentFilterId = currentFilterName.CategoryId;
+                string currentFilterId = selectedCategory.CategoryId;
 				
                 // set it to the right filter name
-                SetCurrentFilterName(currentFilterName.CategoryName);
+                SetCurrentFilterName(selectedCategory.CategoryName);
                 
                 // Call event to refresh the item list
                 if (EventFilterSelected != null)

@@ -75,24 +75,24 @@ public class IAPBankController : MonoBehaviour
                 select i;
         }
        
-		CreateWeaponItemList();
+		CreateIapCardList();
 
 		_initialized = true;
 	}
 
-    private void CreateWeaponItemList()
+    private void CreateIapCardList()
     {
 		if (_storeIAPItemList != null && _list != null)
         {
             foreach (StoreData item in _storeIAPItemList)
             {
-                GameObject g = (GameObject)Instantiate(_iapCardPrefab);
-                ItemIAPCardController c = g.GetComponent<ItemIAPCardController>();
+                GameObject cardObject = (GameObject)Instantiate(_iapCardPrefab);
+                ItemIAPCardController card = cardObject.GetComponent<ItemIAPCardController>();
                 // Set the item information 
-                c.FillData(item, StoreController.Instance);
-                c.EventBuy = BuyItem;
+                card.FillData(item, StoreController.Instance);
+                card.EventBuy = BuyItem;
 
-                _list.AddItem(g);
+                _list.AddItem(cardObject);
             }
 
             _list.RepositionItems();
@@ -121,10 +121,10 @@ public class IAPBankController : MonoBehaviour
         // after updating them.
         for (int i = 0; i < _list.Count; i++)
         {
-            GameObject g = _list.GetItem(i).gameObject;
+            GameObject cardObject = _list.GetItem(i).gameObject;
 
-            ItemIAPCardController c = g.GetComponent<ItemIAPCardController>();
-            c.UpdateItem();
+            ItemIAPCardController card = cardObject.GetComponent<ItemIAPCardController>();
+            card.UpdateItem();
         }
         _list.RepositionItems();
     }
@@ -137,9 +137,9 @@ public class IAPBankController : MonoBehaviour
 
         for (int i = 0; i < _list.Count; i++)
         {
-            GameObject g = _list.GetItem(i).gameObject;
-            ItemIAPCardController c = g.GetComponent<ItemIAPCardController>();
-            c.UpdateRemoteIAPInfo();
+            GameObject cardObject = _list.GetItem(i).gameObject;
+            ItemIAPCardController card = cardObject.GetComponent<ItemIAPCardController>();
+            card.UpdateRemoteIAPInfo();
         }
     }
 
@@ -149,9 +149,9 @@ public class IAPBankController : MonoBehaviour
 		
 		for (int i = 0; i < _list.Count; i++)
 		{
-			GameObject g = _list.GetItem(i).gameObject;
-			ItemIAPCardController c = g.GetComponent<ItemIAPCardController>();
-			c.HideLoadingIcon();
+			GameObject cardObject = _list.GetItem(i).gameObject;
+			ItemIAPCardController card = cardObject.GetComponent<ItemIAPCardController>();
+			card.HideLoadingIcon();
 		}
 	}
 }

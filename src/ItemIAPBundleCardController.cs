@@ -82,14 +82,14 @@ public class ItemIAPBundleCardController : MonoBehaviour
 
     private void SetupIAPBundleItem()
 	{	
-        ItemIapBundle bundleInfo = (ItemIapBundle)(_storeItemData.ItemData);
-        SetupIcon(bundleInfo._bundleInfo0, _icon0, ref _itemIcon0);
+        ItemIapBundle bundle = (ItemIapBundle)(_storeItemData.ItemData);
+        SetupIcon(bundle._bundleInfo0, _icon0, ref _itemIcon0);
 		
-		SetupIcon(bundleInfo._bundleInfo1, _icon1, ref _itemIcon1);
-		SetupIcon(bundleInfo._bundleInfo2, _icon2, ref _itemIcon2);
+		SetupIcon(bundle._bundleInfo1, _icon1, ref _itemIcon1);
+		SetupIcon(bundle._bundleInfo2, _icon2, ref _itemIcon2);
 
-		_textTitle.Text = LocaleManager.Instance.GetString(bundleInfo.Name);
-		_discountInfo.Text = string.Format(LocaleManager.Instance.GetString(bundleInfo._discountInfo), bundleInfo._discountValue);
+		_textTitle.Text = LocaleManager.Instance.GetString(bundle.Name);
+		_discountInfo.Text = string.Format(LocaleManager.Instance.GetString(bundle._discountInfo), bundle._discountValue);
 		_priceInfo.Text = _storeItemData.IapCost.Cost.ToString();
 		
 		_discountTime = 0;
@@ -164,10 +164,10 @@ public class ItemIAPBundleCardController : MonoBehaviour
         if (inf.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
             bool full = false;
-            ItemIapBundle bundleInfo = (ItemIapBundle)(_storeItemData.ItemData);
-            full = CheckItemMax(bundleInfo._bundleInfo0) || full ? true : false;
-            full = CheckItemMax(bundleInfo._bundleInfo1) || full ? true : false;
-            full = CheckItemMax(bundleInfo._bundleInfo2) || full ? true : false;
+            ItemIapBundle bundle = (ItemIapBundle)(_storeItemData.ItemData);
+            full = CheckItemMax(bundle._bundleInfo0) || full ? true : false;
+            full = CheckItemMax(bundle._bundleInfo1) || full ? true : false;
+            full = CheckItemMax(bundle._bundleInfo2) || full ? true : false;
             
             // The purchase starts and the tap sound plays only when none of the bundle's items is
             // already at its maximum and the store reports that in-app purchase is available.

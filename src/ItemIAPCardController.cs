@@ -12,7 +12,7 @@ using System.Text;
 public class ItemIAPCardController : MonoBehaviour 
 {
     private StoreData _storeItemData;
-	private StoreController _IAPBankController;
+	private StoreController _storeController;
 
 	private GameObject _itemIcon = null;
 	public SpriteText _itemName;
@@ -82,13 +82,13 @@ public class ItemIAPCardController : MonoBehaviour
 	}
 	
 
-    public void FillData(StoreData storeItemData, StoreController IAPBankController)
+    public void FillData(StoreData storeItemData, StoreController storeController)
 	{
 		// Both arguments must be non-null; otherwise the card is left unfilled.
-		if(storeItemData != null && IAPBankController != null)
+		if(storeItemData != null && storeController != null)
 		{
 			_storeItemData = storeItemData;
-			_IAPBankController = IAPBankController;
+			_storeController = storeController;
 			SetupIAPItem();
 		}
 	}
