@@ -424,9 +424,9 @@ public class Game : MonoBehaviour
         {
             _fcs = playerObject.AddComponent<FireControlSystem>();
         }
-        WeaponData[] epuippedWeapon = _playerProfile.GetEquippedWeapon();
-        int[] weaponsBullet = _playerProfile.GetWeaponsBullet(epuippedWeapon);
-        _fcs.SetCarWeapon(epuippedWeapon, weaponsBullet);
+        WeaponData[] equippedWeapon = _playerProfile.GetEquippedWeapon();
+        int[] weaponsBullet = _playerProfile.GetWeaponsBullet(equippedWeapon);
+        _fcs.SetCarWeapon(equippedWeapon, weaponsBullet);
         MutantManager.Instance.PlayerState = Player.SelfCarState;
         MutantManager.Instance.InitSlot();
 
